@@ -458,7 +458,7 @@ namespace SqlTools
 
 			tmpDsn=par;
 			// цепляем из пула accessную инфу dsn
-			SeekDsn(tmpDsn, out tmpLogin, out tmpPwd);
+			SeekDsn(tmpDsn, ref tmpLogin, ref tmpPwd);
 			// если активный то берем accessную инфу из аттрибутов!
 			tmpDsn=par;
 			// For the active DSN the form's current login and password take precedence over the
