@@ -125,7 +125,7 @@ namespace SqlTools
                         return;
                     }
                     // On a fresh connection a failing begin script closes the connection through
-                    // button5_Click before returning.
+                    // button10_Click before returning.
                     if (beginScript.Trim() != "")
                     {
                         myCommandSql = new OdbcCommand(beginScript, sqlConnection);
@@ -136,7 +136,7 @@ namespace SqlTools
                         catch (OdbcException E)
                         {
                             MessageBox.Show(E.Message + ", " + "can not run begin script");
-                            button5_Click(null, null);
+                            button10_Click(null, null);
                             return;
                         }
                     }

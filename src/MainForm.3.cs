@@ -26,6 +26,7 @@ namespace SqlTools
 		{
 			try 
 			{
+				startSplesh();
 				Constant.Version=Constant.enVersion.Trial;
 				Constant.Version = Constant.enVersion.Trial;
 				// Codes 0 and 4 give the full version. Code 3 only warns and stays Trial. Codes 1,
@@ -529,6 +530,9 @@ namespace SqlTools
 					// Each subkey of Scheduler is one scheduled job. Index i is shared by itms,
 					// scheduler and the list view rows, so row i always describes scheduler[i].
 					string[] namesS=rks.GetSubKeyNames();
+					// Mono lists subkeys unsorted; sorted, as Windows lists them, a new job (Form4 names
+					// it by its time of creation) comes last, as the list rows do.
+					Array.Sort(namesS);
 					// Width -2 sizes each column to its header text.
 					listView1.Columns.Add("DNS",-2,HorizontalAlignment.Left);
 					listView1.Columns.Add("Time",-2,HorizontalAlignment.Left);

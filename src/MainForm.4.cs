@@ -253,6 +253,7 @@ namespace SqlTools
 				listView1.Items[listView1.Items.Count - 1].SubItems.Add(f.ruid);
 				listView1.Items[listView1.Items.Count - 1].SubItems.Add(f.rscript);
 				listView1.Items[listView1.Items.Count - 1].SubItems.Add(f.rresult);
+				listView1.Items[listView1.Items.Count - 1].Checked = f.rchecked;
 				if (f.rchecked)
 				{
 					listView1.Items[listView1.Items.Count - 1].ImageIndex = 1;
@@ -627,7 +628,7 @@ namespace SqlTools
 
 					tempResult.ImeMode = System.Windows.Forms.ImeMode.NoControl;
 					tempResult.Location = new System.Drawing.Point(4, 25);
-					tempResult.Name = "TempResult";
+					tempResult.Name = "Warehouse";
 					tempResult.Size = new System.Drawing.Size(664, 235);
 					tempResult.TabIndex = 2;
 				}

@@ -1227,6 +1227,18 @@ namespace SqlTools
             return null;
         }
 
+        /// <summary>
+        /// Runs seekNode over nodes and every collection below them. The list starts afresh when
+        /// nodes is the top collection of tablesView.
+        /// </summary>
+        internal System.Collections.ArrayList findNodes(TreeNodeCollection nodes, string seekText)
+        {
+            if (nodes == tablesView.Nodes) alFoundNode = new System.Collections.ArrayList();
+            seekNode(nodes, seekText);
+            foreach (TreeNode node in nodes) findNodes(node.Nodes, seekText);
+            return alFoundNode;
+        }
+
         #region Events
 
         private void tablesView_BeforeSelect(object sender, TreeViewCancelEventArgs e)
@@ -1282,12 +1294,12 @@ namespace SqlTools
         {
             if (this.tablesView.Nodes.Count == 0)
                 return;
-            // Only nodes at the fields level, whose parent is "Tables" or "View", can be inserted.
+            // Only nodes at the fields level, whose parent is "Tables" or "Views", can be inserted.
             // Anything else falls through to the message below.
             if (this.tablesView.SelectedNode.Parent != null)
                 if (this.tablesView.SelectedNode.Level == (int)TreeDepthLevel.FieldsNodeLevel)
                     if (this.tablesView.SelectedNode.Parent.Text == "Tables" ||
-                                  this.tablesView.SelectedNode.Parent.Text == "View")
+                                  this.tablesView.SelectedNode.Parent.Text == "Views")
                     {
                         int sPosTmp = tbQuery.SelectionStart;
                         // Если "курсор" в начале

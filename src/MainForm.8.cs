@@ -34,6 +34,7 @@ namespace SqlTools
 
 		private void startSplesh()
 		{
+			new Classes.MoveSplash(new WindowsForms.Splash(), this);
 		}
 
 		private void MainForm_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -418,7 +419,7 @@ namespace SqlTools
 					textForView = listboxResult.SelectedItem.ToString();
 					break;
 
-				case "TempResult":
+				case "Warehouse":
 					textForView = textBoxTR.SelectedText;
 					break;
 

@@ -1,0 +1,67 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Printing;
+
+namespace SqlTools
+{
+	/// <summary>
+	/// Prints the text, or the list box items one per line, on pd, laid out as PreviewForm lays
+	/// them out. strColor is a Win32 color number written as decimal text.
+	/// </summary>
+	class PrintForm
+	{
+		private SolidBrush shadowBrush;
+		private string[] strLocalText;
+		private Font fntLocalFont;
+		private int intCurrString;
+
+		public PrintForm(string strText, System.Windows.Forms.ListBox.ObjectCollection straText, System.Drawing.Font fntFont, string strColor, System.Drawing.Printing.PrintDocument pd)
+		{
+			try
+			{
+				if (strText != null)
+				{
+					strLocalText = strText.Split('\n');
+				}
+				else
+				{
+					strLocalText = new string[straText.Count];
+					for (int i = 0; i < straText.Count; i++)
+					{
+						strLocalText[i] = straText[i].ToString();
+					}
+				}
+				fntLocalFont = fntFont;
+				shadowBrush = new SolidBrush(System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(strColor)));
+				pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
+				try
+				{
+					pd.Print();
+				}
+				finally
+				{
+					pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPage);
+				}
+			}
+			catch (Exception exc)
+			{
+				MessageBox.Show("An error occurred while printing", exc.ToString());
+			}
+		}
+
+		private void pd_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs ev)
+		{
+			float lineHeight = fntLocalFont.GetHeight(ev.Graphics);
+			float linesPerPage = (float)ev.MarginBounds.Height / lineHeight;
+			int count = 0;
+			while (count < linesPerPage && intCurrString < strLocalText.Length)
+			{
+				ev.Graphics.DrawString(strLocalText[intCurrString], fntLocalFont, shadowBrush, ev.MarginBounds.Left, ev.MarginBounds.Top + count * lineHeight, new StringFormat());
+				count++;
+				intCurrString++;
+			}
+			ev.HasMorePages = intCurrString < strLocalText.Length;
+		}
+	}
+}
