@@ -19,5 +19,6 @@ lpoptions -d PDF >/dev/null
 mkdir -p /tmp/sqltools-mail/{cur,new,tmp}
 pgrep -f "aiosmtpd -n -l 127.0.0.1:25" >/dev/null || (/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox /tmp/sqltools-mail &)
 mcs -out:stubs/odbcad32.exe stubs/odbcad32.cs
+mono stubs/odbcad32.exe
 export PATH="$PWD/stubs:$PATH" MONO_IOMAP=all
 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/SqlTools.Tests
