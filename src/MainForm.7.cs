@@ -731,6 +731,10 @@ namespace SqlTools
 			regKey.SetValue("LoginTo",CP.EncryptorString(myExport.strLoginTo));
 			regKey.SetValue("PwdFrom",CP.EncryptorString(myExport.strPwdFrom));
 			regKey.SetValue("PwdTo",CP.EncryptorString(myExport.strPwdTo));
+			regKey.SetValue("UseScenario",CP.EncryptorString(myExport.boolUseScenario));
+			regKey.SetValue("strWhereForTable",CP.EncryptorString(myExport.strWhereForTable));
+			regKey.SetValue("strTableFrom",CP.EncryptorString(myExport.strTableFrom));
+			regKey.SetValue("strTableTo",CP.EncryptorString(myExport.strTableTo));
 			strDsnFrom=myExport.strDsnFrom;
 			strDsnTo=myExport.strDsnTo;
 			strLoginFrom=myExport.strLoginFrom;
