@@ -34,6 +34,8 @@ namespace SqlTools
 				}
 				fntLocalFont = fntFont;
 				shadowBrush = new SolidBrush(System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(strColor)));
+				// Mono's print preview leaves its preview controller on pd: print through the printer.
+				pd.PrintController = new StandardPrintController();
 				pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
 				try
 				{
@@ -52,12 +54,15 @@ namespace SqlTools
 
 		private void pd_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs ev)
 		{
+			// Laid out in points (the margins are in hundredths of an inch): Mono's PostScript
+			// graphics draws every coordinate as points, whatever the page unit.
+			ev.Graphics.PageUnit = GraphicsUnit.Point;
 			float lineHeight = fntLocalFont.GetHeight(ev.Graphics);
-			float linesPerPage = (float)ev.MarginBounds.Height / lineHeight;
+			float linesPerPage = ev.MarginBounds.Height * 0.72f / lineHeight;
 			int count = 0;
 			while (count < linesPerPage && intCurrString < strLocalText.Length)
 			{
-				ev.Graphics.DrawString(strLocalText[intCurrString], fntLocalFont, shadowBrush, ev.MarginBounds.Left, ev.MarginBounds.Top + count * lineHeight, new StringFormat());
+				ev.Graphics.DrawString(strLocalText[intCurrString], fntLocalFont, shadowBrush, ev.MarginBounds.Left * 0.72f, ev.MarginBounds.Top * 0.72f + count * lineHeight, new StringFormat());
 				count++;
 				intCurrString++;
 			}

@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SqlTools.Tests
+{
+	public class PrintTests
+	{
+		[Fact]
+		public void ResultLongerThanAPagePrintsOnTwoPagesWithAllItsLines()
+		{
+			MainForm form = Ui.Start();
+			Ui.Field<TextBox>(form, "tbQuery").Text = "select id from t1";
+			Ui.Call(form, "button1_Click_1");
+			Ui.Join(form, "test");
+			ListBox result = Ui.Field<ListBox>(form, "listboxResult");
+			Assert.Equal(25, result.Items.Count);	// header, rule, 20 rows (Trial), 3 closing lines
+			Ui.Set(form, "FCRPrintSize", "36");	// a 36-point font fits 17 lines on an A4 page
+
+			var (pages, text) = Print(form, "Result");
+			Assert.Equal(2, pages);
+			string[] ids = result.Items.Cast<object>().Select(i => i.ToString().Trim()).Where(IsNumber).ToArray();
+			Assert.Equal(20, ids.Length);
+			Assert.Equal(ids, text.Split('\n').Select(l => l.Trim()).Where(IsNumber));
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void WarehousePrintsAfterItsPreview()
+		{
+			MainForm form = Ui.Start();
+			Ui.Field<TextBox>(form, "tbQuery").Text = "select name from t1 where id = 7";
+			Ui.Call(form, "button1_Click_1");
+			Ui.Join(form, "test");
+			Ui.Call(form, "menuItem9_Click");
+			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = "Warehouse";
+			CloseWhenShown("PrintPreviewDialog");
+			Ui.Call(form, "printPreviewToolStripMenuItem_Click");
+
+			string text = Print(form, "Warehouse").text;
+			Assert.StartsWith("//", text);
+			Assert.Contains("name7", text);
+			Ui.Stop(form);
+		}
+
+		static bool IsNumber(string line)
+		{
+			return line.Length > 0 && line.All(char.IsDigit);
+		}
+
+		/// <summary>
+		/// Prints the view through the Print menu item, waits for the PDF printer's file to
+		/// appear and stop growing, and returns its page count and text, deleting it.
+		/// </summary>
+		static (int pages, string text) Print(MainForm form, string view)
+		{
+			string[] before = Directory.GetFiles("/root/PDF");
+			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = view;
+			Ui.Call(form, "printToolStripMenuItem_Click");
+			string pdf = null;
+			long size = -1;
+			Ui.Until(() =>
+			{
+				pdf = Directory.GetFiles("/root/PDF").Except(before).FirstOrDefault();
+				if (pdf == null) return false;
+				long now = new FileInfo(pdf).Length;
+				bool done = now > 0 && now == size;
+				size = now;
+				Thread.Sleep(300);
+				return done;
+			});
+			try
+			{
+				string info = Run("pdfinfo", pdf);
+				return (int.Parse(info.Split('\n').First(l => l.StartsWith("Pages:")).Substring(6)), Run("pdftotext", "-layout " + pdf + " -"));
+			}
+			finally
+			{
+				File.Delete(pdf);
+			}
+		}
+
+		static string Run(string tool, string args)
+		{
+			Process p = Process.Start(new ProcessStartInfo(tool, args) { UseShellExecute = false, RedirectStandardOutput = true });
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
+		}
+
+		/// <summary>
+		/// Closes the modal form of that type once it has been shown for a second.
+		/// </summary>
+		static void CloseWhenShown(string typeName)
+		{
+			Thread closer = new Thread(() =>
+			{
+				for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(100))
+				{
+					Form form;
+					lock (typeof(Application))
+						form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName);
+					if (form == null) continue;
+					Thread.Sleep(1000);
+					form.Invoke(new MethodInvoker(form.Close));
+					return;
+				}
+			});
+			closer.IsBackground = true;
+			closer.Start();
+		}
+	}
+}
