@@ -725,8 +725,9 @@ namespace SqlTools
 				int i = tempCommandString.LastIndexOf(@separatorRequest);
 				int seek = seekSeparator(@tempCommandString, @separatorRequest);
 				// Equal positions mean the only unquoted separator is the last one, or there is
-				// none at all (both -1). The rest of the text is then run as a single command.
-				if (seek == i)
+				// none at all (both -1); seek -1 alone means every separator left is quoted. The
+				// rest of the text is then run as a single command.
+				if (seek == i || seek == -1)
 				{
 					if (@tempCommandString == "")
 						return false;

@@ -555,10 +555,10 @@ namespace SqlTools
 			{//если с анализом
 				// If the first unquoted separator is also the last occurrence, the rest of the
 				// text runs as one command. For "a;b;" the first pass runs "a" and the second runs
-				// "b;".
+				// "b;". No unquoted separator at all (-1) also runs the rest as one command.
 				int tempIntLastSeparatorRequest = tempCommandString.LastIndexOf(separatorRequest);
 				int intSeparatorRequest = seekSeparator(tempCommandString, separatorRequest);
-				if(intSeparatorRequest == tempIntLastSeparatorRequest)
+				if(intSeparatorRequest == tempIntLastSeparatorRequest || intSeparatorRequest == -1)
 				{
 					if(tempCommandString == "")
 					{
