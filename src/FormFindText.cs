@@ -12,9 +12,9 @@ namespace SqlTools
 		TextBox sourceTB;
 		ListBox sourceLB;
 
-		private Label lbWhat;
-		private TextBox tbFind;
-		private Button btFind;
+		protected Label lbWhat;
+		protected TextBox tbFind;
+		protected Button btFind;
 		private Button btClose;
 
 		/// <summary>
@@ -33,6 +33,14 @@ namespace SqlTools
 			InitializeComponent();
 			this.Text = "Find in result";
 			sourceLB = input;
+		}
+
+		/// <summary>
+		/// The same window, for a find of another kind (FormFindNode).
+		/// </summary>
+		protected FormFindText()
+		{
+			InitializeComponent();
 		}
 
 		private void InitializeComponent()
@@ -98,7 +106,7 @@ namespace SqlTools
 		/// The query is searched from the end of its selection, the result list from the item
 		/// after the selected one; both go round to the start once.
 		/// </summary>
-		private void btFind_Click(object sender, EventArgs e)
+		protected virtual void btFind_Click(object sender, EventArgs e)
 		{
 			string what = tbFind.Text;
 			if (sourceTB != null)
