@@ -1,5 +1,4 @@
 using System;
-using System.Data.Odbc;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -22,7 +21,7 @@ namespace SqlTools.Tests
 			Run("btExport_Click");
 			Assert.Contains("25 records Ok!", Log());
 			Assert.Equal(25, Count("t1"));
-			Assert.Equal("name3 4.50", Sql(To, "select concat(name, ' ', amount) from t1 where id = 3"));
+			Assert.Equal("name3 4.50", Ui.Sql(To, "select concat(name, ' ', amount) from t1 where id = 3"));
 
 			Empty();
 			Ui.Field<TextBox>(form, "tbWhereForTable").Text = "id <= 5";
@@ -46,7 +45,7 @@ namespace SqlTools.Tests
 		[Fact]
 		public void AFailingInsertRollsBackTheRowsBeforeIt()
 		{
-			Sql(To, "insert into t1 (id, name) values (3, 'there')");
+			Ui.Sql(To, "insert into t1 (id, name) values (3, 'there')");
 			Open();
 			Run("btExport_Click");
 			Assert.Contains("Duplicate entry '3'", Log());
@@ -73,7 +72,7 @@ namespace SqlTools.Tests
 
 				// The second pair fails on id 3: the first pair's rows go too, and the statement is logged.
 				Empty();
-				Sql(To, "insert into t1 (id) values (3)");
+				Ui.Sql(To, "insert into t1 (id) values (3)");
 				Run("btExport_Click");
 				Assert.Contains("insert into t1 values (3,'name3',4.50,null)", Log());
 				Assert.Equal(0, Count("t2"));
@@ -118,24 +117,15 @@ namespace SqlTools.Tests
 			return Ui.Field<TextBox>(form, "tbLog").Text;
 		}
 
-		static object Sql(string dsn, string sql)
-		{
-			using (OdbcConnection connection = new OdbcConnection("DSN=" + dsn + ";UID=" + Ui.Login + ";pwd=" + Ui.Pwd))
-			{
-				connection.Open();
-				return new OdbcCommand(sql, connection).ExecuteScalar();
-			}
-		}
-
 		static int Count(string table)
 		{
-			return Convert.ToInt32(Sql(To, "select count(*) from " + table));
+			return Convert.ToInt32(Ui.Sql(To, "select count(*) from " + table));
 		}
 
 		static void Empty()
 		{
-			Sql(To, "delete from t1");
-			Sql(To, "delete from t2");
+			Ui.Sql(To, "delete from t1");
+			Ui.Sql(To, "delete from t2");
 		}
 	}
 }

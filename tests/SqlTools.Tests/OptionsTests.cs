@@ -1,6 +1,4 @@
-using System;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 using EncryptProvider;
 using Microsoft.Win32;
@@ -14,7 +12,7 @@ namespace SqlTools.Tests
 		public void SavedOptionsAreStoredEncryptedAndShapeTheResultAfterARestart()
 		{
 			MainForm form = Ui.Start();
-			Dialog("Options", f =>
+			Ui.OnDialog<Options>(f =>
 			{
 				Ui.Field<NumericUpDown>(f, "nudFormatText").Value = 7;
 				Ui.Field<CheckBox>(f, "cbFixLength").Checked = false;
@@ -32,11 +30,11 @@ namespace SqlTools.Tests
 			Ui.Stop(form);
 
 			form = Ui.Open();
-			Assert.Equal("<1>|<name1>", Run(form, "select id, name from t1 where id = 1")[0]);
+			Assert.Equal("<1>|<name1>", Ui.Run(form, "select id, name from t1 where id = 1")[0]);
 
 			// Fixed width back on: the text width read at the restart cuts the name column; the
 			// query font changes at once.
-			Dialog("Options", f =>
+			Ui.OnDialog<Options>(f =>
 			{
 				Ui.Field<CheckBox>(f, "cbFixLength").Checked = true;
 				Ui.Field<string[,]>(f, "groups")[0, 1] = "14";
@@ -44,7 +42,7 @@ namespace SqlTools.Tests
 			});
 			Ui.Call(form, "button5_Click");
 			Assert.Equal(14f, Ui.Field<TextBox>(form, "tbQuery").Font.Size);
-			Assert.Equal(" 12         name12 ", Run(form, "select id, name from t1 where id = 12")[2]);
+			Assert.Equal(" 12         name12 ", Ui.Run(form, "select id, name from t1 where id = 12")[2]);
 			Ui.Stop(form);
 		}
 
@@ -52,7 +50,7 @@ namespace SqlTools.Tests
 		public void CancelLeavesTheOptionsAsTheyWere()
 		{
 			MainForm form = Ui.Start();
-			Dialog("Options", f =>
+			Ui.OnDialog<Options>(f =>
 			{
 				Ui.Field<NumericUpDown>(f, "nudFormatText").Value = 5;
 				Ui.Field<CheckBox>(f, "cbFixLength").Checked = false;
@@ -71,7 +69,7 @@ namespace SqlTools.Tests
 		public void CompareOptionsKeepWhatOkSetAndCancelLeaves()
 		{
 			MainForm form = Ui.Start();
-			Dialog("Compare options", f =>
+			Ui.OnDialog<WindowsForms.OptionsCompare>(f =>
 			{
 				Ui.Field<CheckBox>(f, "cbTables").Checked = false;
 				Ui.Call(f, "btOk_Click");
@@ -80,7 +78,7 @@ namespace SqlTools.Tests
 			Assert.False(Ui.Field<bool>(form, "compareTables"));
 
 			bool handedTables = true, handedLength = false;
-			Dialog("Compare options", f =>
+			Ui.OnDialog<WindowsForms.OptionsCompare>(f =>
 			{
 				handedTables = Ui.Field<CheckBox>(f, "cbTables").Checked;
 				handedLength = Ui.Field<CheckBox>(f, "cbLength").Checked;
@@ -117,7 +115,7 @@ namespace SqlTools.Tests
 		{
 			MainForm form = Ui.Start();
 			string about = null;
-			Dialog("About SqlTools", f =>
+			Ui.OnDialog<About>(f =>
 			{
 				about = Ui.Field<Label>(f, "lbName").Text;
 				f.Close();
@@ -133,54 +131,6 @@ namespace SqlTools.Tests
 			Assert.StartsWith("SqlTools runs SQL", Ui.Field<TextBox>(help, "tbHelp").Text);
 			help.Close();
 			Ui.Stop(form);
-		}
-
-		/// <summary>
-		/// Sets the query, runs it through the run button and returns the result lines.
-		/// </summary>
-		static object[] Run(MainForm form, string query)
-		{
-			Ui.Field<TextBox>(form, "tbQuery").Text = query;
-			Ui.Call(form, "button1_Click_1");
-			Ui.Join(form, "test");
-			ListBox result = Ui.Field<ListBox>(form, "listboxResult");
-			object[] lines = new object[result.Items.Count];
-			result.Items.CopyTo(lines, 0);
-			return lines;
-		}
-
-		/// <summary>
-		/// From a background thread: waits for the modal dialog with this caption and acts on it
-		/// on its own thread (the act presses its button); a failing act closes it.
-		/// </summary>
-		static void Dialog(string caption, Action<Form> act)
-		{
-			Thread driver = new Thread(() =>
-			{
-				for (int i = 0; i < 300; i++)
-				{
-					Thread.Sleep(100);
-					Form[] forms;
-					lock (typeof(Application))
-					{
-						forms = new Form[Application.OpenForms.Count];
-						((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
-					}
-					Form dialog = Array.Find(forms, f => f != null && f.Text == caption && f.Visible);
-					if (dialog == null) continue;
-					try
-					{
-						dialog.Invoke(new MethodInvoker(() => act(dialog)));
-					}
-					catch
-					{
-						dialog.BeginInvoke(new MethodInvoker(dialog.Close));
-					}
-					return;
-				}
-			});
-			driver.IsBackground = true;
-			driver.Start();
 		}
 	}
 }

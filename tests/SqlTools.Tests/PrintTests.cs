@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -14,16 +13,12 @@ namespace SqlTools.Tests
 		public void ResultLongerThanAPagePrintsOnTwoPagesWithAllItsLines()
 		{
 			MainForm form = Ui.Start();
-			Ui.Field<TextBox>(form, "tbQuery").Text = "select id from t1";
-			Ui.Call(form, "button1_Click_1");
-			Ui.Join(form, "test");
-			ListBox result = Ui.Field<ListBox>(form, "listboxResult");
-			Assert.Equal(25, result.Items.Count);	// header, rule, 20 rows (Trial), 3 closing lines
+			Assert.Equal(25, Ui.Run(form, "select id from t1").Count);	// header, rule, 20 rows (Trial), 3 closing lines
 			Ui.Set(form, "FCRPrintSize", "36");	// a 36-point font fits 17 lines on an A4 page
 
 			var (pages, text) = Print(form, "Result");
 			Assert.Equal(2, pages);
-			string[] ids = result.Items.Cast<object>().Select(i => i.ToString().Trim()).Where(IsNumber).ToArray();
+			string[] ids = Ui.Lines(form).Select(l => l.Trim()).Where(IsNumber).ToArray();
 			Assert.Equal(20, ids.Length);
 			Assert.Equal(ids, text.Split('\n').Select(l => l.Trim()).Where(IsNumber));
 			Ui.Stop(form);
@@ -33,12 +28,10 @@ namespace SqlTools.Tests
 		public void WarehousePrintsAfterItsPreview()
 		{
 			MainForm form = Ui.Start();
-			Ui.Field<TextBox>(form, "tbQuery").Text = "select name from t1 where id = 7";
-			Ui.Call(form, "button1_Click_1");
-			Ui.Join(form, "test");
+			Ui.Run(form, "select name from t1 where id = 7");
 			Ui.Call(form, "menuItem9_Click");
 			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = "Warehouse";
-			CloseWhenShown("PrintPreviewDialog");
+			Ui.OnDialog<PrintPreviewDialog>(f => f.Close(), 1000);	// once the preview has drawn
 			Ui.Call(form, "printPreviewToolStripMenuItem_Click");
 
 			string text = Print(form, "Warehouse").text;
@@ -90,28 +83,6 @@ namespace SqlTools.Tests
 			string output = p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
 			return output;
-		}
-
-		/// <summary>
-		/// Closes the modal form of that type once it has been shown for a second.
-		/// </summary>
-		static void CloseWhenShown(string typeName)
-		{
-			Thread closer = new Thread(() =>
-			{
-				for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(100))
-				{
-					Form form;
-					lock (typeof(Application))
-						form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName);
-					if (form == null) continue;
-					Thread.Sleep(1000);
-					form.Invoke(new MethodInvoker(form.Close));
-					return;
-				}
-			});
-			closer.IsBackground = true;
-			closer.Start();
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Odbc;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,22 +16,22 @@ namespace SqlTools.Tests
 		public void SelectAndUpdateShowTheirLinesAndWriteResultTxt()
 		{
 			MainForm form = Ui.Start();
-			Run(form, "select id, name, data from t1 where id < 3");
+			List<string> lines = Ui.Run(form, "select id, name, data from t1 where id < 3");
 			string[] rows = { Cells("id", "name", "data"), new string('-', 56), Cells("1", "name1", "null"), Cells("2", "name2", "null") };
-			Assert.Equal(rows.Concat(new[] { "2" + Changed, " " }), Lines(form));
+			Assert.Equal(rows.Concat(new[] { "2" + Changed, " " }), lines);
 			string result = Ui.Field<string>(form, "fresult");
 			Assert.Equal(rows.Concat(new[] { " 2" + Changed }), File.ReadAllLines(result));
 
-			Exec("insert into t2 values (420, 'a')");
+			Ui.Sql(Ui.Dsn, "insert into t2 values (420, 'a')");
 			try
 			{
 				Ui.Field<TextBox>(form, "tbQuery").Text = "update t2 set note = 'b' where id = 420";
 				Ui.Call(form, "textBox1_KeyPress", null, new KeyPressEventArgs((char)5));
 				Ui.Join(form, "test");
-				Assert.Equal(new[] { "1" + Changed, " " }, Lines(form));
+				Assert.Equal(new[] { "1" + Changed, " " }, Ui.Lines(form));
 				Assert.Equal(new[] { " 1" + Changed }, File.ReadAllLines(result));
 			}
-			finally { Exec("delete from t2 where id = 420"); }
+			finally { Ui.Sql(Ui.Dsn, "delete from t2 where id = 420"); }
 			Ui.Stop(form);
 		}
 
@@ -40,8 +39,7 @@ namespace SqlTools.Tests
 		public void ScriptSplitsOnUnquotedSeparatorsAndAClickRunsOnlyTheStatementUnderIt()
 		{
 			MainForm form = Ui.Start();
-			Run(form, "select 1;\r\nupdate t2 set note = \"x;y\" where id = -1;\r\nselect \"a;b\" as s");
-			List<string> lines = Lines(form);
+			List<string> lines = Ui.Run(form, "select 1;\r\nupdate t2 set note = \"x;y\" where id = -1;\r\nselect \"a;b\" as s");
 			Assert.Equal(new[] { " 1         ", "1" + Changed, "0" + Changed, " " + "a;b".PadRight(30), "1" + Changed },
 				new[] { lines[2], lines[3], lines[5], lines[9], lines[10] });
 
@@ -52,7 +50,7 @@ namespace SqlTools.Tests
 			Assert.Equal("select name from t1\r\nwhere id = 5;", query.SelectedText);
 			Ui.Call(form, "button1_Click_1");
 			Ui.Join(form, "test");
-			Assert.Equal(" name5", Lines(form)[2].TrimEnd());
+			Assert.Equal(" name5", Ui.Lines(form)[2].TrimEnd());
 			Ui.Stop(form);
 		}
 
@@ -63,20 +61,17 @@ namespace SqlTools.Tests
 			try
 			{
 				Ui.Field<ToolStripButton>(form, "toolStripButton10").PerformClick();
-				Run(form, "insert into t2 (id) values (410)");
-				Run(form, "select note from t2 where id = 410");
-				Assert.Equal("none", Lines(form)[2].Trim());
+				Ui.Run(form, "insert into t2 (id) values (410)");
+				Assert.Equal("none", Ui.Run(form, "select note from t2 where id = 410")[2].Trim());
 				Ui.Field<ToolStripButton>(form, "toolStripButton12").PerformClick();
-				Run(form, "select count(*) from t2 where id = 410");
-				Assert.Equal("0", Lines(form)[2].Trim());
+				Assert.Equal("0", Ui.Run(form, "select count(*) from t2 where id = 410")[2].Trim());
 
 				Ui.Field<ToolStripMenuItem>(form, "beginTransactionToolStripMenuItem").PerformClick();
-				Run(form, "insert into t2 (id) values (410)");
+				Ui.Run(form, "insert into t2 (id) values (410)");
 				Ui.Field<ToolStripMenuItem>(form, "beginTransactionToolStripMenuItem1").PerformClick();
-				Run(form, "select count(*) from t2 where id = 410");
-				Assert.Equal("1", Lines(form)[2].Trim());
+				Assert.Equal("1", Ui.Run(form, "select count(*) from t2 where id = 410")[2].Trim());
 			}
-			finally { Exec("delete from t2 where id = 410"); }
+			finally { Ui.Sql(Ui.Dsn, "delete from t2 where id = 410"); }
 			Ui.Stop(form);
 		}
 
@@ -87,17 +82,16 @@ namespace SqlTools.Tests
 			try
 			{
 				Ui.Call(form, "button8_Click");
-				Run(form, "insert into t2 values (403, 'f');\r\nselect * from nosuch;\r\ninsert into t2 values (404, 'g');");
+				Ui.Run(form, "insert into t2 values (403, 'f');\r\nselect * from nosuch;\r\ninsert into t2 values (404, 'g');");
 				Assert.Contains(Ui.Messages(), m => m.EndsWith("Table 'sqltools_test.nosuch' doesn't exist, can not run query"));
 				Assert.False(Ui.Field<bool>(form, "startTransaction"));
 				Assert.Equal(new[] { true, false, false }, new[] { "toolStripButton10", "toolStripButton11", "toolStripButton12" }.Select(b => Ui.Field<ToolStripButton>(form, b).Enabled));
-				Run(form, "select count(*) from t2");
-				Assert.Equal("0", Lines(form)[2].Trim());
+				Assert.Equal("0", Ui.Run(form, "select count(*) from t2")[2].Trim());
 
-				Run(form, "  ");
+				Ui.Run(form, "  ");
 				Assert.Contains("Empty query", Ui.Messages());
 			}
-			finally { Exec("delete from t2 where id in (403, 404)"); }
+			finally { Ui.Sql(Ui.Dsn, "delete from t2 where id in (403, 404)"); }
 			Ui.Stop(form);
 		}
 
@@ -111,7 +105,7 @@ namespace SqlTools.Tests
 			Ui.Call(form, "button1_Click_1");
 			Ui.Join(form, "test");
 			Ui.Until(() => Ui.Field<StatusBar>(form, "stbMain").Text == "Break query ...");
-			Assert.DoesNotContain(Lines(form), l => l.Contains("records was"));
+			Assert.DoesNotContain(Ui.Lines(form), l => l.Contains("records was"));
 			Assert.True(Ui.Field<ToolStripButton>(form, "toolStripButton2").Enabled);
 			Ui.Stop(form);
 		}
@@ -124,12 +118,10 @@ namespace SqlTools.Tests
 			max.Text = "abc";
 			Assert.Equal("0", max.Text);
 			max.Text = "3";
-			Run(form, "select id from t1 order by id");
-			Assert.Equal(new[] { "1", "2", "3", "25" + Changed }, Lines(form).Skip(2).Take(4).Select(l => l.Trim()));
+			Assert.Equal(new[] { "1", "2", "3", "25" + Changed }, Ui.Run(form, "select id from t1 order by id").Skip(2).Take(4).Select(l => l.Trim()));
 
 			max.Text = "0";
-			Run(form, "select id from t1 order by id");
-			Assert.Equal(new[] { "20", "Trial Version, viewing only 20 records", "25" + Changed }, Lines(form).Skip(21).Take(3).Select(l => l.Trim()));
+			Assert.Equal(new[] { "20", "Trial Version, viewing only 20 records", "25" + Changed }, Ui.Run(form, "select id from t1 order by id").Skip(21).Take(3).Select(l => l.Trim()));
 			Ui.Stop(form);
 		}
 
@@ -142,8 +134,7 @@ namespace SqlTools.Tests
 			Ui.Set(form, "suffix", ">");
 			Ui.Set(form, "separator", "|");
 			Ui.Set(form, "beginScript", "set @x = 'begun'");
-			Run(form, "select id, @x, name from t1 where id = 1");
-			Assert.Equal(new[] { "<1>|<begun>|<name1>", "1" + Changed, " " }, Lines(form));
+			Assert.Equal(new[] { "<1>|<begun>|<name1>", "1" + Changed, " " }, Ui.Run(form, "select id, @x, name from t1 where id = 1"));
 			Ui.Stop(form);
 		}
 
@@ -152,7 +143,7 @@ namespace SqlTools.Tests
 		{
 			MainForm form = Ui.Start();
 			ListBox list = Ui.Field<ListBox>(form, "listboxResult");
-			Run(form, "select id, name, amount, data from t1 where id < 4");
+			Ui.Run(form, "select id, name, amount, data from t1 where id < 4");
 			list.SelectedIndex = 3;
 			Ui.Call(form, "listBox1_KeyPress", null, new KeyPressEventArgs((char)13));
 			Assert.Equal(new[] { "1: 2", "2: name2", "3: 3.00", "4: null" }, Viewer());
@@ -162,7 +153,7 @@ namespace SqlTools.Tests
 			Assert.Single(Application.OpenForms.Cast<Form>(), f => f.Text == "Viewing record");
 
 			Ui.Field<ToolStripMenuItem>(form, "showBlobFieldToolStripMenuItem").Checked = true;
-			Run(form, "select id, cast(concat('blob', id) as binary) as b from t1 where id < 9");
+			Ui.Run(form, "select id, cast(concat('blob', id) as binary) as b from t1 where id < 9");
 			Assert.Equal("5", Ui.Field<ToolStripTextBox>(form, "tstbMaxCountRecord").Text);
 			list.SelectedIndex = 3;
 			Ui.Call(form, "listBox1_KeyPress", null, new KeyPressEventArgs((char)13));
@@ -193,7 +184,7 @@ namespace SqlTools.Tests
 			Assert.Contains("Not found", Ui.Messages());
 			find.Close();
 
-			Run(form, "select id from t1 where id < 4");
+			Ui.Run(form, "select id from t1 where id < 4");
 			Ui.Call(form, "btFindInResult_Click");
 			find = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Find in result");
 			Ui.Field<TextBox>(find, "tbFind").Text = "2";
@@ -207,11 +198,11 @@ namespace SqlTools.Tests
 		public void WarehouseCollectsEachCopiedResultUnderItsQuery()
 		{
 			MainForm form = Ui.Start();
-			Run(form, "select id from t1 where id < 3");
+			Ui.Run(form, "select id from t1 where id < 3");
 			Ui.Field<TextBox>(form, "tbQuery").SelectAll();
 			Ui.Call(form, "menuItem9_Click");
 			Ui.Call(form, "menuItem9_Click");
-			string block = "// select id from t1 where id < 3\r\n" + string.Concat(Lines(form).Select(l => l + "\r\n"));
+			string block = "// select id from t1 where id < 3\r\n" + string.Concat(Ui.Lines(form).Select(l => l + "\r\n"));
 			Assert.Equal(block + block, Ui.Field<TextBox>(form, "textBoxTR").Text);
 			Assert.Single(Ui.Field<TabControl>(form, "tabControl1").TabPages.Cast<TabPage>(), p => p.Name == "Warehouse");
 			Ui.Stop(form);
@@ -227,32 +218,11 @@ namespace SqlTools.Tests
 			TextBox query = Ui.Field<TextBox>(form, "tbQuery");
 			query.Text = mark + ";\r\nselect 2";
 			query.Select(0, mark.Length);
-			new Thread(() =>
-			{
-				Form viewer = null;
-				for (int i = 0; i < 100 && viewer == null; i++)
-				{
-					Thread.Sleep(100);
-					viewer = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f is SqlTools.WindowsForms.DViewer);
-				}
-				viewer?.Invoke(new MethodInvoker(() => { Ui.Call(viewer, "btMail_Click"); viewer.Close(); }));
-			}) { IsBackground = true }.Start();
+			Ui.OnDialog<WindowsForms.DViewer>(viewer => { Ui.Call(viewer, "btMail_Click"); viewer.Close(); });
 			Ui.Call(form, "btToEMail_Click");
 			Assert.Contains("Message sent to tester@localhost", Ui.Messages());
 			Assert.Contains(Directory.GetFiles("/tmp/sqltools-mail/new"), f => File.ReadAllText(f).Contains(mark));
 			Ui.Stop(form);
-		}
-
-		static void Run(MainForm form, string sql)
-		{
-			Ui.Field<TextBox>(form, "tbQuery").Text = sql;
-			Ui.Call(form, "button1_Click_1");
-			Ui.Join(form, "test");
-		}
-
-		static List<string> Lines(MainForm form)
-		{
-			return Ui.Field<ListBox>(form, "listboxResult").Items.Cast<object>().Select(i => i.ToString()).ToList();
 		}
 
 		/// <summary>
@@ -267,18 +237,6 @@ namespace SqlTools.Tests
 		{
 			Form viewer = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Viewing record");
 			return Ui.Field<TextBox>(viewer, "tbFields").Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
-		}
-
-		/// <summary>
-		/// Sets up and cleans up rows of the test database outside the program.
-		/// </summary>
-		static void Exec(string sql)
-		{
-			using (OdbcConnection connection = new OdbcConnection("DSN=" + Ui.Dsn + ";UID=" + Ui.Login + ";PWD=" + Ui.Pwd))
-			{
-				connection.Open();
-				new OdbcCommand(sql, connection).ExecuteNonQuery();
-			}
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using EncryptProvider;
 using Microsoft.Win32;
@@ -41,7 +40,7 @@ namespace SqlTools.Tests
 
 			rows.Items[1].Selected = true;
 			string shown = null;
-			OnDialog<Form4>(f => { shown = Ui.Field<TextBox>(f, "tbResult").Text; Fill(f, "05:00", "missing.sql", "b.txt", false); });
+			Ui.OnDialog<Form4>(f => { shown = Ui.Field<TextBox>(f, "tbResult").Text; Fill(f, "05:00", "missing.sql", "b.txt", false); });
 			Ui.Call(form, "menuItem3_Click");
 			Assert.Equal(Path.Combine(dir, "b.txt"), shown);
 			Ui.Stop(form);
@@ -116,7 +115,7 @@ namespace SqlTools.Tests
 		// Adds a job through the Scheduler page's Add item, filling the modal Form4 it opens.
 		void Add(MainForm form, string time, string script, string result, bool enabled, string pwd = Ui.Pwd)
 		{
-			OnDialog<Form4>(f => Fill(f, time, script, result, enabled, pwd));
+			Ui.OnDialog<Form4>(f => Fill(f, time, script, result, enabled, pwd));
 			Ui.Call(form, "menuItem2_Click");
 		}
 
@@ -166,32 +165,6 @@ namespace SqlTools.Tests
 			string[] texts = new string[row.SubItems.Count];
 			for (int i = 0; i < texts.Length; i++) texts[i] = row.SubItems[i].Text;
 			return texts;
-		}
-
-		// From a background thread: waits for the modal dialog of type T, then acts on it on its
-		// own thread (the caller then opens the dialog with the handler under test).
-		static void OnDialog<T>(Action<T> act) where T : Form
-		{
-			Thread driver = new Thread(() =>
-			{
-				for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(100))
-				{
-					Form[] forms;
-					lock (typeof(Application))
-					{
-						forms = new Form[Application.OpenForms.Count];
-						((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
-					}
-					foreach (Form form in forms)
-					{
-						if (!(form is T) || !form.Visible || !form.IsHandleCreated) continue;
-						form.Invoke(new MethodInvoker(() => act((T)form)));
-						return;
-					}
-				}
-			});
-			driver.IsBackground = true;
-			driver.Start();
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Odbc;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -27,13 +29,7 @@ namespace SqlTools.Tests
 				while (true)
 				{
 					Thread.Sleep(100);
-					Form[] forms;
-					lock (typeof(Application))
-					{
-						forms = new Form[Application.OpenForms.Count];
-						((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
-					}
-					foreach (Form form in forms)
+					foreach (Form form in Forms())
 					{
 						if (form == null || form.GetType().Name != "MessageBoxForm" || form.Tag != null) continue;
 						form.Tag = "closing";
@@ -44,6 +40,19 @@ namespace SqlTools.Tests
 			});
 			closer.IsBackground = true;
 			closer.Start();
+		}
+
+		/// <summary>
+		/// The open forms, copied under the lock other threads take.
+		/// </summary>
+		static Form[] Forms()
+		{
+			lock (typeof(Application))
+			{
+				Form[] forms = new Form[Application.OpenForms.Count];
+				((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+				return forms;
+			}
 		}
 
 		/// <summary>
@@ -154,6 +163,63 @@ namespace SqlTools.Tests
 		public static void Join(object target, string threadField)
 		{
 			Until(() => { Thread t = Field<Thread>(target, threadField); return t == null || !t.IsAlive; }, 60);
+		}
+
+		/// <summary>
+		/// Sets the query, runs it through the run button, waits for the run and returns the result lines.
+		/// </summary>
+		public static List<string> Run(MainForm form, string sql)
+		{
+			Field<TextBox>(form, "tbQuery").Text = sql;
+			Call(form, "button1_Click_1");
+			Join(form, "test");
+			return Lines(form);
+		}
+
+		public static List<string> Lines(MainForm form)
+		{
+			return Field<ListBox>(form, "listboxResult").Items.Cast<object>().Select(i => i.ToString()).ToList();
+		}
+
+		/// <summary>
+		/// From a background thread: waits for the modal form of type T to be shown, then (after
+		/// the given milliseconds) acts on it on its own thread; a failing act closes it. The caller
+		/// then opens the form with the handler under test.
+		/// </summary>
+		public static void OnDialog<T>(Action<T> act, int after = 0) where T : Form
+		{
+			Thread driver = new Thread(() =>
+			{
+				for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(100))
+				{
+					T dialog = Array.Find(Forms(), f => f is T && f.Visible && f.IsHandleCreated) as T;
+					if (dialog == null) continue;
+					Thread.Sleep(after);
+					try
+					{
+						dialog.Invoke(new MethodInvoker(() => act(dialog)));
+					}
+					catch
+					{
+						dialog.BeginInvoke(new MethodInvoker(dialog.Close));
+					}
+					return;
+				}
+			});
+			driver.IsBackground = true;
+			driver.Start();
+		}
+
+		/// <summary>
+		/// Runs SQL on a DSN outside the program (to set up and clean up rows) and returns the first value.
+		/// </summary>
+		public static object Sql(string dsn, string sql)
+		{
+			using (OdbcConnection connection = new OdbcConnection("DSN=" + dsn + ";UID=" + Login + ";PWD=" + Pwd))
+			{
+				connection.Open();
+				return new OdbcCommand(sql, connection).ExecuteScalar();
+			}
 		}
 	}
 }
