@@ -45,7 +45,9 @@ namespace SqlTools
 				Registry.LocalMachine.OpenSubKey("SOFTWARE\\ODBC\\ODBC.INI\\ODBC Data Sources"),
 				Registry.CurrentUser.OpenSubKey("Software\\ODBC\\ODBC.INI\\ODBC Data Sources") })
 			{
-				if (rk != null) cbDsn.Items.AddRange(rk.GetValueNames());
+				if (rk == null) continue;
+				cbDsn.Items.AddRange(rk.GetValueNames());
+				rk.Close();
 			}
 
 			if (mode == 1) return;

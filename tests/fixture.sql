@@ -11,7 +11,7 @@ create index idx_t1_name on t1 (name);
 insert into t1 select seq, concat('name', seq), seq * 1.5, null from seq_1_to_25;
 create table t2 (id int, note varchar(50));
 create view v1 as select id, name from t1;
-create procedure p1() select count(*) from t1;
+create definer = 'sqltools'@'localhost' procedure p1() select count(*) from t1;
 create trigger trg_t2 before insert on t2 for each row set new.note = coalesce(new.note, 'none');
 use sqltools_test2;
 create table t1 (id int primary key, name varchar(30), amount decimal(10,2), data blob);
