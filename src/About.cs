@@ -13,7 +13,7 @@ namespace SqlTools
 		public About()
 		{
 			InitializeComponent();
-			lbName.Text = "SqlTools" + System.Environment.NewLine + "ODBC SQL tool" + System.Environment.NewLine + "Version " + Application.ProductVersion;
+			lbName.Text = "SqlTools" + System.Environment.NewLine + "ODBC SQL tool" + System.Environment.NewLine + "Version " + typeof(About).Assembly.GetName().Version;
 		}
 
 		private void InitializeComponent()

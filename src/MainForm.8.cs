@@ -252,7 +252,6 @@ namespace SqlTools
 		/// </summary>
 		private void tbQuery_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			tbQuery.GetCharFromPosition(new Point(e.X, e.Y));
 			int charIndex   = tbQuery.GetCharIndexFromPosition(new Point(e.X, e.Y));
 			if(tbQuery.Text.Length == 0) return;
 			tbQuery.SelectionLength = 0;

@@ -15,6 +15,7 @@ done
 service cups start >/dev/null
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd -E 2>/dev/null
 lpoptions -d PDF >/dev/null
+mkdir -p /root/PDF
 mkdir -p /tmp/sqltools-mail/{cur,new,tmp}
 pgrep -f "aiosmtpd -n -l 127.0.0.1:25" >/dev/null || (/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox /tmp/sqltools-mail &)
 mcs -out:stubs/odbcad32.exe stubs/odbcad32.cs

@@ -122,7 +122,7 @@ namespace SqlTools.Tests
 			});
 			Ui.Call(form, "aboutOnSqlToolsToolStripMenuItem_Click");
 			Assert.StartsWith("SqlTools", about);
-			Assert.Contains("Version " + Application.ProductVersion, about);
+			Assert.Matches(@"Version \d+\.\d+", about);
 
 			Ui.Call(form, "contentsToolStripMenuItem_Click");
 			Form help = Application.OpenForms["Help"];

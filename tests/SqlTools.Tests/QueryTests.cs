@@ -55,6 +55,19 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
+		public void AClickInAnEmptyEditorOrBelowTheTextSelectsWithoutThrowing()
+		{
+			MainForm form = Ui.Start();
+			TextBox query = Ui.Field<TextBox>(form, "tbQuery");
+			query.Text = "";
+			Ui.Call(form, "tbQuery_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+			query.Text = "select 1;\r\nselect 2;\r\nselect 3";
+			Ui.Call(form, "tbQuery_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 5, query.Height - 5, 0));
+			Assert.Equal("select 3", query.SelectedText);
+			Ui.Stop(form);
+		}
+
+		[Fact]
 		public void RollbackLeavesNoRowAndCommitKeepsIt()
 		{
 			MainForm form = Ui.Start();
