@@ -252,7 +252,7 @@ namespace SqlTools
             }
             catch(Exception Ex)
             {
-                tbLog.Text = Ex.Message + Environment.NewLine + tbLog.Text;
+                MainForm.OnWindow(this, delegate { tbLog.Text = Ex.Message + Environment.NewLine + tbLog.Text; });
                 thrExport.Abort();
                 if (boolStartTest) StopTest();
                 else StopExport();
@@ -279,7 +279,7 @@ namespace SqlTools
                 try { cntrFrom.Open(); }
                 catch (Exception e)
                 {
-                	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                 	thrExport.Abort();
                 	if (boolStartTest) StopTest();
                 	else StopExport();
@@ -291,7 +291,7 @@ namespace SqlTools
                 try { cntrTo.Open(); }
                 catch (Exception e)
                 {
-                	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                 	cntrFrom.Close();
                 if (boolStartTest) StopTest();
                 else StopExport();
@@ -319,7 +319,7 @@ namespace SqlTools
                     }
                     catch (Exception e)
                     {
-                    	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                    	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                         cntrFrom.Close();
                         cntrTo.Close();
                         thrExport.Abort();
@@ -370,11 +370,11 @@ namespace SqlTools
                                 // Progress is logged every nudBS rows. With 1000 it logs at 1000,
                                 // 2000 and so on, and 0 turns it off. The default of 1 logs every
                                 // row.
-                                if (nudBS.Value>0 && countRecord % nudBS.Value == 0) tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text;
+                                if (nudBS.Value>0 && countRecord % nudBS.Value == 0) MainForm.OnWindow(this, delegate { tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text; });
                             }
                             catch (Exception e)
                             {
-                            	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                            	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                                 thrExport.Abort();
                                 if (boolStartTest) StopTest();
                                 else StopExport();
@@ -384,7 +384,7 @@ namespace SqlTools
                             // and aborts, so the finally block rolls that row back.
                             if (boolStartTest)
                             {
-                                    tbLog.Text = "rollback..." + Environment.NewLine + tbLog.Text;
+                                    MainForm.OnWindow(this, delegate { tbLog.Text = "rollback..." + Environment.NewLine + tbLog.Text; });
                                     thrExport.Abort();
                                     if (boolStartTest) StopTest();
                                     else StopExport();
@@ -396,7 +396,7 @@ namespace SqlTools
                     {
                     	// The log entry includes the last built statement so the row that failed
                     	// can be seen.
-                    	tbLog.Text = e.Message + Environment.NewLine + strLast +Environment.NewLine + tbLog.Text;
+                    	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + strLast +Environment.NewLine + tbLog.Text; });
                         thrExport.Abort();
                         if (boolStartTest) StopTest();
                         else StopExport();
@@ -404,10 +404,13 @@ namespace SqlTools
                     }
                     // The log is prepended, so these lines are written in reverse of the order
                     // they show: separator, counts, statements, separator.
-                    tbLog.Text = "---------------------------------------------------------------------------------------------------------" + Environment.NewLine + tbLog.Text;
-                    tbLog.Text = listExportCommands[j].from + Environment.NewLine + listExportCommands[j].insert + Environment.NewLine + tbLog.Text;
-                    tbLog.Text = countRecord.ToString() + " records Ok!" + Environment.NewLine + tbLog.Text;
-                    tbLog.Text = "----------------------------------------------------------------------------------------------------------" + Environment.NewLine + tbLog.Text;
+                    MainForm.OnWindow(this, delegate
+                    {
+                        tbLog.Text = "---------------------------------------------------------------------------------------------------------" + Environment.NewLine + tbLog.Text;
+                        tbLog.Text = listExportCommands[j].from + Environment.NewLine + listExportCommands[j].insert + Environment.NewLine + tbLog.Text;
+                        tbLog.Text = countRecord.ToString() + " records Ok!" + Environment.NewLine + tbLog.Text;
+                        tbLog.Text = "----------------------------------------------------------------------------------------------------------" + Environment.NewLine + tbLog.Text;
+                    });
                 }
             }
             finally
@@ -432,10 +435,13 @@ namespace SqlTools
                 else StopExport();
                 // Start and stop times are logged on every exit path, including failures and test
                 // runs.
-                tbLog.Text =
-                    "Start " + dtStart.ToLongTimeString() +
-                    " Stop " + DateTime.Now.ToLongTimeString() + Environment.NewLine +
-                    tbLog.Text;
+                MainForm.OnWindow(this, delegate
+                {
+                    tbLog.Text =
+                        "Start " + dtStart.ToLongTimeString() +
+                        " Stop " + DateTime.Now.ToLongTimeString() + Environment.NewLine +
+                        tbLog.Text;
+                });
             }        
         }
         
@@ -459,7 +465,7 @@ namespace SqlTools
                 try { cntrFrom.Open(); }
                 catch (Exception e)
                 {
-                	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                 	thrExport.Abort();
                 	if (boolStartTest) StopTest();
                 	else StopExport();
@@ -471,7 +477,7 @@ namespace SqlTools
                 try { cntrTo.Open(); }
                 catch (Exception e)
                 {
-                	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                 	cntrTo.Close();
                 	thrExport.Abort();
                 	if (boolStartTest) StopTest();
@@ -493,7 +499,7 @@ namespace SqlTools
                 }
                 catch (Exception e)
                 {
-                	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                     cntrFrom.Close();
                     cntrTo.Close();
                     thrExport.Abort();
@@ -534,11 +540,11 @@ namespace SqlTools
                         countRecord++;
                         // Same progress rule as the scenario run: every nudBS rows, or never when
                         // nudBS is 0.
-                        if (nudBS.Value>0 && countRecord % nudBS.Value == 0) tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text;
+                        if (nudBS.Value>0 && countRecord % nudBS.Value == 0) MainForm.OnWindow(this, delegate { tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text; });
                     }
                     catch (Exception e)
                     {
-                    	tbLog.Text = e.Message + Environment.NewLine + tbLog.Text;
+                    	MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
                         thrExport.Abort();
                         if (boolStartTest) StopTest();
                         else StopExport();
@@ -548,14 +554,14 @@ namespace SqlTools
                     // it back.
                     if (boolStartTest)
                             {
-                                tbLog.Text = " rollback..." + Environment.NewLine + tbLog.Text;
+                                MainForm.OnWindow(this, delegate { tbLog.Text = " rollback..." + Environment.NewLine + tbLog.Text; });
                                 thrExport.Abort();
                                 if (boolStartTest) StopTest();
                                 else StopExport();
                                 break;
                             }
                 }
-                tbLog.Text = countRecord.ToString() + " records Ok!" + Environment.NewLine + tbLog.Text;
+                MainForm.OnWindow(this, delegate { tbLog.Text = countRecord.ToString() + " records Ok!" + Environment.NewLine + tbLog.Text; });
             }
             finally
             {
@@ -571,10 +577,13 @@ namespace SqlTools
                 }
                 if (boolStartTest) StopTest();
                 else StopExport();
-                tbLog.Text =
-                    "Start " + dtStart.ToLongTimeString() +
-                    " Stop " + DateTime.Now.ToLongTimeString() + Environment.NewLine +
-                    tbLog.Text;
+                MainForm.OnWindow(this, delegate
+                {
+                    tbLog.Text =
+                        "Start " + dtStart.ToLongTimeString() +
+                        " Stop " + DateTime.Now.ToLongTimeString() + Environment.NewLine +
+                        tbLog.Text;
+                });
             }
         }
         /// <summary>
@@ -585,7 +594,7 @@ namespace SqlTools
         {
         	thrExport.Abort();
 			thrExport.Join(TimeSpan.FromSeconds(10));
-			tbLog.Text = "Break export " + Environment.NewLine + tbLog.Text;
+			MainForm.OnWindow(this, delegate { tbLog.Text = "Break export " + Environment.NewLine + tbLog.Text; });
 			if (boolStartTest)
 			{
 				StopTest();
@@ -623,27 +632,39 @@ namespace SqlTools
 
         void StartTest()
         {
-            btCancel.Enabled = false;
-            btExport.Enabled = false;
-            btTest.Text = "Stop";
+            MainForm.OnWindow(this, delegate
+            {
+                btCancel.Enabled = false;
+                btExport.Enabled = false;
+                btTest.Text = "Stop";
+            });
         }
         void StopTest()
         {
-            btCancel.Enabled = true;
-            btExport.Enabled = true;
-            btTest.Text = "Test";
+            MainForm.OnWindow(this, delegate
+            {
+                btCancel.Enabled = true;
+                btExport.Enabled = true;
+                btTest.Text = "Test";
+            });
         }
         void StartExport()
         {
-            btCancel.Enabled = false;
-            btTest.Enabled = false;
-            btExport.Text = "Stop";
+            MainForm.OnWindow(this, delegate
+            {
+                btCancel.Enabled = false;
+                btTest.Enabled = false;
+                btExport.Text = "Stop";
+            });
         }
         void StopExport()
         {
-            btCancel.Enabled = true;
-            btTest.Enabled = true;
-            btExport.Text = "Export";
+            MainForm.OnWindow(this, delegate
+            {
+                btCancel.Enabled = true;
+                btTest.Enabled = true;
+                btExport.Text = "Export";
+            });
         }
         
         void KeyBtn(bool boolKey)

@@ -71,12 +71,21 @@ namespace SqlTools
         }
         private void Stop()
         {
-            toolStripButton2.Enabled = false;
+            OnWindow(this, delegate { toolStripButton2.Enabled = false; });
             // Abort raises ThreadAbortException inside Listen, whose finally block restores the UI
             // state.
             test.Abort();
             test.Join(TimeSpan.FromSeconds(10));
-            stbMain.Text = "Break query ...";
+            OnWindow(this, delegate { stbMain.Text = "Break query ..."; });
+        }
+        /// <summary>
+        /// Runs a worker thread's statements that set or read controls on the thread of the
+        /// control's window, as Mono's WinForms does not marshal them itself; a worker that ends
+        /// after the window is gone skips them.
+        /// </summary>
+        internal static void OnWindow(Control control, MethodInvoker statements)
+        {
+            if (control.FindForm().IsHandleCreated) control.Invoke(statements);
         }
         private void SetTab()
         {
@@ -89,25 +98,28 @@ namespace SqlTools
             StreamWriter SW = null;
             try
             {
-                beginTransactionToolStripMenuItem.Enabled = false;
-                beginTransactionToolStripMenuItem1.Enabled = false;
-                beginTransactionToolStripMenuItem2.Enabled = false;
-                toolStripButton10.Enabled = false;
-                toolStripButton11.Enabled = false;
-                toolStripButton12.Enabled = false;
-                
                 string SQL = "";
-                // A selection in the editor runs only the selected text. Otherwise the whole
-                // editor text runs.
-                if (tbQuery.SelectedText == "")
+                OnWindow(this, delegate
                 {
-                    SQL = tbQuery.Text;
-                }
-                else
-                {
-                    SQL = tbQuery.SelectedText;
-                }
-                toolStripButton2.BackColor = Color.Red;
+                    beginTransactionToolStripMenuItem.Enabled = false;
+                    beginTransactionToolStripMenuItem1.Enabled = false;
+                    beginTransactionToolStripMenuItem2.Enabled = false;
+                    toolStripButton10.Enabled = false;
+                    toolStripButton11.Enabled = false;
+                    toolStripButton12.Enabled = false;
+
+                    // A selection in the editor runs only the selected text. Otherwise the whole
+                    // editor text runs.
+                    if (tbQuery.SelectedText == "")
+                    {
+                        SQL = tbQuery.Text;
+                    }
+                    else
+                    {
+                        SQL = tbQuery.SelectedText;
+                    }
+                    toolStripButton2.BackColor = Color.Red;
+                });
                 
                 // если  нет соединения то создать его
                 string PARAMV;
@@ -136,7 +148,7 @@ namespace SqlTools
                         catch (OdbcException E)
                         {
                             MessageBox.Show(E.Message + ", " + "can not run begin script");
-                            button10_Click(null, null);
+                            OnWindow(this, delegate { button10_Click(null, null); });
                             return;
                         }
                     }
@@ -195,7 +207,7 @@ namespace SqlTools
                     catch (OdbcException E)
                     {
                         MessageBox.Show(E.Message + ", can not run begin script");
-                        button10_Click(null, null);
+                        OnWindow(this, delegate { button10_Click(null, null); });
                         return;
                     }
                 }
@@ -246,27 +258,30 @@ namespace SqlTools
                 }
                
                 //выполняем запрос
-                listboxResult.Items.Clear();
                 countSelect = 0;
 
                 int MAX_COUNT_RECORD = 0;
-                try
+                OnWindow(this, delegate
                 {
-                    // Any non-numeric text in the cap box counts as 0, which means no row limit.
-                    MAX_COUNT_RECORD = Convert.ToInt32(tstbMaxCountRecord.Text);
-                }
-                catch
-                {
-                    MAX_COUNT_RECORD = 0;
-                }
+                    listboxResult.Items.Clear();
+                    try
+                    {
+                        // Any non-numeric text in the cap box counts as 0, which means no row limit.
+                        MAX_COUNT_RECORD = Convert.ToInt32(tstbMaxCountRecord.Text);
+                    }
+                    catch
+                    {
+                        MAX_COUNT_RECORD = 0;
+                    }
 
-                // Showing blob fields needs a row cap, so 0, which means unlimited, is replaced by
-                // 5.
-                if (showBlobFieldToolStripMenuItem.Checked && MAX_COUNT_RECORD == 0)
-                {
-                    MAX_COUNT_RECORD = 5;
-                    tstbMaxCountRecord.Text = "5";
-                }
+                    // Showing blob fields needs a row cap, so 0, which means unlimited, is replaced by
+                    // 5.
+                    if (showBlobFieldToolStripMenuItem.Checked && MAX_COUNT_RECORD == 0)
+                    {
+                        MAX_COUNT_RECORD = 5;
+                        tstbMaxCountRecord.Text = "5";
+                    }
+                });
                 
                 // analysisOfTheLine advances SQL_TEMP and loads the next statement into
                 // myCommandSql, so one script runs as several commands on the same connection and
@@ -300,20 +315,26 @@ namespace SqlTools
                         {
                             sqlConnection.Close();
                             startTransaction = false;
-                            beginTransactionToolStripMenuItem.Enabled = true;
-                            beginTransactionToolStripMenuItem1.Enabled = false;
-                            beginTransactionToolStripMenuItem2.Enabled = false;
-                            toolStripButton10.Enabled = true;
-                            toolStripButton11.Enabled = false;
-                            toolStripButton12.Enabled = false;
+                            OnWindow(this, delegate
+                            {
+                                beginTransactionToolStripMenuItem.Enabled = true;
+                                beginTransactionToolStripMenuItem1.Enabled = false;
+                                beginTransactionToolStripMenuItem2.Enabled = false;
+                                toolStripButton10.Enabled = true;
+                                toolStripButton11.Enabled = false;
+                                toolStripButton12.Enabled = false;
+                            });
                         }
                         // This return still passes through the outer finally, which closes the
                         // writer and resets the UI.
                         return;
                     }
 
-                    toolStripButton2.BackColor = Color.Yellow;
-                    tbHeader.Visible = false;
+                    OnWindow(this, delegate
+                    {
+                        toolStripButton2.BackColor = Color.Yellow;
+                        tbHeader.Visible = false;
+                    });
                     try
                     {
                         do
@@ -406,8 +427,11 @@ namespace SqlTools
                                     // file.
                                     if (fixLength == "1" && printHeaders == "1")
                                     {
-                                        listboxResult.Items.Add(value);
-                                        listboxResult.Items.Add("".PadRight(needLen, '-'));
+                                        OnWindow(this, delegate
+                                        {
+                                            listboxResult.Items.Add(value);
+                                            listboxResult.Items.Add("".PadRight(needLen, '-'));
+                                        });
                                     }
 
                                     SW.WriteLine(value);
@@ -470,16 +494,18 @@ namespace SqlTools
 
                                 }
                                 count++;
-                                this.stbMain.Text = "Records :" + count.ToString();                         
-                                                      
+                                OnWindow(this, delegate
+                                {
+                                    this.stbMain.Text = "Records :" + count.ToString();
                                     SW.WriteLine(value);
                                     listboxResult.Items.Add(value);
+                                });
                             
                                 // The trial version stops reading after 20 rows of each result
                                 // set, regardless of the user's cap.
                                 if (Constant.Version == Constant.enVersion.Trial && count >= 20)
                                 {
-                                    listboxResult.Items.Add(" Trial Version, viewing only " + 20 + " records");
+                                    OnWindow(this, delegate { listboxResult.Items.Add(" Trial Version, viewing only " + 20 + " records"); });
                                     break;
                                 }
 
@@ -488,18 +514,21 @@ namespace SqlTools
                                 if (MAX_COUNT_RECORD != 0 && count >= MAX_COUNT_RECORD)
                                     break;
                             }
-                            //Если была транзакция то вывиодить информацию об изменении, влиянии на данных и т.д.
-                            if (sqlReader.RecordsAffected >= 0)
+                            OnWindow(this, delegate
                             {
-                                SW.WriteLine(" " + sqlReader.RecordsAffected.ToString() + " " + "records was change,inserted,deleted");
-                                listboxResult.Items.Add(sqlReader.RecordsAffected.ToString() + " " + "records was change,inserted,deleted");
-                            }
-                            else
-                            {
-                                SW.WriteLine(" " + count.ToString() + " " + "records was selected");
-                                listboxResult.Items.Add(count.ToString() + " " + "records was selected");
-                            }
-                            listboxResult.Items.Add(" ");
+                                //Если была транзакция то вывиодить информацию об изменении, влиянии на данных и т.д.
+                                if (sqlReader.RecordsAffected >= 0)
+                                {
+                                    SW.WriteLine(" " + sqlReader.RecordsAffected.ToString() + " " + "records was change,inserted,deleted");
+                                    listboxResult.Items.Add(sqlReader.RecordsAffected.ToString() + " " + "records was change,inserted,deleted");
+                                }
+                                else
+                                {
+                                    SW.WriteLine(" " + count.ToString() + " " + "records was selected");
+                                    listboxResult.Items.Add(count.ToString() + " " + "records was selected");
+                                }
+                                listboxResult.Items.Add(" ");
+                            });
                         } while (sqlReader.NextResult());
                     }
                     catch (OdbcException E)
@@ -534,43 +563,46 @@ namespace SqlTools
                     SW.Close();
                 }
                 catch { }
-                // Without a transaction the connection is closed after every run. With an open
-                // transaction it stays open and only commit or rollback are enabled.
-                if (!startTransaction)
+                OnWindow(this, delegate
                 {
-                    beginTransactionToolStripMenuItem.Enabled = true;
-                    beginTransactionToolStripMenuItem1.Enabled = false;
-                    beginTransactionToolStripMenuItem2.Enabled = false;
-                    toolStripButton10.Enabled = true;
-                    toolStripButton11.Enabled = false;
-                    toolStripButton12.Enabled = false;
-                    sqlConnection.Close();
-                }
-                else if (test == null)
-                {
-                    try
+                    // Without a transaction the connection is closed after every run. With an open
+                    // transaction it stays open and only commit or rollback are enabled.
+                    if (!startTransaction)
                     {
-                        button10_Click(null, null);
+                        beginTransactionToolStripMenuItem.Enabled = true;
+                        beginTransactionToolStripMenuItem1.Enabled = false;
+                        beginTransactionToolStripMenuItem2.Enabled = false;
+                        toolStripButton10.Enabled = true;
+                        toolStripButton11.Enabled = false;
+                        toolStripButton12.Enabled = false;
+                        sqlConnection.Close();
                     }
-                    catch
+                    else if (test == null)
                     {
+                        try
+                        {
+                            button10_Click(null, null);
+                        }
+                        catch
+                        {
+                        }
                     }
-                }
-                else
-                {
-                    beginTransactionToolStripMenuItem.Enabled = false;
-                    beginTransactionToolStripMenuItem1.Enabled = true;
-                    beginTransactionToolStripMenuItem2.Enabled = true;
-                    toolStripButton10.Enabled = false;
-                    toolStripButton11.Enabled = true;
-                    toolStripButton12.Enabled = true;
-                }
+                    else
+                    {
+                        beginTransactionToolStripMenuItem.Enabled = false;
+                        beginTransactionToolStripMenuItem1.Enabled = true;
+                        beginTransactionToolStripMenuItem2.Enabled = true;
+                        toolStripButton10.Enabled = false;
+                        toolStripButton11.Enabled = true;
+                        toolStripButton12.Enabled = true;
+                    }
 
-                // The run button is enabled again and turned green to signal that the query has
-                // finished.
-                if (!toolStripButton2.Enabled)
-                    toolStripButton2.Enabled = true;
-                toolStripButton2.BackColor = Color.Green;
+                    // The run button is enabled again and turned green to signal that the query has
+                    // finished.
+                    if (!toolStripButton2.Enabled)
+                        toolStripButton2.Enabled = true;
+                    toolStripButton2.BackColor = Color.Green;
+                });
             }
         } // void Listen() END
 

@@ -437,13 +437,16 @@ namespace SqlTools
         {
 			while(true)
 			{
-				for (int i = 0; i < listView1.Items.Count; i++)
+				OnWindow(this, delegate
 				{
-					if (listView1.Items[i].SubItems[1].Text == DateTime.Now.TimeOfDay.ToString().Substring(0,5) && listView1.Items[i].Checked == true)
+					for (int i = 0; i < listView1.Items.Count; i++)
 					{
-						scheduler[i].run(DateTime.Now.TimeOfDay.ToString().Substring(0,5), ref listView1, i);
+						if (listView1.Items[i].SubItems[1].Text == DateTime.Now.TimeOfDay.ToString().Substring(0,5) && listView1.Items[i].Checked == true)
+						{
+							scheduler[i].run(DateTime.Now.TimeOfDay.ToString().Substring(0,5), ref listView1, i);
+						}
 					}
-				}
+				});
 				Thread.Sleep(10000);
 			}
         }

@@ -110,7 +110,7 @@ namespace SqlTools
                             if (loginForm.exit)
                             {
                                 loginForm.Dispose();
-                                arg_e.Node.Collapse();
+                                OnWindow(this, delegate { arg_e.Node.Collapse(); });
                                 SetFlagActivation(DsnName, false);
                                 return;
                             }
@@ -137,7 +137,7 @@ namespace SqlTools
                         //
                         // Подкраска узла дерева
                         //
-                        arg_e.Node.ForeColor = Color.Goldenrod;
+                        OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Goldenrod; });
 
 
                         // This connection stays open for all the schema queries below and is
@@ -173,7 +173,7 @@ namespace SqlTools
                             //  Вывод активного имени
                             //
 
-                            this.Text = "Connect to " + this.dsn;
+                            OnWindow(this, delegate { this.Text = "Connect to " + this.dsn; });
                         }
                         catch (System.Threading.ThreadAbortException)
                         {
@@ -182,18 +182,18 @@ namespace SqlTools
                         {
                             // On failure the stored login is cleared, the node turns red and the
                             // flag is reset, so the next expand asks again.
-                            arg_e.Node.Collapse();
+                            OnWindow(this, delegate { arg_e.Node.Collapse(); });
 
                             // Очистка данных
                             arrDsn[indDsn, 1] = null;
                             arrDsn[indDsn, 2] = null;
 
                             MessageBox.Show(e.Message);
-                            this.toolStripButton8.Enabled = true;
+                            OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                             SetFlagActivation(DsnName, false);
 
-                            arg_e.Node.ForeColor = Color.Red;
+                            OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Red; });
 
                             return;
                         }
@@ -416,11 +416,11 @@ namespace SqlTools
                         catch (Exception e3)
                         {
                             MessageBox.Show(e3.Message);
-                            this.toolStripButton8.Enabled = true;
+                            OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                             SetFlagActivation(DsnName, false);
 
-                            arg_e.Node.ForeColor = Color.Red;
+                            OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Red; });
 
                             return;
                         }
@@ -431,7 +431,7 @@ namespace SqlTools
 
                         DisplayData(tb, tbView, tbUser, triggers, arg_e.Node);
 
-                        arg_e.Node.ForeColor = Color.SeaGreen;
+                        OnWindow(this, delegate { arg_e.Node.ForeColor = Color.SeaGreen; });
 
                         if (tb != null)
                             tb.Dispose();
@@ -495,9 +495,9 @@ namespace SqlTools
                                 {
                                     // Only an OdbcException is handled here. The node collapses,
                                     // and the expand can be retried after a new login.
-                                    arg_e.Node.Collapse();
+                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
                                     MessageBox.Show(excOdbc.Message);
-                                    this.toolStripButton8.Enabled = true;
+                                    OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
                                 }
@@ -654,9 +654,9 @@ namespace SqlTools
                                 }
                                 catch (OdbcException procExc)
                                 {
-                                    arg_e.Node.Collapse();
+                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
                                     MessageBox.Show(procExc.Message);
-                                    this.toolStripButton8.Enabled = true;
+                                    OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
                                 }
@@ -765,9 +765,9 @@ namespace SqlTools
                                 }
                                 catch (OdbcException exc)
                                 {
-                                    arg_e.Node.Collapse();
+                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
                                     MessageBox.Show(exc.Message);
-                                    this.toolStripButton8.Enabled = true;
+                                    OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
                                 }
@@ -900,9 +900,9 @@ namespace SqlTools
                                 }
                                 catch (OdbcException exc)
                                 {
-                                    arg_e.Node.Collapse();
+                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
                                     MessageBox.Show(exc.Message);
-                                    this.toolStripButton8.Enabled = true;
+                                    OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
                                 }

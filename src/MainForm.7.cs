@@ -294,75 +294,93 @@ namespace SqlTools
 		}
 
 		/// <summary>
-		/// Runs on the tCompare thread and writes to form controls directly. Every early exit
-		/// re-enables both source combo boxes and sets the button back to green, which marks the
-		/// compare as idle.
+		/// Runs on the tCompare thread and writes to form controls through OnWindow. Every early
+		/// exit re-enables both source combo boxes and sets the button back to green, which marks
+		/// the compare as idle.
 		/// </summary>
 		private void startCompare()
 		{
-			// Статус тормозов : работает
-			tsbtCompare.BackColor=Color.Red;
-			textBoxCR.Text="";
-			// нельзя менять ничего
-			tscbThat.Enabled=false;
-			tscbWithThan.Enabled=false;
+			OnWindow(this, delegate
+			{
+				// Статус тормозов : работает
+				tsbtCompare.BackColor=Color.Red;
+				textBoxCR.Text="";
+				// нельзя менять ничего
+				tscbThat.Enabled=false;
+				tscbWithThan.Enabled=false;
+			});
 
 			// если не выбрано, не сравниваем
 			if (tscbThat.SelectedIndex==-1 | tscbWithThan.SelectedIndex==-1) 
 			{
-				tscbThat.Enabled=true;
-				tscbWithThan.Enabled=true;
+				OnWindow(this, delegate
+				{
+					tscbThat.Enabled=true;
+					tscbWithThan.Enabled=true;
+				});
 				MessageBox.Show("Chose a source");
-				tsbtCompare.BackColor=Color.Green;
+				OnWindow(this, delegate { tsbtCompare.BackColor=Color.Green; });
 				return;
 			}
 		
 			DataTable dsnThat;
 			DataTable dsnWithThan;
-			stbMain.Text="read "+tscbThat.SelectedItem.ToString();
+			OnWindow(this, delegate { stbMain.Text="read "+tscbThat.SelectedItem.ToString(); });
 		
 			dsnThat=CompareDsn(tscbThat.SelectedItem.ToString());
 			// ошибка в чтении
 			if (dsnThat==null) 
 			{
 				MessageBox.Show("Error connect to "+tscbThat.SelectedItem.ToString());
-				tscbThat.Enabled=true;
-				tscbWithThan.Enabled=true;
-				stbMain.Text="Error";
-				tsbtCompare.BackColor=Color.Green;
+				OnWindow(this, delegate
+				{
+					tscbThat.Enabled=true;
+					tscbWithThan.Enabled=true;
+					stbMain.Text="Error";
+					tsbtCompare.BackColor=Color.Green;
+				});
 				return;
 			}
 			// Не найдено таблиц - ошибка
 			if (dsnThat.Rows.Count==0) 
 			{
 				MessageBox.Show("DSN "+tscbThat.SelectedItem.ToString()+" tables not found");
-				tscbThat.Enabled=true;
-				tscbWithThan.Enabled=true;
-				stbMain.Text="Ok";
-				tsbtCompare.BackColor=Color.Green;
+				OnWindow(this, delegate
+				{
+					tscbThat.Enabled=true;
+					tscbWithThan.Enabled=true;
+					stbMain.Text="Ok";
+					tsbtCompare.BackColor=Color.Green;
+				});
 				return;
 			}
 
-			stbMain.Text="read "+tscbWithThan.SelectedItem.ToString();
+			OnWindow(this, delegate { stbMain.Text="read "+tscbWithThan.SelectedItem.ToString(); });
 			dsnWithThan=CompareDsn(tscbWithThan.SelectedItem.ToString());
 			// ошибка чтения
 			if (dsnWithThan==null) 
 			{
 				MessageBox.Show("Error connect to "+tscbWithThan.SelectedItem.ToString());
-				tscbThat.Enabled=true;
-				tscbWithThan.Enabled=true;
-				stbMain.Text="Error";
-				tsbtCompare.BackColor=Color.Green;
+				OnWindow(this, delegate
+				{
+					tscbThat.Enabled=true;
+					tscbWithThan.Enabled=true;
+					stbMain.Text="Error";
+					tsbtCompare.BackColor=Color.Green;
+				});
 				return;
 			}
 			// Не найдено таблиц - ошибка
 			if (dsnWithThan.Rows.Count==0) 
 			{
 				MessageBox.Show("DSN "+tscbWithThan.SelectedItem.ToString()+" tables not found");
-				tscbThat.Enabled=true;
-				tscbWithThan.Enabled=true;
-				stbMain.Text="Ok";
-				tsbtCompare.BackColor=Color.Green;
+				OnWindow(this, delegate
+				{
+					tscbThat.Enabled=true;
+					tscbWithThan.Enabled=true;
+					stbMain.Text="Ok";
+					tsbtCompare.BackColor=Color.Green;
+				});
 				return;
 			}
 			
@@ -374,12 +392,15 @@ namespace SqlTools
 			bool			tSkip=false;
 			string			tmpSkipName="";
 	
-			textBoxCR.Text="Compare DSN "+Environment.NewLine+"DSN source      "+
-				tscbThat.SelectedItem.ToString()+Environment.NewLine+"DSN distination "+
-				tscbWithThan.SelectedItem.ToString()+Environment.NewLine;
-			// The result box is disabled while text is appended and re-enabled only on normal
-			// completion; an abort from the toolbar leaves it disabled.
-			textBoxCR.Enabled=false;
+			OnWindow(this, delegate
+			{
+				textBoxCR.Text="Compare DSN "+Environment.NewLine+"DSN source      "+
+					tscbThat.SelectedItem.ToString()+Environment.NewLine+"DSN distination "+
+					tscbWithThan.SelectedItem.ToString()+Environment.NewLine;
+				// The result box is disabled while text is appended and re-enabled only on normal
+				// completion; an abort from the toolbar leaves it disabled.
+				textBoxCR.Enabled=false;
+			});
 			foreach(DataRow dr in dsnThat.Rows) 
 			{
 				// Пропуск таблиц и интерфейсов
@@ -389,7 +410,7 @@ namespace SqlTools
 				if (tmpFirstName!=dr["TABLE_NAME"].ToString().Trim()) 
 				{
 					strSelect="TABLE_NAME='"+dr["TABLE_NAME"].ToString().Trim().Replace("'","''")+"'";
-					stbMain.Text="Compare structure "+tscbThat.Text.Trim()+" "+dr["TABLE_NAME"].ToString().Trim();
+					OnWindow(this, delegate { stbMain.Text="Compare structure "+tscbThat.Text.Trim()+" "+dr["TABLE_NAME"].ToString().Trim(); });
 					// The lookup is a DataTable.Select filter, so single quotes in the name are
 					// doubled to keep the filter expression valid; a name like O'Brien becomes
 					// 'O''Brien'.
@@ -397,7 +418,7 @@ namespace SqlTools
 					if (foundRows.Length==0) 
 					{
 						if (compareTables==true)
-							textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" not found ";
+							OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" not found "; });
 						tSkip=true;
 						tmpSkipName=dr["TABLE_NAME"].ToString();
 						continue;
@@ -409,7 +430,7 @@ namespace SqlTools
 				if (foundRows.Length==0) 
 				{
 					if (compareFields==true)
-						textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" not found ";
+						OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" not found "; });
 				}
 				else 
 				{
@@ -417,28 +438,31 @@ namespace SqlTools
 					// in CompareDsn, not a value read from the schema, so an inserted or dropped
 					// column shifts every later column and each one is reported.
 					if (compareOrder && dr["NUMBER"].ToString()!=foundRows[0]["NUMBER"].ToString())
-						textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" source fields number "+dr["NUMBER"].ToString()+" distination fields number "+foundRows[0]["NUMBER"].ToString();
+						OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" source fields number "+dr["NUMBER"].ToString()+" distination fields number "+foundRows[0]["NUMBER"].ToString(); });
 					// Если типы не совпадают выводим инфо
 					if (dr["TYPE_NAME"].ToString().ToUpper()!=foundRows[0]["TYPE_NAME"].ToString().ToUpper())
 					{
 						if (compareType) 
-							textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" source type "+dr["TYPE_NAME"].ToString()+" distination type "+foundRows[0]["TYPE_NAME"].ToString();
+							OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" source type "+dr["TYPE_NAME"].ToString()+" distination type "+foundRows[0]["TYPE_NAME"].ToString(); });
 					} 
 					else 
 					{ 
 						// если типы совпали, то проверяем длину по выбранному флагу
 						if (dr["LENGTH"].ToString()!=foundRows[0]["LENGTH"].ToString() && compareLength)
-							textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" source length "+dr["LENGTH"].ToString()+" distination length "+foundRows[0]["LENGTH"].ToString();
+							OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"Table "+dr["TABLE_NAME"]+" - column "+dr["COLUMN_NAME"]+" source length "+dr["LENGTH"].ToString()+" distination length "+foundRows[0]["LENGTH"].ToString(); });
 					}
 				}
 			}
-			stbMain.Text="Ok";
-			textBoxCR.Enabled=true;
-			textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"-------------------------------------------------------"+Environment.NewLine+"Ok";
+			OnWindow(this, delegate
+			{
+				stbMain.Text="Ok";
+				textBoxCR.Enabled=true;
+				OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"-------------------------------------------------------"+Environment.NewLine+"Ok"; });
 
-			tscbThat.Enabled=true;
-			tscbWithThan.Enabled=true;
-			tsbtCompare.BackColor=Color.Green;
+				tscbThat.Enabled=true;
+				tscbWithThan.Enabled=true;
+				tsbtCompare.BackColor=Color.Green;
+			});
 		}
 
 		/// <summary>
@@ -607,7 +631,7 @@ namespace SqlTools
 						}
 					}
 				}
-				stbMain.Text="read structure "+par.Trim()+" "+restrictions[2].ToString();
+				OnWindow(this, delegate { stbMain.Text="read structure "+par.Trim()+" "+restrictions[2].ToString(); });
 				try 
 				{
 					dTable = cnTmp.GetSchema("Columns",restrictions);

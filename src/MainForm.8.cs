@@ -96,7 +96,7 @@ namespace SqlTools
 		{
 			// With no DSN chosen, button4_Click is given a chance to set one; if it is still empty
 			// the test is skipped.
-			if(dsn == null || dsn.Trim() == "")  button4_Click(null, null);
+			if(dsn == null || dsn.Trim() == "")  OnWindow(this, delegate { button4_Click(null, null); });
 
 			if(dsn == null || dsn.Trim() == "") return;
 			
@@ -114,7 +114,7 @@ namespace SqlTools
 			{
 				// Pink marks an attempt in progress, red a failed attempt; each lasts half a
 				// second.
-				tsbTestConnect.BackColor = Color.HotPink;
+				OnWindow(this, delegate { tsbTestConnect.BackColor = Color.HotPink; });
 				Thread.Sleep(500);
 				// The password and user ID go straight into the connection string, so a ';' in
 				// either would split it.
@@ -126,19 +126,19 @@ namespace SqlTools
 				catch
 				{
 					FlagConnect = true;
-					tsbTestConnect.BackColor = Color.Red;
+					OnWindow(this, delegate { tsbTestConnect.BackColor = Color.Red; });
 					Thread.Sleep(500);
 				}
 				if(!FlagConnect)
 				{
-					tsbTestConnect.BackColor = tbTestConnectBackColor;
+					OnWindow(this, delegate { tsbTestConnect.BackColor = tbTestConnectBackColor; });
 					MessageBox.Show("Connect to "+ tbDsn +" (server version "+ conn.ServerVersion.Trim() +") Ok");
 				}
 			}
 			// Only the last connection is closed here; a connection whose Open failed was never
 			// opened.
 			if(conn != null && conn.State == ConnectionState.Open) conn.Close();
-			tsbTestConnect.BackColor = tbTestConnectBackColor;
+			OnWindow(this, delegate { tsbTestConnect.BackColor = tbTestConnectBackColor; });
 		}
 		
 		private void stopTestConnect()
@@ -156,7 +156,7 @@ namespace SqlTools
 					// pink or red; green then marks the stop.
 					testConnect.Abort();
 					testConnect.Join(TimeSpan.FromSeconds(2));
-					tsbTestConnect.BackColor = Color.Green;
+					OnWindow(this, delegate { tsbTestConnect.BackColor = Color.Green; });
 				}
 			}
 			catch{}
@@ -524,11 +524,14 @@ namespace SqlTools
 						}
 						if(!flagIF)
 						{
-							if(this.Text == "Add system dsn (Tuning-Edit system DSN)")  this.Text = "Connect to ";
+							OnWindow(this, delegate { if(this.Text == "Add system dsn (Tuning-Edit system DSN)")  this.Text = "Connect to "; });
 							dlgAddNode dlg = new dlgAddNode(addNode);
 							tablesView.Invoke(dlg, new object[]{dsnViewNode, i});
-							setArrDsnPwd();
-							menuEnable(true);
+							OnWindow(this, delegate
+							{
+								setArrDsnPwd();
+								menuEnable(true);
+							});
 						}
 					}
 					// The loop bound is reread every pass, so removing node i moves the next node
@@ -544,18 +547,24 @@ namespace SqlTools
 						{
 							dlgDelNode dlg = new dlgDelNode(delNode);
 							tablesView.Invoke(dlg, new object[]{i});
-							setArrDsnPwd();
-							if(tablesView.Nodes.Count == 0) { this.Text = "Add system dsn (Tuning-Edit system DSN)"; menuEnable(false); }
-							else menuEnable(true);
+							OnWindow(this, delegate
+							{
+								setArrDsnPwd();
+								if(tablesView.Nodes.Count == 0) { this.Text = "Add system dsn (Tuning-Edit system DSN)"; menuEnable(false); }
+								else menuEnable(true);
+							});
 						}
 					}
 				}
 				else
 				{
-					tablesView.Nodes.Clear();
-					InitializeMy();
-					this.Text = "Add system dsn (Tuning-Edit system DSN)";
-					menuEnable(false);
+					OnWindow(this, delegate
+					{
+						tablesView.Nodes.Clear();
+						InitializeMy();
+						this.Text = "Add system dsn (Tuning-Edit system DSN)";
+						menuEnable(false);
+					});
 				}
 			}
 		}

@@ -143,8 +143,12 @@ namespace SqlTools
 			bool reconnect = true;
 			bool flagOpenConnect = true;
 
-			int curOfIndex = listViewP.Items[index].ImageIndex;
-			listViewP.Items[index].ImageIndex = (int)typeIcon.run;
+			int curOfIndex = 0;
+			MainForm.OnWindow(listViewP, delegate
+			{
+				curOfIndex = listViewP.Items[index].ImageIndex;
+				listViewP.Items[index].ImageIndex = (int)typeIcon.run;
+			});
 
 			OdbcConnection	myConnectionSql = null;
 			OdbcCommand		myCommandSql = null;
@@ -158,7 +162,7 @@ namespace SqlTools
 			catch
 			{
 				MessageBox.Show("Error write file result"+  this.outscript.Trim(), "Scheduler");
-				listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+				MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 				return;
 			}
 
@@ -175,7 +179,7 @@ namespace SqlTools
 				catch{}
 				fileWriter.WriteLine(ex.Message);
 				fileWriter.Close();
-				listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+				MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 				return;
 			}
 
@@ -184,7 +188,7 @@ namespace SqlTools
 			if(SqlFileScript == null)
 			{//Если не получается открыть
 				fileWriter.WriteLine(this.filescript.Trim() + " not found ");
-				listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+				MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 					fileWriter.Close();
 					SqlFileScript.Close();
 				return;
@@ -200,7 +204,7 @@ namespace SqlTools
 				
 				string tempCommandString2 = tempCommandString;
 				#region Connect to DB
-				listViewP.Items[index].ImageIndex = (int)typeIcon.run;
+				MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.run; });
 				
 
 				if(myConnectionSql == null)
@@ -221,7 +225,7 @@ namespace SqlTools
 							fileWriter.Close();    
 							SqlFileScript.Close();
 							
-							listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+							MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 
 							return;
 
@@ -241,7 +245,7 @@ namespace SqlTools
 								fileWriter.WriteLine(ex1.Message);
 								fileWriter.Close();
 								SqlFileScript.Close();
-								listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+								MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 								return;
 							}
 						}
@@ -264,7 +268,7 @@ namespace SqlTools
 								fileWriter.WriteLine(ex1.Message);
 								fileWriter.Close();
 								SqlFileScript.Close();
-								listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+								MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 								return;
 							}
 						}
@@ -285,7 +289,7 @@ namespace SqlTools
 								fileWriter.WriteLine(ex1.Message);
 								fileWriter.Close();
 								SqlFileScript.Close();
-								listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+								MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 								return;
 							}
 						}
@@ -305,7 +309,7 @@ namespace SqlTools
 							
 						fileWriter.WriteLine(ex1.Message);
 						fileWriter.Close();
-						listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+						MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 						return;
 					}
 				}
@@ -344,7 +348,7 @@ namespace SqlTools
 						fileWriter.WriteLine(ex.Message);
 						fileWriter.Close();
 						
-						listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+						MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 						try
 						{
 							myTransaction.Rollback();
@@ -515,17 +519,17 @@ namespace SqlTools
 					// close it first.
 					if(myConnectionSql.State == System.Data.ConnectionState.Open & myConnectionSql.State == System.Data.ConnectionState.Open)
 					{
-						listViewP.Items[index].ImageIndex = curOfIndex;
+						MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = curOfIndex; });
 						myTransaction.Commit();
 					}
 					else
 					{
-						listViewP.Items[index].ImageIndex = (int)typeIcon.error;
+						MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 					}
 				}
 				else
 				{
-					listViewP.Items[index].ImageIndex = curOfIndex;
+					MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = curOfIndex; });
 				}
 
 				try 

@@ -9,6 +9,7 @@ if ! dpkg -s $packages >/dev/null 2>&1; then
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages >/dev/null
 fi
 service mariadb start >/dev/null
+mariadb < tests/fixture.sql
 for db in sqltools_test sqltools_test2; do
 	grep -q "^\[$db\]" /etc/odbc.ini 2>/dev/null || printf '[%s]\nDriver=MariaDB Unicode\nServer=localhost\nDatabase=%s\n\n' $db $db >> /etc/odbc.ini
 done
@@ -20,16 +21,5 @@ mkdir -p /tmp/sqltools-mail/{cur,new,tmp}
 pgrep -f "aiosmtpd -n -l 127.0.0.1:25" >/dev/null || (/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox /tmp/sqltools-mail &)
 mcs -out:stubs/odbcad32.exe stubs/odbcad32.cs
 mono stubs/odbcad32.exe
-export PATH="$PWD/stubs:$PATH" MONO_IOMAP=all MONO_DEBUG=no-gdb-backtrace
-# Worker threads write to controls, as the program does; Mono's WinForms now and then crashes or
-# hangs under that. The tests then run once more, and only a crash or a hang gets that retry.
-set +e
-for try in 1 2; do
-	mariadb < tests/fixture.sql
-	timeout -k 10 420 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/SqlTools.Tests 2>&1 | tee /tmp/sqltools-tests.log
-	status=${PIPESTATUS[0]}
-	[ $status -eq 124 ] || grep -q "Test host process crashed" /tmp/sqltools-tests.log || exit $status
-	pkill -f testhost.net48
-	echo "The test host crashed or hung; running the tests once more."
-done
-exit $status
+export PATH="$PWD/stubs:$PATH" MONO_IOMAP=all
+xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/SqlTools.Tests
