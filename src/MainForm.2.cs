@@ -81,11 +81,19 @@ namespace SqlTools
         /// <summary>
         /// Runs a worker thread's statements that set or read controls on the thread of the
         /// control's window, as Mono's WinForms does not marshal them itself; a worker that ends
-        /// after the window is gone skips them.
+        /// after the window is gone skips them. An exception of the statements reaches the worker
+        /// as itself, not wrapped by Mono's Invoke.
         /// </summary>
         internal static void OnWindow(Control control, MethodInvoker statements)
         {
-            if (control.FindForm().IsHandleCreated) control.Invoke(statements);
+            try
+            {
+                if (control.FindForm().IsHandleCreated) control.Invoke(statements);
+            }
+            catch (System.Reflection.TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
         }
         private void SetTab()
         {
