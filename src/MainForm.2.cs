@@ -19,8 +19,9 @@ namespace SqlTools
         {
             try
             {
-                // Worker threads update controls directly, so cross-thread checks are switched off
-                // for the whole application.
+                // Worker threads still read some controls and show message boxes directly (they set
+                // controls through OnWindow), so cross-thread checks are switched off for the whole
+                // application.
                 Control.CheckForIllegalCrossThreadCalls = false;
                 Application.Run(new MainForm());
             }
