@@ -905,10 +905,7 @@ namespace SqlTools
 
 			sForFilebuf=(string)e.Data.GetData(typeof(string));
 			Point pos = tbQuery.PointToClient(new Point(e.X, e.Y)); 
-			// The return value is unused; the insert position comes from GetCharIndexFromPosition
-			// on the next line.
-			tbQuery.GetCharFromPosition(pos); 
-			int chrpos = tbQuery.GetCharIndexFromPosition(pos); 
+			int chrpos = Math.Max(0, tbQuery.GetCharIndexFromPosition(pos)); 
 			// The dragged node text is inserted at the character under the drop point, not at the
 			// current caret.
 			tbQuery.Text = tbQuery.Text.Insert(chrpos, sForFilebuf);

@@ -50,6 +50,7 @@ namespace SqlTools
 			pd.BeginPrint +=  new PrintEventHandler(this.pd_Print);
 			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
 			objPDialog.Document = pd;
+			pd.PrintController = new StandardPrintController();
 			objPDialog.ShowDialog();
 			
 			}

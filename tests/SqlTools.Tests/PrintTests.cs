@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -25,7 +26,7 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
-		public void WarehousePrintsAfterItsPreview()
+		public void WarehousePrintsAfterItsPreviewAndASecondPreviewHasItsPage()
 		{
 			MainForm form = Ui.Start();
 			Ui.Run(form, "select name from t1 where id = 7");
@@ -33,6 +34,10 @@ namespace SqlTools.Tests
 			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = "Warehouse";
 			Ui.OnDialog<PrintPreviewDialog>(f => f.Close(), 1000);	// once the preview has drawn
 			Ui.Call(form, "printPreviewToolStripMenuItem_Click");
+			int pages = -1;
+			Ui.OnDialog<PrintPreviewDialog>(f => { pages = Ui.Field<PreviewPageInfo[]>(f.PrintPreviewControl, "page_infos").Length; f.Close(); }, 1000);
+			Ui.Call(form, "printPreviewToolStripMenuItem_Click");
+			Assert.Equal(1, pages);
 
 			string text = Print(form, "Warehouse").text;
 			Assert.StartsWith("//", text);

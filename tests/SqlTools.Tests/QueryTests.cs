@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -64,6 +65,18 @@ namespace SqlTools.Tests
 			query.Text = "select 1;\r\nselect 2;\r\nselect 3";
 			Ui.Call(form, "tbQuery_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 5, query.Height - 5, 0));
 			Assert.Equal("select 3", query.SelectedText);
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void ATableDroppedIntoTheEmptyEditorIsInserted()
+		{
+			MainForm form = Ui.Start();
+			TextBox query = Ui.Field<TextBox>(form, "tbQuery");
+			query.Text = "";
+			Point drop = query.PointToScreen(new Point(5, 5));
+			Ui.Call(form, "tbQuery_DragDrop", null, new DragEventArgs(new DataObject("t1"), 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move));
+			Assert.Equal("t1", query.Text);
 			Ui.Stop(form);
 		}
 
