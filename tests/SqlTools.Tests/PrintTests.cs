@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -17,7 +18,7 @@ namespace SqlTools.Tests
 			Assert.Equal(25, Ui.Run(form, "select id from t1").Count);	// header, rule, 20 rows (Trial), 3 closing lines
 			Ui.Set(form, "FCRPrintSize", "36");	// a 36-point font fits 17 lines on an A4 page
 
-			var (pages, text) = Print(form, "Result");
+			var (pages, text, _) = Print(form, "Result");
 			Assert.Equal(2, pages);
 			string[] ids = Ui.Lines(form).Select(l => l.Trim()).Where(IsNumber).ToArray();
 			Assert.Equal(20, ids.Length);
@@ -45,6 +46,25 @@ namespace SqlTools.Tests
 			Ui.Stop(form);
 		}
 
+		[Fact]
+		public void LandscapeChosenInPageSetupPrintsAPageWiderThanItIsHigh()
+		{
+			MainForm form = Ui.Start();
+			Ui.Field<TextBox>(form, "tbQuery").Text = "select 1";
+			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = "Query";
+			Ui.OnCommonDialog<PageSetupDialog>(d =>
+			{
+				Ui.Field<RadioButton>(d, "radio_landscape").Checked = true;
+				Ui.Field<Button>(d, "button_ok").PerformClick();
+			});
+			Ui.Call(form, "pageSetupToolStripMenuItem_Click");
+
+			string size = Print(form, "Query").info.Split('\n').First(l => l.StartsWith("Page size:"));
+			Match points = Regex.Match(size, @"([\d.]+) x ([\d.]+)");
+			Assert.True(double.Parse(points.Groups[1].Value) > double.Parse(points.Groups[2].Value), size);
+			Ui.Stop(form);
+		}
+
 		static bool IsNumber(string line)
 		{
 			return line.Length > 0 && line.All(char.IsDigit);
@@ -52,9 +72,9 @@ namespace SqlTools.Tests
 
 		/// <summary>
 		/// Prints the view through the Print menu item, waits for the PDF printer's file to
-		/// appear and stop growing, and returns its page count and text, deleting it.
+		/// appear and stop growing, and returns its page count, text and pdfinfo's report, deleting it.
 		/// </summary>
-		static (int pages, string text) Print(MainForm form, string view)
+		static (int pages, string text, string info) Print(MainForm form, string view)
 		{
 			string[] before = Directory.GetFiles("/root/PDF");
 			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = view;
@@ -74,7 +94,7 @@ namespace SqlTools.Tests
 			try
 			{
 				string info = Run("pdfinfo", pdf);
-				return (int.Parse(info.Split('\n').First(l => l.StartsWith("Pages:")).Substring(6)), Run("pdftotext", "-layout " + pdf + " -"));
+				return (int.Parse(info.Split('\n').First(l => l.StartsWith("Pages:")).Substring(6)), Run("pdftotext", "-layout " + pdf + " -"), info);
 			}
 			finally
 			{

@@ -37,6 +37,65 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
+		public void ConnectToDsnTitlesTheWindowAndTheNextQueryRunsOnThatDataSource()
+		{
+			MainForm form = Ui.Start();
+			Ui.OnDialog<LoginScreen>(f =>
+			{
+				f.cbDsn.Text = "sqltools_test2";
+				Ui.Field<TextBox>(f, "tbUser").Text = Ui.Login;
+				Ui.Field<TextBox>(f, "tbPwd").Text = Ui.Pwd;
+				Ui.Call(f, "btOk_Click");
+				f.Close();
+			});
+			Ui.Call(form, "button4_Click");
+			Assert.Equal("Connect to sqltools_test2", form.Text);
+			Assert.Equal("0", Ui.Run(form, "select count(*) from t1")[2].Trim());
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void TestReportsAGoodLoginAndKeepsTryingAWrongPasswordUntilClickedAgain()
+		{
+			MainForm form = Ui.Start();
+			Ui.Call(form, "tsbTestConnect_Click");
+			Ui.Join(form, "testConnect");
+			Assert.Contains(Ui.Messages(), m => m.StartsWith("Connect to " + Ui.Dsn + " (server version ") && m.EndsWith(") Ok"));
+
+			Ui.Set(form, "pwd", "wrong");
+			Ui.Call(form, "tsbTestConnect_Click");
+			for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end; ) Ui.Pump();
+			Assert.True(Ui.Field<System.Threading.Thread>(form, "testConnect").IsAlive);
+			Ui.Call(form, "tsbTestConnect_Click");
+			Ui.Join(form, "testConnect");
+			Assert.Empty(Ui.Messages());
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void SaveWritesTheQueryLoadAppendsItAndSaveResultWritesTheLines()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "sqltools-save-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string script = Path.Combine(dir, "q.sql"), result = Path.Combine(dir, "r.txt");
+			MainForm form = Ui.Start();
+			TextBox query = Ui.Field<TextBox>(form, "tbQuery");
+			List<string> lines = Ui.Run(form, "select id from t1 where id < 3");
+			Ui.Field<TabControl>(form, "tabControl1").SelectedIndex = 0;
+			Ui.OnFileDialog(script);
+			Ui.Call(form, "button2_Click_1");
+			Assert.Equal(new[] { "select id from t1 where id < 3" }, File.ReadAllLines(script));
+			Ui.OnFileDialog(script);
+			Ui.Call(form, "btLoadQuery");
+			Assert.Equal("select id from t1 where id < 3select id from t1 where id < 3\r\n", query.Text);
+			Ui.OnFileDialog(result);
+			Ui.Call(form, "btsaveResult");
+			Assert.Equal(lines, File.ReadAllLines(result));
+			Ui.Stop(form);
+			Directory.Delete(dir, true);
+		}
+
+		[Fact]
 		public void ScriptSplitsOnUnquotedSeparatorsAndAClickRunsOnlyTheStatementUnderIt()
 		{
 			MainForm form = Ui.Start();
@@ -186,6 +245,48 @@ namespace SqlTools.Tests
 			Assert.Equal(new[] { "1: 2", "2: blob2" }, Viewer());
 			Application.OpenForms.Cast<Form>().First(f => f.Text == "Viewing record").Close();
 			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void CopySelectedLinesPutsThemOnTheClipboardAndOpenAllShowsTheResultFile()
+		{
+			MainForm form = Ui.Start();
+			List<string> lines = Ui.Run(form, "select id from t1 where id < 3");
+			ListBox result = Ui.Field<ListBox>(form, "listboxResult");
+			result.SelectedIndices.Add(2);
+			result.SelectedIndices.Add(3);
+			Ui.Call(form, "menuItem1_Click");
+			Assert.Equal(lines[2] + "\n\r" + lines[3] + "\n\r", Clipboard.GetText());
+			Assert.Equal(File.ReadAllText(Ui.Field<string>(form, "fresult")), Ui.Viewed(form, "menuItem8_Click"));
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void SearchAndReplaceChangesTheQueryOrOnlyItsSelectedBlock()
+		{
+			MainForm form = Ui.Start();
+			TextBox query = Ui.Field<TextBox>(form, "tbQuery");
+			query.Text = "select name from t1 where name = 'a'";
+			query.Select(0, 0);
+			Replace(form, "name", "note");
+			Assert.Equal("select note from t1 where note = 'a'", query.Text);
+			query.Select(0, 11);
+			Replace(form, "note", "id");
+			Assert.Equal("select id from t1 where note = 'a'", query.Text);
+			Ui.Stop(form);
+		}
+
+		/// <summary>
+		/// Opens Find > Search and replace in query and clicks its Replace button.
+		/// </summary>
+		static void Replace(MainForm form, string find, string with)
+		{
+			Ui.Call(form, "searchInQueryToolStripMenuItem_Click");
+			FormFindAndReplaceText replace = Application.OpenForms.OfType<FormFindAndReplaceText>().Single();
+			Ui.Field<TextBox>(replace, "tbFind").Text = find;
+			Ui.Field<TextBox>(replace, "tbReplace").Text = with;
+			Ui.Field<Button>(replace, "btFind").PerformClick();
+			replace.Close();
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using EncryptProvider;
 using Microsoft.Win32;
@@ -86,6 +87,28 @@ namespace SqlTools.Tests
 			Assert.Contains(Path.Combine(dir, "missing.sql"), File.ReadAllText(Path.Combine(dir, "err.txt")));
 			Assert.Equal(2, rows.Items[1].ImageIndex);
 			Assert.Equal(0, rows.Items[0].ImageIndex);
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void StopWritesTheAbortAndTheErrorIconAndViewShowsTheResultAndTheScript()
+		{
+			File.WriteAllText(Path.Combine(dir, "slow.sql"), "select sleep(2)");
+			MainForm form = Ui.Start();
+			Add(form, later, "slow.sql", "slow.txt", false);
+			ListView rows = Page(form);
+			rows.Items[0].Selected = true;
+			Ui.Call(form, "sRun");
+			Ui.Until(() => Convert.ToInt32(Ui.Sql(Ui.Dsn, "select count(*) from information_schema.processlist where info = 'select sleep(2)'")) == 1);
+			Thread run = Ui.Field<Thread>(Ui.Field<Scheduler[]>(form, "scheduler")[0], "currencySch");
+			Ui.Call(form, "menuItem10_Click_1");
+			Ui.Until(() => !run.IsAlive);
+			string result = File.ReadAllText(Path.Combine(dir, "slow.txt"));
+			Assert.Contains("Thread was being aborted", result);
+			Assert.Equal(2, rows.Items[0].ImageIndex);
+
+			Assert.Equal(result, Ui.Viewed(form, "menuItem6_Click"));
+			Assert.Equal("select sleep(2)", Ui.Viewed(form, "menuItem7_Click"));
 			Ui.Stop(form);
 		}
 

@@ -110,6 +110,25 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
+		public void ViewBranchListsTheNodesUnderTheSelectedOneAndCloseDsnEmptiesItsGroups()
+		{
+			MainForm form = Ui.Start();
+			TreeView tree = Ui.Field<TreeView>(form, "tablesView");
+			TreeNode dsn = Node(tree.Nodes, Ui.Dsn);
+			Expand(form, dsn);
+			Expand(form, dsn.Nodes[0]);
+			tree.SelectedNode = dsn.Nodes[0];
+			string branch = Ui.Viewed(form, "toolStripMenuItem6_Click");
+			Assert.Equal(new[] { "t1", "t2" }, branch.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).OrderBy(t => t));
+
+			tree.SelectedNode = dsn;
+			Ui.Call(form, "toolStripMenuItem7_Click");
+			Assert.Contains("Close DSN " + Ui.Dsn + " ?", Ui.Messages());
+			Assert.All(dsn.Nodes.Cast<TreeNode>(), group => Assert.Empty(group.Nodes));
+			Ui.Stop(form);
+		}
+
+		[Fact]
 		public void TemplatesForAViewNameTheViewAndSelectRefusesAProcedure()
 		{
 			MainForm form = Ui.Start();

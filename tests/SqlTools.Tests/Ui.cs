@@ -188,26 +188,63 @@ namespace SqlTools.Tests
 		/// </summary>
 		public static void OnDialog<T>(Action<T> act, int after = 0) where T : Form
 		{
+			OnForm(f => f as T, act, after);
+		}
+
+		/// <summary>
+		/// As OnDialog, for a common dialog (file, page setup): Mono shows it on a form that holds
+		/// the dialog as its owner.
+		/// </summary>
+		public static void OnCommonDialog<T>(Action<T> act) where T : CommonDialog
+		{
+			OnForm(f => f.GetType().Name == "DialogForm" ? Field(f, "owner") as T : null, act, 0);
+		}
+
+		/// <summary>
+		/// Chooses the file in the next open or save file dialog, as a user types it and clicks Open or Save.
+		/// </summary>
+		public static void OnFileDialog(string file)
+		{
+			OnCommonDialog<FileDialog>(d =>
+			{
+				Field<ComboBox>(d, "fileNameComboBox").Text = file;
+				Field<Button>(d, "openSaveButton").PerformClick();
+			});
+		}
+
+		static void OnForm<T>(Func<Form, T> pick, Action<T> act, int after) where T : class
+		{
 			Thread driver = new Thread(() =>
 			{
 				for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(100))
 				{
-					T dialog = Array.Find(Forms(), f => f is T && f.Visible && f.IsHandleCreated) as T;
-					if (dialog == null) continue;
+					Form form = Array.Find(Forms(), f => f != null && f.Visible && f.IsHandleCreated && pick(f) != null);
+					if (form == null) continue;
 					Thread.Sleep(after);
 					try
 					{
-						dialog.Invoke(new MethodInvoker(() => act(dialog)));
+						form.Invoke(new MethodInvoker(() => act(pick(form))));
 					}
 					catch
 					{
-						dialog.BeginInvoke(new MethodInvoker(dialog.Close));
+						form.BeginInvoke(new MethodInvoker(form.Close));
 					}
 					return;
 				}
 			});
 			driver.IsBackground = true;
 			driver.Start();
+		}
+
+		/// <summary>
+		/// Calls the handler that opens the viewer and returns the text it showed; the viewer is closed.
+		/// </summary>
+		public static string Viewed(MainForm form, string handler)
+		{
+			string text = null;
+			OnDialog<SqlTools.WindowsForms.DViewer>(f => { text = Field<TextBox>(f, "tbText").Text; f.Close(); });
+			Call(form, handler);
+			return text;
 		}
 
 		/// <summary>
