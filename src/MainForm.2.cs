@@ -503,10 +503,10 @@ namespace SqlTools
 
                                 }
                                 count++;
+                                SW.WriteLine(value);
                                 OnWindow(this, delegate
                                 {
                                     this.stbMain.Text = "Records :" + count.ToString();
-                                    SW.WriteLine(value);
                                     listboxResult.Items.Add(value);
                                 });
                             

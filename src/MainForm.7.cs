@@ -457,7 +457,7 @@ namespace SqlTools
 			{
 				stbMain.Text="Ok";
 				textBoxCR.Enabled=true;
-				OnWindow(this, delegate { textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"-------------------------------------------------------"+Environment.NewLine+"Ok"; });
+				textBoxCR.Text=textBoxCR.Text+Environment.NewLine+"-------------------------------------------------------"+Environment.NewLine+"Ok";
 
 				tscbThat.Enabled=true;
 				tscbWithThan.Enabled=true;
