@@ -784,9 +784,7 @@ namespace SqlTools
 
 				case "Result":
 				{
-					// Result printing uses the query print style FCQPrintStyle with the result
-					// font and color.
-					new PageSetupForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCRPrintColor,pd);
+					new PageSetupForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
 					break;
 				}
 
@@ -824,7 +822,7 @@ namespace SqlTools
 
 				case "Result":
 				{
-					new PrintForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCRPrintColor,pd);
+					new PrintForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
 					break;
 				}
 
@@ -860,7 +858,7 @@ namespace SqlTools
 
 				case "Result":
 				{
-					new PreviewForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCRPrintColor,pd);
+					new PreviewForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
 					break;
 				}
 

@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,8 +18,11 @@ namespace SqlTools.Tests
 			MainForm form = Ui.Start();
 			Assert.Equal(25, Ui.Run(form, "select id from t1").Count);	// header, rule, 20 rows (Trial), 3 closing lines
 			Ui.Set(form, "FCRPrintSize", "36");	// a 36-point font fits 17 lines on an A4 page
+			long regular = Print(form, "Result").ink;
+			Ui.Set(form, "FCRPrintStyle", "1");	// Bold, while the query's print style stays Regular
 
-			var (pages, text, _) = Print(form, "Result");
+			var (pages, text, _, ink) = Print(form, "Result");
+			Assert.True(ink > regular * 3 / 2, "bold: " + ink + ", regular: " + regular);
 			Assert.Equal(2, pages);
 			string[] ids = Ui.Lines(form).Select(l => l.Trim()).Where(IsNumber).ToArray();
 			Assert.Equal(20, ids.Length);
@@ -72,9 +76,10 @@ namespace SqlTools.Tests
 
 		/// <summary>
 		/// Prints the view through the Print menu item, waits for the PDF printer's file to
-		/// appear and stop growing, and returns its page count, text and pdfinfo's report, deleting it.
+		/// appear and stop growing, and returns its page count, text, pdfinfo's report and the ink of its
+		/// first page (the darkness summed over a 20 dpi grey rendering), deleting it.
 		/// </summary>
-		static (int pages, string text, string info) Print(MainForm form, string view)
+		static (int pages, string text, string info, long ink) Print(MainForm form, string view)
 		{
 			string[] before = Directory.GetFiles("/root/PDF");
 			Ui.Field<ToolStripComboBox>(form, "toolStripComboBox1").Text = view;
@@ -94,7 +99,11 @@ namespace SqlTools.Tests
 			try
 			{
 				string info = Run("pdfinfo", pdf);
-				return (int.Parse(info.Split('\n').First(l => l.StartsWith("Pages:")).Substring(6)), Run("pdftotext", "-layout " + pdf + " -"), info);
+				Run("pdftoppm", "-f 1 -l 1 -r 20 -gray -singlefile " + pdf + " /tmp/sqltools-ink");
+				byte[] grey = File.ReadAllBytes("/tmp/sqltools-ink.pgm");	// P5, width height, 255, then a byte a pixel
+				string[] pixels = Encoding.ASCII.GetString(grey, 0, 20).Split('\n')[1].Split(' ');
+				long ink = grey.Skip(grey.Length - int.Parse(pixels[0]) * int.Parse(pixels[1])).Sum(b => 255L - b);
+				return (int.Parse(info.Split('\n').First(l => l.StartsWith("Pages:")).Substring(6)), Run("pdftotext", "-layout " + pdf + " -"), info, ink);
 			}
 			finally
 			{
