@@ -19,9 +19,9 @@ namespace SqlTools
         {
             try
             {
-                // Worker threads still read some controls and show message boxes directly (they set
-                // controls through OnWindow), so cross-thread checks are switched off for the whole
-                // application.
+                // Worker threads still read some controls directly (they set controls and show
+                // message boxes through OnWindow), so cross-thread checks are switched off for the
+                // whole application.
                 Control.CheckForIllegalCrossThreadCalls = false;
                 Application.Run(new MainForm());
             }
@@ -142,7 +142,7 @@ namespace SqlTools
                     }
                     catch (OdbcException E)
                     {
-                        MessageBox.Show(E.Message + ", can not connection DSN");
+                        OnWindow(this, delegate { MessageBox.Show(E.Message + ", can not connection DSN"); });
                         return;
                     }
                     // On a fresh connection a failing begin script closes the connection through
@@ -156,7 +156,7 @@ namespace SqlTools
                         }
                         catch (OdbcException E)
                         {
-                            MessageBox.Show(E.Message + ", " + "can not run begin script");
+                            OnWindow(this, delegate { MessageBox.Show(E.Message + ", " + "can not run begin script"); });
                             OnWindow(this, delegate { button10_Click(null, null); });
                             return;
                         }
@@ -180,7 +180,7 @@ namespace SqlTools
                             }
                             catch (OdbcException E)
                             {
-                                MessageBox.Show(E.Message + ", can not connection DSN");
+                                OnWindow(this, delegate { MessageBox.Show(E.Message + ", can not connection DSN"); });
                                 return;
                             }
                         }
@@ -199,7 +199,7 @@ namespace SqlTools
                         }
                         catch (OdbcException E)
                         {
-                            MessageBox.Show(E.Message + ", can not connection DSN");
+                            OnWindow(this, delegate { MessageBox.Show(E.Message + ", can not connection DSN"); });
                             return;
                         }
                     }
@@ -215,7 +215,7 @@ namespace SqlTools
                     }
                     catch (OdbcException E)
                     {
-                        MessageBox.Show(E.Message + ", can not run begin script");
+                        OnWindow(this, delegate { MessageBox.Show(E.Message + ", can not run begin script"); });
                         OnWindow(this, delegate { button10_Click(null, null); });
                         return;
                     }
@@ -249,7 +249,7 @@ namespace SqlTools
                     // later SW.WriteLine throws and the outer catch reports it.
                     if (i >= 1000)
                     {
-                        MessageBox.Show("Ошибка создания " + fresult);
+                        OnWindow(this, delegate { MessageBox.Show("Ошибка создания " + fresult); });
                         break;
                     }
                     try
@@ -308,7 +308,7 @@ namespace SqlTools
                     {
                         try
                         {
-                            MessageBox.Show(E.Message + ", can not run query");
+                            OnWindow(this, delegate { MessageBox.Show(E.Message + ", can not run query"); });
                             // Rollback is inside the same try as the message, so when no
                             // transaction exists the failure is swallowed after the message has
                             // been shown.
@@ -542,7 +542,7 @@ namespace SqlTools
                     }
                     catch (OdbcException E)
                     {
-                        MessageBox.Show(E.Message + " Database read error !");
+                        OnWindow(this, delegate { MessageBox.Show(E.Message + " Database read error !"); });
                         return;
                     }
                     finally
@@ -558,7 +558,7 @@ namespace SqlTools
             }
             catch (Exception E)
             {
-                MessageBox.Show(E.Message);
+                OnWindow(this, delegate { MessageBox.Show(E.Message); });
             }
             finally
             {

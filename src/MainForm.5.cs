@@ -286,7 +286,7 @@ namespace SqlTools
 					}
 					catch(Exception fail1x)
 					{
-						MessageBox.Show(fail1x.Message);
+						OnWindow(this, delegate { MessageBox.Show(fail1x.Message); });
 					}
 					finally
 					{
@@ -649,7 +649,7 @@ namespace SqlTools
 						}
 			catch(Exception fail8x)
 			{
-				MessageBox.Show(fail8x.Message);
+				OnWindow(this, delegate { MessageBox.Show(fail8x.Message); });
 			}		
 			}
 		}

@@ -105,7 +105,7 @@ namespace SqlTools
                             // отключение sql без запроса пароля
                             loginForm.cbDsn.Enabled = false;
 
-                            loginForm.ShowDialog();
+                            OnWindow(this, delegate { loginForm.ShowDialog(); });
                             // обработка закрытия без соединения
                             if (loginForm.exit)
                             {
@@ -188,7 +188,7 @@ namespace SqlTools
                             arrDsn[indDsn, 1] = null;
                             arrDsn[indDsn, 2] = null;
 
-                            MessageBox.Show(e.Message);
+                            OnWindow(this, delegate { MessageBox.Show(e.Message); });
                             OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                             SetFlagActivation(DsnName, false);
@@ -243,7 +243,7 @@ namespace SqlTools
                         }
                         catch (Exception e2)
                         {
-                            MessageBox.Show(e2.Message);
+                            OnWindow(this, delegate { MessageBox.Show(e2.Message); });
                         }
 
                         // рекоммендаций по выборке представлений нет,
@@ -270,7 +270,7 @@ namespace SqlTools
                                 }
                                 catch (Exception e3)
                                 {
-                                    MessageBox.Show(e3.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(e3.Message); });
                                 }
                             }
                             catch { }
@@ -309,7 +309,7 @@ namespace SqlTools
                         }
                         catch (Exception e3)
                         {
-                            MessageBox.Show(e3.Message);
+                            OnWindow(this, delegate { MessageBox.Show(e3.Message); });
                         }
 
 
@@ -415,7 +415,7 @@ namespace SqlTools
                         }
                         catch (Exception e3)
                         {
-                            MessageBox.Show(e3.Message);
+                            OnWindow(this, delegate { MessageBox.Show(e3.Message); });
                             OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                             SetFlagActivation(DsnName, false);
@@ -429,7 +429,7 @@ namespace SqlTools
                         // works with the loaded tables.
                         connectionForCheck.Close();
 
-                        DisplayData(tb, tbView, tbUser, triggers, arg_e.Node);
+                        OnWindow(this, delegate { DisplayData(tb, tbView, tbUser, triggers, arg_e.Node); });
 
                         OnWindow(this, delegate { arg_e.Node.ForeColor = Color.SeaGreen; });
 
@@ -449,7 +449,7 @@ namespace SqlTools
                     }
                     catch (Exception e2)
                     {
-                        MessageBox.Show(e2.Message);
+                        OnWindow(this, delegate { MessageBox.Show(e2.Message); });
                     }
 
                     break;
@@ -496,7 +496,7 @@ namespace SqlTools
                                     // Only an OdbcException is handled here. The node collapses,
                                     // and the expand can be retried after a new login.
                                     OnWindow(this, delegate { arg_e.Node.Collapse(); });
-                                    MessageBox.Show(excOdbc.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(excOdbc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
@@ -616,7 +616,7 @@ namespace SqlTools
                                 }
                                 catch (Exception e)
                                 {
-                                    MessageBox.Show(e.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(e.Message); });
                                 }
                                 finally
                                 {
@@ -655,7 +655,7 @@ namespace SqlTools
                                 catch (OdbcException procExc)
                                 {
                                     OnWindow(this, delegate { arg_e.Node.Collapse(); });
-                                    MessageBox.Show(procExc.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(procExc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
@@ -740,7 +740,7 @@ namespace SqlTools
                                 }
                                 catch (Exception e)
                                 {
-                                    MessageBox.Show(e.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(e.Message); });
                                 }
 
                                 break;
@@ -766,7 +766,7 @@ namespace SqlTools
                                 catch (OdbcException exc)
                                 {
                                     OnWindow(this, delegate { arg_e.Node.Collapse(); });
-                                    MessageBox.Show(exc.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(exc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
@@ -786,7 +786,7 @@ namespace SqlTools
                                 }
                                 catch (Exception e2)
                                 {
-                                    MessageBox.Show(e2.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(e2.Message); });
                                 }
 
                                 //
@@ -841,7 +841,7 @@ namespace SqlTools
                                         }
                                         catch (Exception e3)
                                         {
-                                            MessageBox.Show(e3.Message);
+                                            OnWindow(this, delegate { MessageBox.Show(e3.Message); });
                                         }
                                     }
                                     catch
@@ -853,7 +853,7 @@ namespace SqlTools
                                 }
                                 // columns is null when the column query failed, so DisplayDataCI
                                 // must accept a null table.
-                                this.DisplayDataCI(columns, index, arg_e.Node);
+                                OnWindow(this, delegate { this.DisplayDataCI(columns, index, arg_e.Node); });
                                 index.Dispose();
                                 connection.Close();
 
@@ -869,7 +869,7 @@ namespace SqlTools
                     }
                     catch (Exception e2)
                     {
-                        MessageBox.Show(e2.Message);
+                        OnWindow(this, delegate { MessageBox.Show(e2.Message); });
                     }
 
                     break;
@@ -901,7 +901,7 @@ namespace SqlTools
                                 catch (OdbcException exc)
                                 {
                                     OnWindow(this, delegate { arg_e.Node.Collapse(); });
-                                    MessageBox.Show(exc.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(exc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
                                     return;
@@ -1011,7 +1011,7 @@ namespace SqlTools
                                 }
                                 catch (Exception e)
                                 {
-                                    MessageBox.Show(e.Message);
+                                    OnWindow(this, delegate { MessageBox.Show(e.Message); });
                                 }
                                 finally
                                 {

@@ -318,7 +318,7 @@ namespace SqlTools
 					tscbThat.Enabled=true;
 					tscbWithThan.Enabled=true;
 				});
-				MessageBox.Show("Chose a source");
+				OnWindow(this, delegate { MessageBox.Show("Chose a source"); });
 				OnWindow(this, delegate { tsbtCompare.BackColor=Color.Green; });
 				return;
 			}
@@ -331,7 +331,7 @@ namespace SqlTools
 			// ошибка в чтении
 			if (dsnThat==null) 
 			{
-				MessageBox.Show("Error connect to "+tscbThat.SelectedItem.ToString());
+				OnWindow(this, delegate { MessageBox.Show("Error connect to "+tscbThat.SelectedItem.ToString()); });
 				OnWindow(this, delegate
 				{
 					tscbThat.Enabled=true;
@@ -344,7 +344,7 @@ namespace SqlTools
 			// Не найдено таблиц - ошибка
 			if (dsnThat.Rows.Count==0) 
 			{
-				MessageBox.Show("DSN "+tscbThat.SelectedItem.ToString()+" tables not found");
+				OnWindow(this, delegate { MessageBox.Show("DSN "+tscbThat.SelectedItem.ToString()+" tables not found"); });
 				OnWindow(this, delegate
 				{
 					tscbThat.Enabled=true;
@@ -360,7 +360,7 @@ namespace SqlTools
 			// ошибка чтения
 			if (dsnWithThan==null) 
 			{
-				MessageBox.Show("Error connect to "+tscbWithThan.SelectedItem.ToString());
+				OnWindow(this, delegate { MessageBox.Show("Error connect to "+tscbWithThan.SelectedItem.ToString()); });
 				OnWindow(this, delegate
 				{
 					tscbThat.Enabled=true;
@@ -373,7 +373,7 @@ namespace SqlTools
 			// Не найдено таблиц - ошибка
 			if (dsnWithThan.Rows.Count==0) 
 			{
-				MessageBox.Show("DSN "+tscbWithThan.SelectedItem.ToString()+" tables not found");
+				OnWindow(this, delegate { MessageBox.Show("DSN "+tscbWithThan.SelectedItem.ToString()+" tables not found"); });
 				OnWindow(this, delegate
 				{
 					tscbThat.Enabled=true;
@@ -521,7 +521,7 @@ namespace SqlTools
 
 				LoginScreen  lfrmScreen=new LoginScreen(tmpDsn, tmpLogin, tmpPwd, args,arrDsn);
 				lfrmScreen.cbDsn.Enabled=false;
-				lfrmScreen.ShowDialog();
+				OnWindow(this, delegate { lfrmScreen.ShowDialog(); });
 				if (lfrmScreen.exit==true) 
 				{
 					lfrmScreen.Dispose();
@@ -566,7 +566,7 @@ namespace SqlTools
 				// indexDsn stays 0 unless the login dialog ran, so in that case row 0 is cleared.
 				arrDsn[indexDsn,1]=null;
 				arrDsn[indexDsn,2]=null;
-				MessageBox.Show(er.Message);
+				OnWindow(this, delegate { MessageBox.Show(er.Message); });
 				return null;
 			}
 
@@ -578,7 +578,7 @@ namespace SqlTools
 			}
 			catch (Exception er) 
 			{
-				MessageBox.Show(er.Message);
+				OnWindow(this, delegate { MessageBox.Show(er.Message); });
 				return null;
 			}
 
@@ -627,7 +627,7 @@ namespace SqlTools
 						} 
 						catch (Exception er) 
 						{
-							MessageBox.Show(er.Message);
+							OnWindow(this, delegate { MessageBox.Show(er.Message); });
 						}
 					}
 				}
@@ -638,7 +638,7 @@ namespace SqlTools
 				}
 				catch (Exception er) 
 				{
-					MessageBox.Show(er.Message);
+					OnWindow(this, delegate { MessageBox.Show(er.Message); });
 				}
 
 				// определяем индексы полей для дальнейшего чтения

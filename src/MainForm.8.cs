@@ -132,7 +132,7 @@ namespace SqlTools
 				if(!FlagConnect)
 				{
 					OnWindow(this, delegate { tsbTestConnect.BackColor = tbTestConnectBackColor; });
-					MessageBox.Show("Connect to "+ tbDsn +" (server version "+ conn.ServerVersion.Trim() +") Ok");
+					OnWindow(this, delegate { MessageBox.Show("Connect to "+ tbDsn +" (server version "+ conn.ServerVersion.Trim() +") Ok"); });
 				}
 			}
 			// Only the last connection is closed here; a connection whose Open failed was never

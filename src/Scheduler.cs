@@ -161,7 +161,7 @@ namespace SqlTools
 			}
 			catch
 			{
-				MessageBox.Show("Error write file result"+  this.outscript.Trim(), "Scheduler");
+				MainForm.OnWindow(listViewP, delegate { MessageBox.Show("Error write file result"+  this.outscript.Trim(), "Scheduler"); });
 				MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
 				return;
 			}
@@ -488,7 +488,7 @@ namespace SqlTools
 					}
 					catch(OdbcException ex)
 					{
-						MessageBox.Show(ex.Message+" Database read error !");
+						MainForm.OnWindow(listViewP, delegate { MessageBox.Show(ex.Message+" Database read error !"); });
 
 						return;
 					}
