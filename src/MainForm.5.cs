@@ -275,9 +275,9 @@ namespace SqlTools
 			{
 				try
 				{
-					OnWindow(this, delegate { this.tablesView.BeginUpdate(); });
+					this.tablesView.BeginUpdate();
 							// Во первых очистить дересо (если содержимое не нужно - раскоментить
-							OnWindow(this, delegate { node.Nodes.Clear(); });
+							node.Nodes.Clear();
 							// An empty table throws at Rows[0]. The error is caught and shown in a
 							// message box, and EndUpdate still runs.
 							DataRow row = table.Rows[0];
@@ -286,11 +286,11 @@ namespace SqlTools
 					}
 					catch(Exception fail1x)
 					{
-						OnWindow(this, delegate { MessageBox.Show(fail1x.Message); });
+						MessageBox.Show(fail1x.Message);
 					}
 					finally
 					{
-						OnWindow(this, delegate { this.tablesView.EndUpdate(); });
+						this.tablesView.EndUpdate();
 					}
 			}
 		}
@@ -304,9 +304,9 @@ namespace SqlTools
 		{
 			try
 			{
-				OnWindow(this, delegate { this.tablesView.BeginUpdate(); });
+				this.tablesView.BeginUpdate();
 						// Во первых очистить дересо (если содержимое не нужно - раскоментить
-						OnWindow(this, delegate { node.Nodes[0].Nodes.Clear(); });
+						node.Nodes[0].Nodes.Clear();
 						int cnt = 0;
 						foreach (DataRow row in table.Rows)
 						{	
@@ -334,7 +334,7 @@ namespace SqlTools
 						}					
 						// EndUpdate is not in a finally block here, so an exception before this
 						// line leaves updates suspended until a later EndUpdate.
-						OnWindow(this, delegate { this.tablesView.EndUpdate(); });
+						this.tablesView.EndUpdate();
 					}
 					catch(Exception fail8xx)
 					{
@@ -344,9 +344,9 @@ namespace SqlTools
 					{
 						try
 						{
-							OnWindow(this, delegate { this.tablesView.BeginUpdate(); });
+							this.tablesView.BeginUpdate();
 							// Во первых очистить дересо (если содержимое не нужно - раскоментить
-							OnWindow(this, delegate { node.Nodes[1].Nodes.Clear(); });
+							node.Nodes[1].Nodes.Clear();
 							if(tableView != null)
 							{
 							foreach (DataRow row in tableView.Rows)
@@ -364,7 +364,7 @@ namespace SqlTools
 									}
 							}
 							}					
-							OnWindow(this, delegate { this.tablesView.EndUpdate(); });
+							this.tablesView.EndUpdate();
 						}
 						catch(Exception fail3xx)
 						{
@@ -375,9 +375,9 @@ namespace SqlTools
 					{
 						try
 						{
-							OnWindow(this, delegate { this.tablesView.BeginUpdate(); });
+							this.tablesView.BeginUpdate();
 							// Во первых очистить дересо (если содержимое не нужно - раскоментить
-							OnWindow(this, delegate { node.Nodes[2].Nodes.Clear(); });
+							node.Nodes[2].Nodes.Clear();
 							if(tableProc != null)
 							{
 							foreach (DataRow row in tableProc.Rows)
@@ -395,7 +395,7 @@ namespace SqlTools
 									}
 							}
 							}					
-							OnWindow(this, delegate { this.tablesView.EndUpdate(); });
+							this.tablesView.EndUpdate();
 						}
 						catch(Exception fail4xx)
 						{
@@ -406,9 +406,9 @@ namespace SqlTools
 					{
 						try
 						{
-							OnWindow(this, delegate { this.tablesView.BeginUpdate(); });
+							this.tablesView.BeginUpdate();
 							// Во первых очистить дересо (если содержимое не нужно - раскоментить
-							OnWindow(this, delegate { node.Nodes[3].Nodes.Clear(); });
+							node.Nodes[3].Nodes.Clear();
 							string inpsrc = "";
 							int recInx = -1;
 							if(tableT != null)
@@ -432,7 +432,7 @@ namespace SqlTools
 									}
 								}
 							}					
-							OnWindow(this, delegate { this.tablesView.EndUpdate(); });
+							this.tablesView.EndUpdate();
 						}
 							catch(Exception fail5xx)
 							{
@@ -548,7 +548,7 @@ namespace SqlTools
 				try
 					{
 						// Во первых очистить дересо (если содержимое не нужно - раскоментить
-						OnWindow(this, delegate { node.Nodes[0].Nodes.Clear(); });
+						node.Nodes[0].Nodes.Clear();
 						int i = 0;
 						foreach (DataRow row in tableC.Rows)
 						{	
@@ -605,7 +605,7 @@ namespace SqlTools
 						int j = 0;
 						
 						// Во первых очистить дересо (если содержимое не нужно - раскоментить
-						OnWindow(this, delegate { node.Nodes[1].Nodes.Clear(); });
+						node.Nodes[1].Nodes.Clear();
 						
 						string curName = "";
 						foreach (DataRow row in tableI.Rows)
@@ -658,9 +658,9 @@ namespace SqlTools
 		{
 			try
 			{
-				OnWindow(this, delegate { this.tablesView.BeginUpdate(); });
+				this.tablesView.BeginUpdate();
 						// Во первых очистить дересо (если содержимое не нужно - раскоментить
-						OnWindow(this, delegate { node.Nodes[0].Nodes.Clear(); });
+						node.Nodes[0].Nodes.Clear();
 						foreach (DataRow row in table.Rows)
 						{	
 							foreach (DataColumn col in table.Columns)
@@ -675,7 +675,7 @@ namespace SqlTools
 								}
 							}
 						}					
-						OnWindow(this, delegate { this.tablesView.EndUpdate(); });
+						this.tablesView.EndUpdate();
 						}
 					catch(Exception fail9x)
 					{

@@ -1022,7 +1022,7 @@ namespace SqlTools
 
                                 // Called even after a failed query, so the table may have no
                                 // columns and no rows.
-                                DisplayDataLevel3(tbContentTrigger, arg_e.Node);
+                                OnWindow(this, delegate { DisplayDataLevel3(tbContentTrigger, arg_e.Node); });
                             }
                             break;
 
