@@ -146,9 +146,11 @@ namespace SqlTools
             catch (Exception e)
             {
             	tbLog.Text = tbLog.Text + e.Message + Environment.NewLine;
+            	cntrLocal.Close();
             	return null;
             }
 
+            cntrLocal.Close();
             return tableLocal;
         }
         void cboxFromDsn_SelectedIndexChanged(object sender, EventArgs e)
@@ -271,7 +273,8 @@ namespace SqlTools
             
             try
             {
-                string strFrom = "pwd=" + tbFromPwd.Text + ";UID=" + tbFromUser.Text + ";DSN=" + cboxFromDsn.Text;
+                string strFrom = null;
+                MainForm.OnWindow(this, delegate { strFrom = "pwd=" + tbFromPwd.Text + ";UID=" + tbFromUser.Text + ";DSN=" + cboxFromDsn.Text; });
                 cntrFrom = new OdbcConnection(strFrom);
                 if(boolStartTest) 	StartTest();
                 else StartExport();
@@ -286,7 +289,8 @@ namespace SqlTools
                     return;
                 }
                 
-                string strTo = "pwd=" + tbToPwd.Text + ";UID=" + tbToUser.Text + ";DSN=" + cboxToDsn.Text;
+                string strTo = null;
+                MainForm.OnWindow(this, delegate { strTo = "pwd=" + tbToPwd.Text + ";UID=" + tbToUser.Text + ";DSN=" + cboxToDsn.Text; });
                 cntrTo = new OdbcConnection(strTo);
                 try { cntrTo.Open(); }
                 catch (Exception e)
@@ -312,6 +316,7 @@ namespace SqlTools
                     
                     string strBody = "";
                     string strLast = "";
+                    if (rdrFrom != null) rdrFrom.Close();
                     rdrFrom = null;
                     try
                     {
@@ -345,9 +350,9 @@ namespace SqlTools
 			                    // Values are turned into SQL literals by type. DBNull becomes
 			                    // null, and text is trimmed and quoted with single quotes doubled,
 			                    // so O'Brien becomes 'O''Brien'. BIT becomes 1 or 0, DateTime is
-			                    // quoted from its ToString form, and anything else is written
-			                    // through ToString unquoted. ToString follows the current culture,
-			                    // so date and decimal formats depend on the machine.
+			                    // quoted as 'yyyy-MM-dd HH:mm:ss' with any fraction of a second, and
+			                    // anything else is written unquoted in the invariant culture, so 4.5
+			                    // stays 4.5 on any machine.
 			                    if (rdrFrom.GetValue(i) == DBNull.Value) strLast += "null,";
 			                    else if (rdrFrom.GetDataTypeName(i).ToUpper() == "CHAR" ||
 			                             rdrFrom.GetDataTypeName(i).ToUpper() == "STRING"   
@@ -356,8 +361,8 @@ namespace SqlTools
 			                            ) strLast = strLast + "'" + rdrFrom.GetString(i).Trim().Replace("'", "''") + "',";
 			                    else if (rdrFrom.GetValue(i).GetType().FullName.ToUpper().IndexOf("LIST OF") != -1) strLast = strLast + rdrFrom.GetValue(i).ToString() + ",";
 			                    else if (rdrFrom.GetDataTypeName(i).ToUpper() == "BIT") strLast += (((bool)rdrFrom.GetValue(i)) ? "1" : "0") + ",";
-			                    else if (rdrFrom.GetValue(i).GetType().FullName.ToUpper().IndexOf("DATETIME")!=-1) strLast = strLast + "'" + rdrFrom.GetValue(i).ToString().Trim() + "',";
-			                    else strLast = strLast + rdrFrom.GetValue(i).ToString() + ",";
+			                    else if (rdrFrom.GetValue(i).GetType().FullName.ToUpper().IndexOf("DATETIME")!=-1) strLast = strLast + "'" + ((DateTime)rdrFrom.GetValue(i)).ToString("yyyy-MM-dd HH:mm:ss.FFFFFFF") + "',";
+			                    else strLast = strLast + Convert.ToString(rdrFrom.GetValue(i), System.Globalization.CultureInfo.InvariantCulture) + ",";
                             }
                             // Drops the trailing comma before closing the list, e.g. "insert into
                             // T values (1,'a'," becomes "insert into T values (1,'a')".
@@ -370,7 +375,7 @@ namespace SqlTools
                                 // Progress is logged every nudBS rows. With 1000 it logs at 1000,
                                 // 2000 and so on, and 0 turns it off. The default of 1 logs every
                                 // row.
-                                if (nudBS.Value>0 && countRecord % nudBS.Value == 0) MainForm.OnWindow(this, delegate { tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text; });
+                                MainForm.OnWindow(this, delegate { if (nudBS.Value>0 && countRecord % nudBS.Value == 0) tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text; });
                             }
                             catch (Exception e)
                             {
@@ -427,8 +432,12 @@ namespace SqlTools
 	                    // together.
 	                    if (thrExport.ThreadState == ThreadState.AbortRequested) odbcTransaction.Rollback();
 	                    else if (cntrTo.State == ConnectionState.Open) { odbcTransaction.Commit(); cntrTo.Close(); }
+	                    cntrTo.Close();
                 	}
-                	catch { }
+                	catch (Exception e)
+                	{
+                		MainForm.OnWindow(this, delegate { tbLog.Text = e.Message + Environment.NewLine + tbLog.Text; });
+                	}
                 }
 
                 if (boolStartTest) StopTest();
@@ -457,7 +466,8 @@ namespace SqlTools
             
             try
             {
-                string strFrom = "pwd=" + tbFromPwd.Text + ";UID=" + tbFromUser.Text + ";DSN=" + cboxFromDsn.Text;
+                string strFrom = null;
+                MainForm.OnWindow(this, delegate { strFrom = "pwd=" + tbFromPwd.Text + ";UID=" + tbFromUser.Text + ";DSN=" + cboxFromDsn.Text; });
                 cntrFrom = new OdbcConnection(strFrom);
                 if(boolStartTest) 	StartTest();
                 else StartExport();
@@ -472,7 +482,8 @@ namespace SqlTools
                     return;
                 }
                 
-                string strTo = "pwd=" + tbToPwd.Text + ";UID=" + tbToUser.Text + ";DSN=" + cboxToDsn.Text;
+                string strTo = null;
+                MainForm.OnWindow(this, delegate { strTo = "pwd=" + tbToPwd.Text + ";UID=" + tbToUser.Text + ";DSN=" + cboxToDsn.Text; });
                 cntrTo = new OdbcConnection(strTo);
                 try { cntrTo.Open(); }
                 catch (Exception e)
@@ -487,8 +498,11 @@ namespace SqlTools
                 str1 = null;
                 // With cbNameInLimiter checked, the table name is wrapped in square brackets. The
                 // filter text is appended as given after " where ", and only when it is not blank.
-                if (cbNameInLimiter.Checked) str1 = "select * from [" + cboxTableFrom.Text + "]" + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
-                else str1 = "select * from " + cboxTableFrom.Text + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
+                MainForm.OnWindow(this, delegate
+                {
+                    if (cbNameInLimiter.Checked) str1 = "select * from [" + cboxTableFrom.Text + "]" + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
+                    else str1 = "select * from " + cboxTableFrom.Text + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
+                });
                 OdbcCommand cmdFrom = new OdbcCommand(str1, cntrFrom);
                 
                 string strBody = "";
@@ -517,18 +531,19 @@ namespace SqlTools
                 {
                     // No column list is given, so values go in by position. The target table's
                     // columns must match the source's column count and order.
-                    strBody = "insert into " + cboxToTable.Text.Trim() + " values ( ";
+                    MainForm.OnWindow(this, delegate { strBody = "insert into " + cboxToTable.Text.Trim() + " values ( "; });
                     for (int i = 0; i < rdrFrom.FieldCount; i++)
                     {
-                         // Only NULL and text are handled specially here. Every other value, dates
-                         // included, goes in through ToString without quotes.
+                         // NULL, text and dates are handled as in the scenario run. Every other value
+                         // goes in unquoted in the invariant culture.
                          if (rdrFrom.GetValue(i) == DBNull.Value) strBody += "null,";
                          else if (rdrFrom.GetDataTypeName(i).ToUpper()=="CHAR" ||
                              rdrFrom.GetDataTypeName(i).ToUpper()=="STRING"   
                              ||rdrFrom.GetValue(i).GetType().FullName.ToUpper().IndexOf("STRING")!=-1
                              ||rdrFrom.GetValue(i).GetType().FullName.ToUpper().IndexOf("TEXT")!=-1
                             ) strBody = strBody + "'" + rdrFrom.GetString(i).Trim().Replace("'", "''") + "',";
-                            else strBody = strBody + rdrFrom.GetValue(i).ToString() + ",";
+                            else if (rdrFrom.GetValue(i).GetType().FullName.ToUpper().IndexOf("DATETIME")!=-1) strBody = strBody + "'" + ((DateTime)rdrFrom.GetValue(i)).ToString("yyyy-MM-dd HH:mm:ss.FFFFFFF") + "',";
+                            else strBody = strBody + Convert.ToString(rdrFrom.GetValue(i), System.Globalization.CultureInfo.InvariantCulture) + ",";
                     }
                     // Drops the trailing comma, e.g. "insert into T values ( 5,'x'," becomes
                     // "insert into T values ( 5,'x')".
@@ -540,7 +555,7 @@ namespace SqlTools
                         countRecord++;
                         // Same progress rule as the scenario run: every nudBS rows, or never when
                         // nudBS is 0.
-                        if (nudBS.Value>0 && countRecord % nudBS.Value == 0) MainForm.OnWindow(this, delegate { tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text; });
+                        MainForm.OnWindow(this, delegate { if (nudBS.Value>0 && countRecord % nudBS.Value == 0) tbLog.Text = " inserting " + countRecord.ToString() + Environment.NewLine + tbLog.Text; });
                     }
                     catch (Exception e)
                     {
@@ -573,6 +588,7 @@ namespace SqlTools
                     // or Break, rolls back. Otherwise the whole table copy commits at once.
                     if (thrExport.ThreadState == ThreadState.AbortRequested && odbcTransaction!=null) odbcTransaction.Rollback();
                         else if (cntrTo.State == ConnectionState.Open) { odbcTransaction.Commit(); cntrTo.Close(); }
+                    cntrTo.Close();
                         
                 }
                 if (boolStartTest) StopTest();
@@ -615,6 +631,13 @@ namespace SqlTools
         /// </summary>
         void FormExport_FormClosing(object sender, FormClosingEventArgs e)
         {
+        	if (thrExport != null && thrExport.IsAlive)
+        	{
+        		// The worker is aborted, so it rolls back, and waited for while its log lines
+        		// reach the form.
+        		thrExport.Abort();
+        		while (!thrExport.Join(50)) Application.DoEvents();
+        	}
         	if (thrExport != null) StopExport();
         	if (this.cboxFromDsn.Text != null) this.strDsnFrom = this.cboxFromDsn.Text;
         	else this.strDsnFrom = "";

@@ -156,10 +156,11 @@ namespace SqlTools
 		}
 
 		/// <summary>
-		/// String.Replace is case-sensitive. An empty Find text makes it throw ArgumentException.
+		/// String.Replace is case-sensitive. An empty Find text replaces nothing.
 		/// </summary>
 		private void button1_Click(object sender, System.EventArgs e)
 		{
+			if(tbFind.Text == "") return;
 			if(cbSelectedBlock.Checked == false)
 			{
 				sourceTB.Text = sourceTB.Text.Replace(tbFind.Text, tbReplace.Text);

@@ -23,13 +23,13 @@ namespace SqlTools
 				MessageBox.Show("Only for tables and views!");
 				return;
 			}
-			// Inserts an update template for the selected table at the caret. When the caret is
-			// not at the start, the character just before it is dropped by SelectionStart-1.
+			// Inserts an update template for the selected table at the caret, keeping the text
+			// before and after it.
 			int startSelection=tbQuery.SelectionStart;
 			if (tbQuery.SelectionStart==0)
 				tbQuery.Text="\r\nupdate "+tablesView.SelectedNode.Text.Trim()+" set  where "+tbQuery.Text;
 			else
-				tbQuery.Text=tbQuery.Text.Substring(0,tbQuery.SelectionStart-1)+"\r\nupdate "+tablesView.SelectedNode.Text.Trim()+" set  where "+tbQuery.Text.Substring(tbQuery.SelectionStart);
+				tbQuery.Text=tbQuery.Text.Substring(0,tbQuery.SelectionStart)+"\r\nupdate "+tablesView.SelectedNode.Text.Trim()+" set  where "+tbQuery.Text.Substring(tbQuery.SelectionStart);
 			// Puts the caret after "update " measured from the old caret, ignoring the leading
 			// line break, so it may land slightly before the table name.
 			tbQuery.SelectionStart=startSelection+"update ".Length;
@@ -46,13 +46,12 @@ namespace SqlTools
 				MessageBox.Show("Only for tables and views!");
 				return;
 			}
-			// Same as the update template: inserts a delete for the selected table at the caret
-			// and drops the character before it.
+			// Same as the update template: inserts a delete for the selected table at the caret.
 			int startSelection=tbQuery.SelectionStart;
 			if (tbQuery.SelectionStart==0)
 				tbQuery.Text="\r\ndelete from "+tablesView.SelectedNode.Text.Trim()+" where "+tbQuery.Text;
 			else
-				tbQuery.Text=tbQuery.Text.Substring(0,tbQuery.SelectionStart-1)+"\r\ndelete from "+tablesView.SelectedNode.Text.Trim()+" where "+tbQuery.Text.Substring(tbQuery.SelectionStart);
+				tbQuery.Text=tbQuery.Text.Substring(0,tbQuery.SelectionStart)+"\r\ndelete from "+tablesView.SelectedNode.Text.Trim()+" where "+tbQuery.Text.Substring(tbQuery.SelectionStart);
 			tbQuery.SelectionStart=startSelection+"delete from ".Length;
 			tbQuery.ScrollToCaret();
 			tbQuery.Update();
@@ -199,6 +198,7 @@ namespace SqlTools
 			iTotalWidth=(int)(graphics.MeasureString(
 				listboxResult.Items[listboxResult.Items.Count-1].ToString(),
 				listboxResult.Font).Width);
+			graphics.Dispose();
 
 			listboxResult.HorizontalExtent=iTotalWidth;
 		}
@@ -288,6 +288,7 @@ namespace SqlTools
 				}
 				tscbThat.Enabled=true;
 				tscbWithThan.Enabled=true;
+				textBoxCR.Enabled=true;
 				tsbtCompare.BackColor=Color.Green;
 				MessageBox.Show("Break compare ...");
 			}
@@ -397,8 +398,8 @@ namespace SqlTools
 				textBoxCR.Text="Compare DSN "+Environment.NewLine+"DSN source      "+
 					tscbThat.SelectedItem.ToString()+Environment.NewLine+"DSN distination "+
 					tscbWithThan.SelectedItem.ToString()+Environment.NewLine;
-				// The result box is disabled while text is appended and re-enabled only on normal
-				// completion; an abort from the toolbar leaves it disabled.
+				// The result box is disabled while text is appended and re-enabled on completion
+				// or by an abort from the toolbar.
 				textBoxCR.Enabled=false;
 			});
 			foreach(DataRow dr in dsnThat.Rows) 
@@ -562,10 +563,9 @@ namespace SqlTools
 			} 
 			catch (OdbcException er) 
 			{
-				// A failed open clears the stored credentials so the next attempt prompts again.
-				// indexDsn stays 0 unless the login dialog ran, so in that case row 0 is cleared.
-				arrDsn[indexDsn,1]=null;
-				arrDsn[indexDsn,2]=null;
+				// A failed open clears the stored credentials of this DSN so the next attempt
+				// prompts again.
+				SetPwdForDsn(tmpDsn,null,null);
 				OnWindow(this, delegate { MessageBox.Show(er.Message); });
 				return null;
 			}
@@ -579,6 +579,7 @@ namespace SqlTools
 			catch (Exception er) 
 			{
 				OnWindow(this, delegate { MessageBox.Show(er.Message); });
+				cnTmp.Close();
 				return null;
 			}
 
@@ -639,10 +640,11 @@ namespace SqlTools
 				catch (Exception er) 
 				{
 					OnWindow(this, delegate { MessageBox.Show(er.Message); });
+					continue;
 				}
 
 				// определяем индексы полей для дальнейшего чтения
-				if (i==0)					
+				if (indexTableName==-1)					
 				{
 					// indexTableName here holds the position of the column-name field and
 					// indexColumnName the position of the type-name field; the names are swapped
@@ -695,6 +697,7 @@ namespace SqlTools
 					Console.WriteLine(restrictions[2]+" Error");
 				}
 			}
+			cnTmp.Close();
 			return myDt;
 		}
 

@@ -35,7 +35,7 @@ namespace SqlTools
 			}
 			catch(Exception exp)
 			{
-				MessageBox.Show("An error occurred while printing",exp.ToString());
+				MessageBox.Show(exp.ToString(),"An error occurred while printing");
 			}
 		}
 

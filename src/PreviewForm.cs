@@ -52,11 +52,12 @@ namespace SqlTools
 			objPDialog.Document = pd;
 			pd.PrintController = new StandardPrintController();
 			objPDialog.ShowDialog();
+			objPDialog.Dispose();
 			
 			}
 			catch(Exception exc)
 			{
-				MessageBox.Show("An error occurred while printing", exc.ToString());
+				MessageBox.Show(exc.ToString(), "An error occurred while printing");
 			}
 		}
 		

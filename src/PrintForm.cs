@@ -48,7 +48,7 @@ namespace SqlTools
 			}
 			catch (Exception exc)
 			{
-				MessageBox.Show("An error occurred while printing", exc.ToString());
+				MessageBox.Show(exc.ToString(), "An error occurred while printing");
 			}
 		}
 

@@ -148,8 +148,8 @@ namespace SqlTools
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(OrderedItem));
-                Stream fs = new FileStream(filename, FileMode.Open);
-                tunning = (OrderedItem)serializer.Deserialize(fs);
+                using (Stream fs = new FileStream(filename, FileMode.Open))
+                    tunning = (OrderedItem)serializer.Deserialize(fs);
             }
             catch (Exception e)
             {

@@ -13,6 +13,7 @@ namespace SqlTools
 			SqlTools.WindowsForms.DViewer result = new  SqlTools.WindowsForms.DViewer(fileResult, SMTPServer, mailAddress);
 			if(result.boolYes==true)
 				result.ShowDialog();
+			result.Dispose();
 			
 		}
 

@@ -23,6 +23,7 @@ namespace SqlTools
                   
 				//Launch the process immediately
 				proc.Start();
+				proc.Dispose();
 			}
 			catch(Exception e)
 			{

@@ -31,6 +31,41 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
+		public void DatesAndDecimalsArriveAsTheyWereUnderACommaDecimalCulture()
+		{
+			foreach (string dsn in new[] { From, To }) Ui.Sql(dsn, "create table d1 (id int, at datetime, amount decimal(10,2))");
+			try
+			{
+				Ui.Sql(From, "insert into d1 values (1, '2026-12-14 10:30:00', 4.5)");
+				System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				Open();
+				Ui.Field<ComboBox>(form, "cboxTableFrom").Text = "d1";
+				Ui.Field<ComboBox>(form, "cboxToTable").Text = "d1";
+				Run("btExport_Click");
+				Assert.Contains("1 records Ok!", Log());
+				Assert.Equal("2026-12-14 10:30:00 4.50", Ui.Sql(To, "select concat(at, ' ', amount) from d1"));
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+				foreach (string dsn in new[] { From, To }) Ui.Sql(dsn, "drop table d1");
+			}
+		}
+
+		[Fact]
+		public void ClosingTheFormDuringAnExportStopsItAndRollsBackItsRows()
+		{
+			Open();
+			Ui.Field<TextBox>(form, "tbLog").Text = "";
+			Ui.Call(form, "btExport_Click", Ui.Field<Button>(form, "btExport"), EventArgs.Empty);
+			Ui.Until(() => Log().Contains(" inserting 3"));
+			form.Close();
+			Assert.False(Ui.Field<System.Threading.Thread>(form, "thrExport").IsAlive);
+			form = null;
+			Assert.Equal(0, Count("t1"));
+		}
+
+		[Fact]
 		public void TestInsertsOneRowAndRollsItBack()
 		{
 			Open();
