@@ -14,7 +14,7 @@ namespace SqlTools
 	{
 		private System.Windows.Forms.TextBox tbUser;
 		private System.Windows.Forms.Button btOk;
-		public bool exit;
+		public bool exit = true;
 
 		private System.Windows.Forms.TextBox tbPwd;
 		private System.Windows.Forms.Label lbDsn;
@@ -180,14 +180,15 @@ namespace SqlTools
 
 		#region Evenments
 		/// <summary>
-		/// Both buttons close with DialogResult.Cancel. The exit flag, which only Cancel sets, is
-		/// what tells the two apart.
+		/// Both buttons close with DialogResult.Cancel. The exit flag, which only Ok clears, is
+		/// what tells the two apart, so closing the window by its title bar cancels too.
 		/// </summary>
 		private void btOk_Click(object sender, System.EventArgs e)
 		{
 			dsn = cbDsn.Text.Trim();
 			login = tbUser.Text.Trim();
 			pwd = tbPwd.Text.Trim();
+			exit = false;
 
 		}
 

@@ -125,6 +125,7 @@ namespace SqlTools
 				strWhereForTable =	CP.DescriptorString((byte[]) rke.GetValue("strWhereForTable"));
 				strTableFrom =		CP.DescriptorString((byte[]) rke.GetValue("strTableFrom"));
 				strTableTo =		CP.DescriptorString((byte[]) rke.GetValue("strTableTo"));
+				rke.Close();
 				
 				// Colours are stored as the decimal string of a Win32 colour value. A non-numeric
 				// value makes Convert.ToInt32 throw, and the outer catch then ends the whole load
@@ -544,6 +545,7 @@ namespace SqlTools
 
 					for(int i=0; i<namesS.Length; i++)
 					{
+						if (rks!=null) rks.Close();
 						rks=Registry.LocalMachine.OpenSubKey("Software\\SqlTools\\Scheduler\\"+namesS[i].Trim(),true);
 						if (rks!=null) 
 						{
@@ -628,8 +630,8 @@ namespace SqlTools
 				}
 				finally 
 				{
-					// rks points at the last job key opened in the loop, so only that handle is
-					// closed here.
+					// rks points at the last key opened, the root or a job, whose handle is still
+					// open; the loop closes each one before the next.
 					if(rks!=null)
 						rks.Close();
 				}
@@ -831,6 +833,7 @@ namespace SqlTools
 					// change takes effect without a restart.
 					SetPwdForDsn(dsn,login,pwd);
 				}
+				else login1.Dispose();
 			} 
 			catch (Exception ft)
 			{

@@ -47,7 +47,9 @@ namespace SqlTools
 							int curId = 0;
 							int moveId = 0;
 							bool flag = false;
-							while (flag)
+							// Pieces longer than the width are cut at their last space within it,
+							// or at the width when that part holds no space.
+							while (!flag)
 							{
 								if(content[i].Substring(curId).Length < widht)
 								{
@@ -57,8 +59,9 @@ namespace SqlTools
 								else
 								{
 									moveId = content[i].Substring(curId, widht).LastIndexOf(' ');
+									if(moveId <= 0) moveId = widht;
 									nsrc = content[i].Substring(curId, moveId);
-									curId = moveId++;
+									curId += moveId;
 								}
 								node.Nodes.Add(nsrc.Replace("\t", " ").Trim());
 							}
@@ -332,13 +335,14 @@ namespace SqlTools
 								}
 							}
 						}					
-						// EndUpdate is not in a finally block here, so an exception before this
-						// line leaves updates suspended until a later EndUpdate.
-						this.tablesView.EndUpdate();
 					}
 					catch(Exception fail8xx)
 					{
 						MessageBox.Show(fail8xx.Message);
+					}
+					finally
+					{
+						this.tablesView.EndUpdate();
 					}
 					
 					{
@@ -364,11 +368,14 @@ namespace SqlTools
 									}
 							}
 							}					
-							this.tablesView.EndUpdate();
 						}
 						catch(Exception fail3xx)
 						{
 							MessageBox.Show(fail3xx.Message);
+						}
+						finally
+						{
+							this.tablesView.EndUpdate();
 						}
 					}
 					
@@ -395,11 +402,14 @@ namespace SqlTools
 									}
 							}
 							}					
-							this.tablesView.EndUpdate();
 						}
 						catch(Exception fail4xx)
 						{
 							MessageBox.Show(fail4xx.Message);
+						}
+						finally
+						{
+							this.tablesView.EndUpdate();
 						}
 					}
 					
@@ -432,11 +442,14 @@ namespace SqlTools
 									}
 								}
 							}					
-							this.tablesView.EndUpdate();
 						}
 							catch(Exception fail5xx)
 							{
 								MessageBox.Show(fail5xx.Message);
+							}
+							finally
+							{
+								this.tablesView.EndUpdate();
 							}
 					}
 		}

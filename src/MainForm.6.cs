@@ -41,6 +41,7 @@ namespace SqlTools
 
             string s;
             string[] dsnArray;
+            OdbcConnection connectionForCheck = null;
 
             switch (arg_e.Node.Level)
             {
@@ -143,7 +144,7 @@ namespace SqlTools
                         // This connection stays open for all the schema queries below and is
                         // closed only after they finish, just before the display.
                         strOdbcCon = "pwd=" + DsnPwd + ";UID=" + DsnLogin + ";DSN=" + DsnName;
-                        OdbcConnection connectionForCheck = new OdbcConnection(strOdbcCon);
+                        connectionForCheck = new OdbcConnection(strOdbcCon);
                         try
                         {
                             // Соединение с базой для проверки введенных данных
@@ -185,8 +186,7 @@ namespace SqlTools
                             OnWindow(this, delegate { arg_e.Node.Collapse(); });
 
                             // Очистка данных
-                            arrDsn[indDsn, 1] = null;
-                            arrDsn[indDsn, 2] = null;
+                            SetPwdForDsn(DsnName, null, null);
 
                             OnWindow(this, delegate { MessageBox.Show(e.Message); });
                             OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
@@ -421,6 +421,7 @@ namespace SqlTools
                             SetFlagActivation(DsnName, false);
 
                             OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Red; });
+                            connectionForCheck.Close();
 
                             return;
                         }
@@ -450,6 +451,9 @@ namespace SqlTools
                     catch (Exception e2)
                     {
                         OnWindow(this, delegate { MessageBox.Show(e2.Message); });
+                        // A failed load, such as a failing procedure query, can be tried again.
+                        SetFlagActivation(arg_e.Node.Text, false);
+                        if (connectionForCheck != null) connectionForCheck.Close();
                     }
 
                     break;
@@ -517,8 +521,8 @@ namespace SqlTools
                                     // appended. Single quotes in the name are doubled, so O'Neil
                                     // becomes 'O''Neil'.
                                     cmdView = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Text.Trim()),
-                                                                              o_connection.ServerVersion, "viewsource") +
-                                                    "'" + arg_e.Node.Text.Trim().Replace("'", "''") + "'";
+                                                                              o_connection.ServerVersion, "viewsource");
+                                    if (cmdView != null) cmdView += "'" + arg_e.Node.Text.Trim().Replace("'", "''") + "'";
                                     object concat = ReadFromXML.ReadConcatenationXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Text.Trim()),
                                                                               o_connection.ServerVersion, "viewsource");
                                     // Concatenation is on only when the tuning file says "1".
@@ -543,11 +547,11 @@ namespace SqlTools
                                         //
                                         if (forConcat == false)
                                         {
-                                            // Here s_str is not reset between rows, so each added
-                                            // row holds all the text so far. For rows "a" and "b"
-                                            // this adds "a" and then "ab".
+                                            // Each row read becomes its own row: for rows "a" and
+                                            // "b" this adds "a" and then "b".
                                             while (viewReader.Read())
                                             {
+                                                s_str = "";
                                                 // A binary column is turned into text one byte per
                                                 // character, with each zero byte becoming a line
                                                 // break. For bytes 41 00 42 this gives "A", a
@@ -729,8 +733,8 @@ namespace SqlTools
                                         DisplayProcContent(tbContent, arg_e.Node);
                                     }
 
-                                    // The connection is closed on the success path only. When an
-                                    // error occurs, the catch below shows it without closing.
+                                    // The connection is closed here, and by the catch below when an
+                                    // error occurs.
                                     tbContent.Dispose();
 
                                     procConnection.Close();
@@ -741,6 +745,7 @@ namespace SqlTools
                                 catch (Exception e)
                                 {
                                     OnWindow(this, delegate { MessageBox.Show(e.Message); });
+                                    procConnection.Close();
                                 }
 
                                 break;
@@ -924,8 +929,8 @@ namespace SqlTools
                                     // Built like the view query: the tuning text followed by the
                                     // trigger name in single quotes, with inner quotes doubled.
                                     cmd_trigger = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Parent.Text.Trim()),
-                                                                              connection.ServerVersion, "triggersource") +
-                                                 "'" + arg_e.Node.Text.Trim().Replace("'", "''") + "'";
+                                                                              connection.ServerVersion, "triggersource");
+                                    if (cmd_trigger != null) cmd_trigger += "'" + arg_e.Node.Text.Trim().Replace("'", "''") + "'";
                                     object concat = ReadFromXML.ReadConcatenationXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Parent.Text.Trim()),
                                                                               connection.ServerVersion, "triggersource");
                                     if (concat == null || concat.ToString().Trim() != "1")
@@ -944,13 +949,14 @@ namespace SqlTools
                                         // виде бинарных данных
                                         //
                                         string s1;
-                                        // Without concatenation, s1 also grows across rows, so
-                                        // each row holds all the text read so far.
+                                        // Without concatenation, each row read becomes its own
+                                        // row.
                                         if (forConcat == false)
                                         {
                                             s1 = "";
                                             while (triggerReader.Read())
                                             {
+                                                s1 = "";
                                                 if (triggerReader.GetFieldType(0).FullName.ToUpper() == "SYSTEM.BYTE[]")
                                                 {
                                                     byte[] byteArray = (byte[])triggerReader.GetValue(0);
@@ -1171,10 +1177,10 @@ namespace SqlTools
 
                 for (int i = 0; i < mass.Length; i++)
                 {
-                    // Whether the pattern starts with '%' is decided once and applies to every
-                    // piece. Without a leading '%', each piece must start the text left after the
-                    // previous match. With it, each piece may appear anywhere after the previous
-                    // one. So "%AB%D" matches "XABCD", and "AB%D" does not match "ABCD".
+                    // Without a leading '%' the first piece must start the text; every later
+                    // piece may appear anywhere after the previous one, and without a trailing '%'
+                    // the last piece must end the text. So "%AB%D" matches "XABCD", and "AB%D"
+                    // matches "ABCD" and "ABXD".
                     if (i == 0)
                     {
                         // поиск начальной точки поиска в строке
@@ -1185,7 +1191,7 @@ namespace SqlTools
                     if (mass[i] != "")
                     {
                         // поиск слов
-                        if (startSeek == 0) curPoz = s.IndexOf(mass[i]);
+                        if (startSeek == 0 || i > 0) curPoz = i == mass.Length - 1 ? s.LastIndexOf(mass[i]) : s.IndexOf(mass[i]);
                         else
                         {
                             if (s.StartsWith(mass[i])) curPoz = 0;
@@ -1307,7 +1313,7 @@ namespace SqlTools
                             tbQuery.Text = '\r'.ToString() + '\n'.ToString() + "select * from " + this.tablesView.SelectedNode.Text.Trim() +
                                                            " where " + tbQuery.Text;
                         else
-                            tbQuery.Text = tbQuery.Text.Substring(0, tbQuery.SelectionStart - 1) +
+                            tbQuery.Text = tbQuery.Text.Substring(0, tbQuery.SelectionStart) +
                                            '\r'.ToString() + '\n'.ToString() + "select * from " + this.tablesView.SelectedNode.Text.Trim() +
                                           " where " + tbQuery.Text.Substring(tbQuery.SelectionStart);
                         // The caret moves by the length of "select * from ". Because a line break

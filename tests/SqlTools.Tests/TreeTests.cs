@@ -87,6 +87,36 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
+		public void AFailingOrMissingTuningQueryShowsItsErrorAndTheSourceStillLoads()
+		{
+			MainForm form = Ui.Start();
+			TreeView tree = Ui.Field<TreeView>(form, "tablesView");
+			TreeNode dsn = Node(tree.Nodes, Ui.Dsn);
+			string file = "Settings/ExtentionTunningODBC.xml", text = File.ReadAllText(file);
+			try
+			{
+				// A failing procedure query stops the load; the next expand tries again.
+				File.WriteAllText(file, text.Replace("routine_schema", "nosuch_schema"));
+				Expand(form, dsn);
+				Assert.Contains(Ui.Messages(), m => m.Contains("nosuch_schema"));
+
+				// Without a tables query the Tables group stays empty, the others fill, and the
+				// tree still repaints.
+				File.WriteAllText(file, System.Text.RegularExpressions.Regex.Replace(text, "<tables [^>]*>", ""));
+				dsn.Collapse();
+				Expand(form, dsn);
+				Assert.Contains(Ui.Messages(), m => m.StartsWith("Object reference not set"));
+				Assert.Equal("v1", Texts(dsn.Nodes[1].Nodes));
+				Assert.Equal(0, Ui.Field<int>(tree, "update_stack"));
+			}
+			finally
+			{
+				File.WriteAllText(file, text);
+			}
+			Ui.Stop(form);
+		}
+
+		[Fact]
 		public void ExpandingAViewProcedureOrTriggerShowsItsSourceAndATableItsIndexes()
 		{
 			MainForm form = Ui.Start();
@@ -144,6 +174,11 @@ namespace SqlTools.Tests
 				query.Text = "";
 				Ui.Call(form, handlers[i]);
 				Assert.Equal(templates[i], query.Text);
+				// At a caret inside the text the template goes in between, keeping both sides.
+				query.Text = "ab";
+				query.Select(1, 0);
+				Ui.Call(form, handlers[i]);
+				Assert.Equal("a" + templates[i] + "b", query.Text);
 			}
 
 			query.Text = "";
@@ -169,14 +204,18 @@ namespace SqlTools.Tests
 				Ui.Call(find, "btFind_Click");
 				Assert.Equal(path, tree.SelectedNode.FullPath);
 			}
-			Ui.Field<TextBox>(find, "tbFind").Text = "S%2";
+			Ui.Field<TextBox>(find, "tbFind").Text = "X%2";
 			Ui.Call(find, "btFind_Click");
 			Assert.Contains("Not found", Ui.Messages());
 			find.Close();
 
-			// Without a leading '%' each piece must start what is left of the text, and the
-			// last piece must end it; group nodes (level 1) are never reported.
+			// Without a leading '%' the first piece must start the text, and without a trailing
+			// one the last piece must end it; a '%' between them matches anything. Group nodes
+			// (level 1) are never reported.
 			Assert.Equal("sqltools_test2", Found(form, tree, "%S%2"));
+			Assert.Equal("sqltools_test2", Found(form, tree, "S%2"));
+			Assert.Equal("sqltools_test,sqltools_test2", Found(form, tree, "sql%test%"));
+			Assert.Equal("sqltools_test", Found(form, tree, "%t"));
 			Assert.Equal("t1,t2,t2", Found(form, tree, "t%"));
 			Assert.Equal("t1", Found(form, tree, "T1"));
 			Assert.Equal("", Found(form, tree, "T"));
@@ -194,6 +233,13 @@ namespace SqlTools.Tests
 			Expand(form, dsn);
 			Assert.False(dsn.IsExpanded);
 			Assert.Equal(0, dsn.Nodes[0].Nodes.Count);
+
+			// Closed by its title bar, the dialog cancels as well: no login is tried.
+			Ui.OnDialog<LoginScreen>(f => f.Close());
+			Expand(form, dsn);
+			Assert.False(dsn.IsExpanded);
+			Assert.NotEqual(Color.Red, dsn.ForeColor);
+			Assert.DoesNotContain(Ui.Messages(), m => m.Contains("Access denied"));
 
 			Ui.OnDialog<LoginScreen>(f => { Ui.Field<TextBox>(f, "tbPwd").Text = "bad"; Ui.Call(f, "btOk_Click"); f.Close(); });
 			Expand(form, dsn);
