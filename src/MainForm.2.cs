@@ -104,6 +104,7 @@ namespace SqlTools
         private void Listen()
         {
             bool newConnection=true;
+            bool beginScriptRun=false;
             StreamWriter SW = null;
             try
             {
@@ -160,6 +161,7 @@ namespace SqlTools
                             OnWindow(this, delegate { button10_Click(null, null); });
                             return;
                         }
+                        beginScriptRun = true;
                     }
 
                 }
@@ -206,9 +208,13 @@ namespace SqlTools
                 }
 
                 //До выполннения запроса выполняем beginScript
-                if (beginScript.Trim() != "")
+                // (once: a new connection above has run it already)
+                if (beginScript.Trim() != "" && !beginScriptRun)
                 {
                     myCommandSql = new OdbcCommand(beginScript, sqlConnection);
+                    // Inside an open transaction the script, and the query that reuses this
+                    // command below, run in that transaction.
+                    if (!newConnection && startTransaction) myCommandSql.Transaction = myTrans;
                     try
                     {
                         myCommandSql.ExecuteNonQuery();
@@ -222,15 +228,15 @@ namespace SqlTools
                 }
                 sqlReader = null;
                 // A new command, and a transaction if requested, is created only on a new
-                // connection. A reused connection keeps the previous command object and its
-                // Transaction, changing only the text.
+                // connection. A reused connection keeps the previous command object (the begin
+                // script's, if any) and its Transaction, changing only the text.
                 if (newConnection)
                 {
                     myCommandSql = new OdbcCommand(SQL, sqlConnection);
                     if (startTransaction)
                     {
                         myTrans = sqlConnection.BeginTransaction(
-                        (System.Data.IsolationLevel)Convert.ToInt16(TIL)
+                        (System.Data.IsolationLevel)Convert.ToInt32(TIL)
                         );
                         myCommandSql.Transaction = myTrans;
                     }

@@ -157,9 +157,9 @@ namespace SqlTools
 					rk.SetValue("FCNEditSize", opt.FCNEditSize);
 					rk.SetValue("FCNEditStyle", opt.FCNEditStyle);
 
-					// Reached only on save, so the dialog is not disposed when it is cancelled.
 					opt.Dispose();
 				}
+				else opt.Dispose();
 			}
 			catch (Exception ex)
 			{
@@ -275,7 +275,9 @@ namespace SqlTools
 				// listed in the same order as the array, with the new one last.
 				rk1 = Registry.LocalMachine.OpenSubKey("Software\\SqlTools\\Scheduler", true);
 				string[] s = rk1.GetSubKeyNames();
+				rk1.Close();
 				rk1 = Registry.LocalMachine.OpenSubKey("Software\\SqlTools\\Scheduler\\" + s[t1.Length].Trim(), true);
+				rk1.Close();
 				
 				// The time is padded or cut to exactly 10 characters.
 				scheduler[t1.Length] = new Scheduler(f.rdsn, f.ruid, f.rpwd, f.rscript, f.rresult, f.rtime.PadRight(10).Substring(0, 10), beginScript, formatText, formatNumeric, prefix, suffix, separator, fixLength, printHeaders, separatorRequest, syntaxAnalysis, TIL);
@@ -334,14 +336,14 @@ namespace SqlTools
 			string message = "Confirm removing";
 			string caption = "Warning";
 			MessageBoxButtons buttons = MessageBoxButtons.YesNo;
-			if (MessageBox.Show(this, message, caption, buttons, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.RtlReading)
+			if (MessageBox.Show(this, message, caption, buttons, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, 0)
 				== DialogResult.No)
 				return;
-			if (listView1.Items.Count == 0)
+			// Nothing is removed unless a row is selected.
+			if (listView1.Items.Count == 0 || listView1.SelectedIndices.Count == 0)
 				return;
 
-			// Same first-selected-row lookup as in the edit handler. Row 0 is used when nothing is
-			// selected.
+			// Same first-selected-row lookup as in the edit handler.
 			int index = 0;
 			for (int i = 0; i < listView1.Items.Count;i++)
 			{
@@ -898,6 +900,7 @@ namespace SqlTools
 			{
 				MessageBox.Show(ex.Message);
 				this.toolStripButton8.Enabled = true;
+				sqlConnection.Close();
 				return;
 			}
 			sqlConnection.Close();

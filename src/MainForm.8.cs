@@ -322,7 +322,7 @@ namespace SqlTools
 					// '\n', which is a blank line under "\r\n".
 					end = tbQuery.Text.IndexOfAny(charArr, loc + 1) + 1;
 					// No further '\r' means the statement runs to the end of the text.
-					if(end == 0) { end = -1; break;}
+					if(end == 0) { end = tbQuery.Text.Length; break;}
 					else if(end > tbQuery.Text.Length - 4 || tbQuery.Text[end + 2] == '\n') break;
 					else loc = end + 1;;
 				}

@@ -246,6 +246,8 @@ namespace SqlTools
 								fileWriter.Close();
 								SqlFileScript.Close();
 								MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
+								// Closed, so the finally block shows the error and commits nothing.
+								myConnectionSql.Close();
 								return;
 							}
 						}
@@ -296,7 +298,8 @@ namespace SqlTools
 					}
 
 
-				if(beginScript.Trim() != "")
+				// Runs the begin script unless the new connection above has run it already.
+				if(beginScript.Trim() != "" && myCommandSql == null)
 				{
 					myCommandSql = new OdbcCommand(beginScript,  myConnectionSql);
 
@@ -310,6 +313,7 @@ namespace SqlTools
 						fileWriter.WriteLine(ex1.Message);
 						fileWriter.Close();
 						MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.error; });
+						myConnectionSql.Close();
 						return;
 					}
 				}
@@ -322,9 +326,9 @@ namespace SqlTools
 				
 					if(reconnect)
 					{
-						// TIL is parsed as Int16 and cast. For example, "4096" gives
+						// TIL is parsed as Int32 and cast. For example, "4096" gives
 						// IsolationLevel.ReadCommitted.
-						myTransaction = myConnectionSql.BeginTransaction((System.Data.IsolationLevel)System. Convert.ToInt16(TIL));				
+						myTransaction = myConnectionSql.BeginTransaction((System.Data.IsolationLevel)System. Convert.ToInt32(TIL));				
 						myCommandSql.Transaction = myTransaction;
 					}
 				}
@@ -381,6 +385,8 @@ namespace SqlTools
 								
 								if(tempFieldName == true)
 								{
+									// Each result set has its own columns, so its widths start afresh.
+									columnWidth.Clear();
 									// The width is formatText for CHAR or STRING columns and
 									// formatNumeric otherwise, widened to the header length. For
 									// example, formatNumeric 10 with the header "customer_number"
@@ -489,6 +495,15 @@ namespace SqlTools
 					catch(OdbcException ex)
 					{
 						MainForm.OnWindow(listViewP, delegate { MessageBox.Show(ex.Message+" Database read error !"); });
+						// As a failed statement: the error is written, the transaction rolled back
+						// and the connection closed, so the finally block shows the error icon.
+						fileWriter.WriteLine(ex.Message);
+						try
+						{
+							myTransaction.Rollback();
+						}
+						catch{}
+						myConnectionSql.Close();
 
 						return;
 					}

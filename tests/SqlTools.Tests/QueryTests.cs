@@ -161,6 +161,25 @@ namespace SqlTools.Tests
 		}
 
 		[Fact]
+		public void EveryRunOfARepeatableReadTransactionRunsInItAfterTheBeginScript()
+		{
+			MainForm form = Ui.Start();
+			try
+			{
+				Ui.Set(form, "TIL", "65536");
+				Ui.Set(form, "beginScript", "set @x = 'begun'");
+				Ui.Call(form, "button8_Click");
+				Ui.Run(form, "insert into t2 (id) values (412)");
+				List<string> lines = Ui.Run(form, "select concat(count(*), ' ', @x) from t2 where id = 412");
+				Ui.Call(form, "button10_Click");
+				Assert.Equal("1 begun", lines[2].Trim());
+				Assert.Equal(0, Convert.ToInt32(Ui.Sql(Ui.Dsn, "select count(*) from t2 where id = 412")));
+			}
+			finally { Ui.Sql(Ui.Dsn, "delete from t2 where id = 412"); }
+			Ui.Stop(form);
+		}
+
+		[Fact]
 		public void AFailingStatementEndsTheRunRollsBackAndResetsTheTransactionButtons()
 		{
 			MainForm form = Ui.Start();
@@ -272,6 +291,8 @@ namespace SqlTools.Tests
 			Assert.Equal("select note from t1 where note = 'a'", query.Text);
 			query.Select(0, 11);
 			Replace(form, "note", "id");
+			Assert.Equal("select id from t1 where note = 'a'", query.Text);
+			Replace(form, "", "x");
 			Assert.Equal("select id from t1 where note = 'a'", query.Text);
 			Ui.Stop(form);
 		}

@@ -18,7 +18,7 @@ namespace SqlTools.Tests
 		public SchedulerTests()
 		{
 			Directory.CreateDirectory(dir);
-			File.WriteAllText(Path.Combine(dir, "two.sql"), "select id, name from t1 where id <= 2;\nselect count(*) from t2;\n");
+			File.WriteAllText(Path.Combine(dir, "two.sql"), "select id, name from t1 where id <= 2;\nselect \"a;b\" as s, id from t1 where id = 3\n");
 		}
 
 		public void Dispose()
@@ -71,8 +71,23 @@ namespace SqlTools.Tests
 			Assert.Equal(new string('-', 42), lines[1]);
 			Assert.Equal(" 1          name1                         ", lines[2]);
 			Assert.Equal(" 2          name2                         ", lines[3]);
-			Assert.Equal(" count(*)  ", lines[5]);
-			Assert.Equal(" 0         ", lines[7]);
+			// The second statement, whose only separator is quoted, has columns of its own.
+			Assert.Equal(" s                              id        ", lines[5]);
+			Assert.Equal(" a;b                            3         ", lines[7]);
+			Assert.Equal(0, rows.Items[0].ImageIndex);
+			Ui.Stop(form);
+		}
+
+		[Fact]
+		public void TheBeginScriptRunsOnceBeforeTheScriptInARepeatableReadTransaction()
+		{
+			File.WriteAllText(Path.Combine(dir, "n.sql"), "select @n as n");
+			MainForm form = Ui.Start();
+			Ui.Set(form, "beginScript", "set @n = coalesce(@n, 0) + 1");
+			Ui.Set(form, "TIL", "65536");
+			Add(form, later, "n.sql", "n.txt", false);
+			ListView rows = Run(form, 0);
+			Assert.Equal(" 1         ", File.ReadAllLines(Path.Combine(dir, "n.txt"))[2]);
 			Assert.Equal(0, rows.Items[0].ImageIndex);
 			Ui.Stop(form);
 		}
@@ -87,6 +102,29 @@ namespace SqlTools.Tests
 			Assert.Contains(Path.Combine(dir, "missing.sql"), File.ReadAllText(Path.Combine(dir, "err.txt")));
 			Assert.Equal(2, rows.Items[1].ImageIndex);
 			Assert.Equal(0, rows.Items[0].ImageIndex);
+
+			// So does a failing begin script, and an error in a later result set, which also
+			// rolls back what the script changed.
+			File.WriteAllText(Path.Combine(dir, "call.sql"), "call p2()");
+			Ui.Sql(Ui.Dsn, "create procedure p2() begin insert into t2 (id) values (440); select 1; select * from nosuch; end");
+			try
+			{
+				Add(form, later, "call.sql", "read.txt", false);
+				Ui.Set(form, "beginScript", "set @x = nosuch");
+				Add(form, later, "two.sql", "begin.txt", false);
+				Run(form, 2);
+				Assert.Contains("Table 'sqltools_test.nosuch' doesn't exist", File.ReadAllText(Path.Combine(dir, "read.txt")));
+				Assert.Equal(2, rows.Items[2].ImageIndex);
+				Assert.Equal(0, Convert.ToInt32(Ui.Sql(Ui.Dsn, "select count(*) from t2 where id = 440")));
+				Run(form, 3);
+				Assert.Contains("Unknown column 'nosuch'", File.ReadAllText(Path.Combine(dir, "begin.txt")));
+				Assert.Equal(2, rows.Items[3].ImageIndex);
+			}
+			finally
+			{
+				Ui.Sql(Ui.Dsn, "drop procedure p2");
+				Ui.Sql(Ui.Dsn, "delete from t2 where id = 440");
+			}
 			Ui.Stop(form);
 		}
 
@@ -121,6 +159,9 @@ namespace SqlTools.Tests
 			Add(form, "03:00", "two.sql", "3.txt", false);
 			string[] keys = Keys();
 			ListView rows = Page(form);
+			// With no row selected, nothing is removed.
+			Ui.Call(form, "menuItem4_Click");
+			Assert.Equal(keys, Keys());
 			rows.Items[1].Selected = true;
 			Ui.Call(form, "menuItem4_Click");
 			Assert.Contains("Confirm removing", Ui.Messages());
@@ -154,11 +195,11 @@ namespace SqlTools.Tests
 			f.button1_Click(null, EventArgs.Empty);
 		}
 
-		// Selects the row, runs it now (sRun) and waits for the run to end.
+		// Selects the row alone, runs it now (sRun) and waits for the run to end.
 		static ListView Run(MainForm form, int row)
 		{
 			ListView rows = Page(form);
-			rows.Items[row].Selected = true;
+			foreach (ListViewItem item in rows.Items) item.Selected = item.Index == row;
 			Ui.Call(form, "sRun");
 			Scheduler job = Ui.Field<Scheduler[]>(form, "scheduler")[row];
 			Ui.Until(() => Ui.Field(job, "currencySch") != null);
