@@ -625,9 +625,9 @@ namespace SqlTools
 
 		private void menuItem10_Click_1(object sender, System.EventArgs e)
 		{
-			if(listView1.Items.Count == 0) return;
+			// Uses the item that is first in the selection; with none selected nothing stops.
+			if(listView1.Items.Count == 0 || listView1.SelectedIndices.Count == 0) return;
 			int selectItemListView = 0;
-			// Uses the item that is first in the selection, or item 0 when nothing is selected.
 			for(int i = 0; i < listView1.Items.Count; i++) {if(listView1.SelectedIndices.IndexOf(i) == 0)	{selectItemListView = i;}}
 			scheduler[selectItemListView].stop();
 		}

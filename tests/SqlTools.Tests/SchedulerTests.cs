@@ -138,7 +138,14 @@ namespace SqlTools.Tests
 			rows.Items[0].Selected = true;
 			Ui.Call(form, "sRun");
 			Ui.Until(() => Convert.ToInt32(Ui.Sql(Ui.Dsn, "select count(*) from information_schema.processlist where info = 'select sleep(2)'")) == 1);
-			Thread run = Ui.Field<Thread>(Ui.Field<Scheduler[]>(form, "scheduler")[0], "currencySch");
+			Scheduler job = Ui.Field<Scheduler[]>(form, "scheduler")[0];
+			Thread run = Ui.Field<Thread>(job, "currencySch");
+			// Stop with no row selected stops nothing.
+			rows.Items[0].Selected = false;
+			Ui.Call(form, "menuItem10_Click_1");
+			Thread.Sleep(500);
+			Assert.Same(run, Ui.Field(job, "currencySch"));
+			rows.Items[0].Selected = true;
 			Ui.Call(form, "menuItem10_Click_1");
 			Ui.Until(() => !run.IsAlive);
 			string result = File.ReadAllText(Path.Combine(dir, "slow.txt"));
