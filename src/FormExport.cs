@@ -496,10 +496,13 @@ namespace SqlTools
                     return;
                 }
                 str1 = null;
+                string strInsert = null;
                 // With cbNameInLimiter checked, the table name is wrapped in square brackets. The
                 // filter text is appended as given after " where ", and only when it is not blank.
+                // The insert's start is read with it, once for the run.
                 MainForm.OnWindow(this, delegate
                 {
+                    strInsert = "insert into " + cboxToTable.Text.Trim() + " values ( ";
                     if (cbNameInLimiter.Checked) str1 = "select * from [" + cboxTableFrom.Text + "]" + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
                     else str1 = "select * from " + cboxTableFrom.Text + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
                 });
@@ -531,7 +534,7 @@ namespace SqlTools
                 {
                     // No column list is given, so values go in by position. The target table's
                     // columns must match the source's column count and order.
-                    MainForm.OnWindow(this, delegate { strBody = "insert into " + cboxToTable.Text.Trim() + " values ( "; });
+                    strBody = strInsert;
                     for (int i = 0; i < rdrFrom.FieldCount; i++)
                     {
                          // NULL, text and dates are handled as in the scenario run. Every other value
