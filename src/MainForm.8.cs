@@ -380,18 +380,21 @@ namespace SqlTools
 			swDV.Close();
 			SqlTools.WindowsForms.DViewer DV = new SqlTools.WindowsForms.DViewer("dv.txt", SMTPServer, mailAddress);
 			if(DV.boolYes) DV.ShowDialog();
+			DV.Dispose();
 		}
 
 		private void editingExtetionODBCToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			SqlTools.WindowsForms.DViewer DV = new SqlTools.WindowsForms.DViewer(".\\Settings\\ExtentionTunningODBC.xml", SMTPServer, mailAddress);
 			if(DV.boolYes) DV.ShowDialog();
+			DV.Dispose();
 		}
 
 		private void editScenarioExportToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			SqlTools.WindowsForms.DViewer DV = new SqlTools.WindowsForms.DViewer(".\\Settings\\ScenarioExport.xml", SMTPServer, mailAddress);
 			if(DV.boolYes) DV.ShowDialog();
+			DV.Dispose();
 		}
 
 		private void MainForm_Activated(object sender, System.EventArgs e)
@@ -443,6 +446,7 @@ namespace SqlTools
 					sw.Close();
 					SqlTools.WindowsForms.DViewer DV = new SqlTools.WindowsForms.DViewer(f, SMTPServer, mailAddress);
 					if(DV.boolYes) DV.ShowDialog();
+					DV.Dispose();
 				}
 				catch(IOException)
 				{
