@@ -214,7 +214,7 @@ namespace SqlTools
 			this.btOk.Size = new System.Drawing.Size(75, 25);
 			this.btOk.TabIndex = 9;
 			this.btOk.Text = "OK";
-			this.btOk.Click += new System.EventHandler(this.button1_Click);
+			this.btOk.Click += new System.EventHandler(this.btOk_Click);
 			// 
 			// btCancel
 			// 
@@ -262,7 +262,7 @@ namespace SqlTools
 		/// Mode 3 only deletes the job's subkey. Modes 1 and 2 write the job (mode 1 under a new
 		/// timestamp-named subkey, which sorts after the older ones), fill the r* fields and close.
 		/// </summary>
-		public void button1_Click(object sender, EventArgs e)
+		public void btOk_Click(object sender, EventArgs e)
 		{
 			if (mode == 3)
 			{

@@ -204,7 +204,7 @@ namespace SqlTools
             this.btScenario.TabIndex = 15;
             this.tooltipExport.SetToolTip(this.btScenario, "Read scenario");
             this.btScenario.UseVisualStyleBackColor = true;
-            this.btScenario.Click += new System.EventHandler(this.button1_Click);
+            this.btScenario.Click += new System.EventHandler(this.btScenario_Click);
             // 
             // cboxUseScenario
             // 
@@ -215,7 +215,7 @@ namespace SqlTools
             this.cboxUseScenario.TabIndex = 14;
             this.cboxUseScenario.Text = "Use scenario";
             this.cboxUseScenario.UseVisualStyleBackColor = true;
-            this.cboxUseScenario.CheckStateChanged += new System.EventHandler(this.ckbUseScenario_CheckStateChanged);
+            this.cboxUseScenario.CheckStateChanged += new System.EventHandler(this.cboxUseScenario_CheckStateChanged);
             // 
             // panel2
             // 

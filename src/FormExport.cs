@@ -727,7 +727,7 @@ namespace SqlTools
         /// Switching mode clears both table names, and only the controls that fit the chosen mode
         /// are enabled.
         /// </summary>
-        void ckbUseScenario_CheckStateChanged(object sender, EventArgs e)
+        void cboxUseScenario_CheckStateChanged(object sender, EventArgs e)
         {
             cboxTableFrom.Text = "";
             cboxToTable.Text = "";
@@ -754,7 +754,7 @@ namespace SqlTools
 
         }
 
-        void button1_Click(object sender, EventArgs e)
+        void btScenario_Click(object sender, EventArgs e)
         {
             SqlTools.WindowsForms.DViewer viewer = null;
         	// The scenario file path is relative to the working directory.

@@ -75,7 +75,7 @@ namespace SqlTools
 			this.btFind.Size = new System.Drawing.Size(72, 23);
 			this.btFind.TabIndex = 2;
 			this.btFind.Text = "Replace";
-			this.btFind.Click += new System.EventHandler(this.button1_Click);
+			this.btFind.Click += new System.EventHandler(this.btFind_Click);
 			// 
 			// tbFind
 			// 
@@ -92,7 +92,7 @@ namespace SqlTools
 			this.btExit.Size = new System.Drawing.Size(72, 23);
 			this.btExit.TabIndex = 3;
 			this.btExit.Text = "Exit";
-			this.btExit.Click += new System.EventHandler(this.button2_Click);
+			this.btExit.Click += new System.EventHandler(this.btExit_Click);
 			// 
 			// tbReplace
 			// 
@@ -158,7 +158,7 @@ namespace SqlTools
 		/// <summary>
 		/// String.Replace is case-sensitive. An empty Find text replaces nothing.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btFind_Click(object sender, System.EventArgs e)
 		{
 			if(tbFind.Text == "") return;
 			if(cbSelectedBlock.Checked == false)
@@ -178,7 +178,7 @@ namespace SqlTools
 
 		}
 
-		private void button2_Click(object sender, System.EventArgs e)
+		private void btExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}

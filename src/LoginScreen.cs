@@ -151,7 +151,7 @@ namespace SqlTools
 			this.cbDsn.Name = "cbDsn";
 			this.cbDsn.Size = new System.Drawing.Size(120, 24);
 			this.cbDsn.TabIndex = 8;
-			this.cbDsn.SelectedIndexChanged += new System.EventHandler(this.cbDsn_TabIndexChanged);
+			this.cbDsn.SelectedIndexChanged += new System.EventHandler(this.cbDsn_SelectedIndexChanged);
 			// 
 			// LoginScreen
 			// 
@@ -224,7 +224,7 @@ namespace SqlTools
 
 		#endregion
 
-		private void cbDsn_TabIndexChanged(object sender, System.EventArgs e)
+		private void cbDsn_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// This is null while the constructor is still binding the list.
 			if(arrDsn != null)

@@ -57,7 +57,7 @@ namespace SqlTools
 			tbQuery.Update();
 		}
 
-		private void toolStripButton13_Click_1(object sender, System.EventArgs e)
+		private void tsbSelect_Click(object sender, System.EventArgs e)
 		{
 			// Unlike the table templates, this keeps all text before the caret. At position 0 the
 			// line break goes after the template, elsewhere before it.
@@ -166,7 +166,7 @@ namespace SqlTools
 			myForm.Show();
 		}
 
-		private void listBox1_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		private void listboxResult_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 			// ctrl-C
 			if (e.KeyChar==3)
@@ -265,7 +265,7 @@ namespace SqlTools
 		/// The same button starts the compare or, while it runs, aborts it and restores the
 		/// controls here, since the aborted thread skips its own cleanup.
 		/// </summary>
-		private void toolStripButton13_Click_2(object sender, System.EventArgs e)
+		private void tsbtCompare_Click(object sender, System.EventArgs e)
 		{
 			// если не начат
 			if (tCompare==null || tCompare.IsAlive==false) 

@@ -94,9 +94,9 @@ namespace SqlTools
 		/// </summary>
 		private void startTestConnect()
 		{
-			// With no DSN chosen, button4_Click is given a chance to set one; if it is still empty
+			// With no DSN chosen, changeSystemDSNToolStripMenuItem_Click is given a chance to set one; if it is still empty
 			// the test is skipped.
-			if(dsn == null || dsn.Trim() == "")  OnWindow(this, delegate { button4_Click(null, null); });
+			if(dsn == null || dsn.Trim() == "")  OnWindow(this, delegate { changeSystemDSNToolStripMenuItem_Click(null, null); });
 
 			if(dsn == null || dsn.Trim() == "") return;
 			
@@ -615,7 +615,7 @@ namespace SqlTools
 			catch{}
 		}
 
-		private void toolStripButton1_Click_1(object sender, EventArgs e)
+		private void tsbOptionCompare_Click(object sender, EventArgs e)
 		{
 			SqlTools.WindowsForms.OptionsCompare OC = new SqlTools.WindowsForms.OptionsCompare(compareTables, compareFields, compareType, compareOrder, compareLength);
 			OC.ShowDialog();

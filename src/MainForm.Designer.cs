@@ -19,7 +19,7 @@ namespace SqlTools
 			this.saveLoadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.saveQueryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.loadQueryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.loadScriptToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.saveResultToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.resultToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.copyInClipboardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.copyAllInNotepadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -28,8 +28,8 @@ namespace SqlTools
 			this.showBlobFieldToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.transactionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.beginTransactionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.beginTransactionToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.beginTransactionToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+			this.commitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.rollbackToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
 			this.findDatabaseObjectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.findInQueryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -161,11 +161,11 @@ namespace SqlTools
 			this.connectToolStripMenuItem.Text = "&Connect";
 			this.changeSystemDSNToolStripMenuItem.Name = "changeSystemDSNToolStripMenuItem";
 			this.changeSystemDSNToolStripMenuItem.Text = "Connect to DSN...";
-			this.changeSystemDSNToolStripMenuItem.Click += new System.EventHandler(this.button4_Click);
+			this.changeSystemDSNToolStripMenuItem.Click += new System.EventHandler(this.changeSystemDSNToolStripMenuItem_Click);
 			this.runScriptToolStripMenuItem.Name = "runScriptToolStripMenuItem";
 			this.runScriptToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl+E";
 			this.runScriptToolStripMenuItem.Text = "Run / stop query";
-			this.runScriptToolStripMenuItem.Click += new System.EventHandler(this.button1_Click_1);
+			this.runScriptToolStripMenuItem.Click += new System.EventHandler(this.runScriptToolStripMenuItem_Click);
 			this.refreshToolStripMenuItem.Name = "refreshToolStripMenuItem";
 			this.refreshToolStripMenuItem.Text = "Refresh DSN";
 			this.refreshToolStripMenuItem.Click += new System.EventHandler(this.refreshToolStripMenuItem_Click);
@@ -181,7 +181,7 @@ namespace SqlTools
 			this.saveLoadToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.saveQueryToolStripMenuItem,
 			this.loadQueryToolStripMenuItem,
-			this.loadScriptToolStripMenuItem});
+			this.saveResultToolStripMenuItem});
 			this.saveLoadToolStripMenuItem.Name = "saveLoadToolStripMenuItem";
 			this.saveLoadToolStripMenuItem.Text = "&Save/Load";
 			this.saveQueryToolStripMenuItem.Name = "saveQueryToolStripMenuItem";
@@ -190,9 +190,9 @@ namespace SqlTools
 			this.loadQueryToolStripMenuItem.Name = "loadQueryToolStripMenuItem";
 			this.loadQueryToolStripMenuItem.Text = "Load query...";
 			this.loadQueryToolStripMenuItem.Click += new System.EventHandler(this.btLoadQuery);
-			this.loadScriptToolStripMenuItem.Name = "loadScriptToolStripMenuItem";
-			this.loadScriptToolStripMenuItem.Text = "Save result...";
-			this.loadScriptToolStripMenuItem.Click += new System.EventHandler(this.btsaveResult);
+			this.saveResultToolStripMenuItem.Name = "saveResultToolStripMenuItem";
+			this.saveResultToolStripMenuItem.Text = "Save result...";
+			this.saveResultToolStripMenuItem.Click += new System.EventHandler(this.btsaveResult);
 			// 
 			// resultToolStripMenuItem
 			// 
@@ -223,21 +223,21 @@ namespace SqlTools
 			// 
 			this.transactionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.beginTransactionToolStripMenuItem,
-			this.beginTransactionToolStripMenuItem1,
-			this.beginTransactionToolStripMenuItem2});
+			this.commitToolStripMenuItem,
+			this.rollbackToolStripMenuItem});
 			this.transactionsToolStripMenuItem.Name = "transactionsToolStripMenuItem";
 			this.transactionsToolStripMenuItem.Text = "&Transactions";
 			this.beginTransactionToolStripMenuItem.Name = "beginTransactionToolStripMenuItem";
 			this.beginTransactionToolStripMenuItem.Text = "Begin transaction";
-			this.beginTransactionToolStripMenuItem.Click += new System.EventHandler(this.button8_Click);
-			this.beginTransactionToolStripMenuItem1.Enabled = false;
-			this.beginTransactionToolStripMenuItem1.Name = "beginTransactionToolStripMenuItem1";
-			this.beginTransactionToolStripMenuItem1.Text = "Commit";
-			this.beginTransactionToolStripMenuItem1.Click += new System.EventHandler(this.button9_Click);
-			this.beginTransactionToolStripMenuItem2.Enabled = false;
-			this.beginTransactionToolStripMenuItem2.Name = "beginTransactionToolStripMenuItem2";
-			this.beginTransactionToolStripMenuItem2.Text = "Rollback";
-			this.beginTransactionToolStripMenuItem2.Click += new System.EventHandler(this.button10_Click);
+			this.beginTransactionToolStripMenuItem.Click += new System.EventHandler(this.beginTransactionToolStripMenuItem_Click);
+			this.commitToolStripMenuItem.Enabled = false;
+			this.commitToolStripMenuItem.Name = "commitToolStripMenuItem";
+			this.commitToolStripMenuItem.Text = "Commit";
+			this.commitToolStripMenuItem.Click += new System.EventHandler(this.commitToolStripMenuItem_Click);
+			this.rollbackToolStripMenuItem.Enabled = false;
+			this.rollbackToolStripMenuItem.Name = "rollbackToolStripMenuItem";
+			this.rollbackToolStripMenuItem.Text = "Rollback";
+			this.rollbackToolStripMenuItem.Click += new System.EventHandler(this.rollbackToolStripMenuItem_Click);
 			// 
 			// toolStripMenuItem4
 			// 
@@ -254,7 +254,7 @@ namespace SqlTools
 			this.findInQueryToolStripMenuItem.Name = "findInQueryToolStripMenuItem";
 			this.findInQueryToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl+F";
 			this.findInQueryToolStripMenuItem.Text = "Find in query...";
-			this.findInQueryToolStripMenuItem.Click += new System.EventHandler(this.toolStripButton13_Click);
+			this.findInQueryToolStripMenuItem.Click += new System.EventHandler(this.findInQueryToolStripMenuItem_Click);
 			this.findInResultToolStripMenuItem.Name = "findInResultToolStripMenuItem";
 			this.findInResultToolStripMenuItem.Text = "Find in result...";
 			this.findInResultToolStripMenuItem.Click += new System.EventHandler(this.btFindInResult_Click);
@@ -311,14 +311,14 @@ namespace SqlTools
 			this.tunningToolStripMenuItem.Text = "T&uning";
 			this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
 			this.optionsToolStripMenuItem.Text = "Options...";
-			this.optionsToolStripMenuItem.Click += new System.EventHandler(this.button5_Click);
+			this.optionsToolStripMenuItem.Click += new System.EventHandler(this.optionsToolStripMenuItem_Click);
 			this.toolStripSeparator12.Name = "toolStripSeparator12";
 			this.addODBCDSNToolStripMenuItem.Name = "addODBCDSNToolStripMenuItem";
 			this.addODBCDSNToolStripMenuItem.Text = "Add system DSN...";
-			this.addODBCDSNToolStripMenuItem.Click += new System.EventHandler(this.button6_Click);
+			this.addODBCDSNToolStripMenuItem.Click += new System.EventHandler(this.addODBCDSNToolStripMenuItem_Click);
 			this.editODBCDSNToolStripMenuItem.Name = "editODBCDSNToolStripMenuItem";
 			this.editODBCDSNToolStripMenuItem.Text = "Edit system DSN...";
-			this.editODBCDSNToolStripMenuItem.Click += new System.EventHandler(this.button6_Click);
+			this.editODBCDSNToolStripMenuItem.Click += new System.EventHandler(this.addODBCDSNToolStripMenuItem_Click);
 			this.editScenarioExportToolStripMenuItem.Name = "editScenarioExportToolStripMenuItem";
 			this.editScenarioExportToolStripMenuItem.Text = "Edit export scenario...";
 			this.editScenarioExportToolStripMenuItem.Click += new System.EventHandler(this.editScenarioExportToolStripMenuItem_Click);
@@ -381,16 +381,16 @@ namespace SqlTools
 			this.toolStrip1.Name = "toolStrip1";
 			this.toolStripButton3.Name = "toolStripButton3";
 			this.toolStripButton3.Text = "Connect";
-			this.toolStripButton3.Click += new System.EventHandler(this.button4_Click);
+			this.toolStripButton3.Click += new System.EventHandler(this.changeSystemDSNToolStripMenuItem_Click);
 			this.toolStripButton2.Name = "toolStripButton2";
 			this.toolStripButton2.Text = "Run";
 			this.toolStripButton2.ToolTipText = "Run / stop query (Ctrl+E)";
-			this.toolStripButton2.Click += new System.EventHandler(this.button1_Click_1);
+			this.toolStripButton2.Click += new System.EventHandler(this.runScriptToolStripMenuItem_Click);
 			this.toolStripSeparator1.Name = "toolStripSeparator1";
 			this.toolStripButton4.Name = "toolStripButton4";
 			this.toolStripButton4.Text = "Save";
 			this.toolStripButton4.ToolTipText = "Save query / result";
-			this.toolStripButton4.Click += new System.EventHandler(this.button2_Click_1);
+			this.toolStripButton4.Click += new System.EventHandler(this.saveQueryOrResult_Click);
 			this.toolStripButton5.Name = "toolStripButton5";
 			this.toolStripButton5.Text = "Load";
 			this.toolStripButton5.ToolTipText = "Load query";
@@ -398,25 +398,25 @@ namespace SqlTools
 			this.toolStripSeparator2.Name = "toolStripSeparator2";
 			this.toolStripButton6.Name = "toolStripButton6";
 			this.toolStripButton6.Text = "Options";
-			this.toolStripButton6.Click += new System.EventHandler(this.button5_Click);
+			this.toolStripButton6.Click += new System.EventHandler(this.optionsToolStripMenuItem_Click);
 			this.toolStripSeparator3.Name = "toolStripSeparator3";
 			this.toolStripButton10.Name = "toolStripButton10";
 			this.toolStripButton10.Text = "Begin";
 			this.toolStripButton10.ToolTipText = "Begin transaction";
-			this.toolStripButton10.Click += new System.EventHandler(this.button8_Click);
+			this.toolStripButton10.Click += new System.EventHandler(this.beginTransactionToolStripMenuItem_Click);
 			this.toolStripButton11.Enabled = false;
 			this.toolStripButton11.Name = "toolStripButton11";
 			this.toolStripButton11.Text = "Commit";
-			this.toolStripButton11.Click += new System.EventHandler(this.button9_Click);
+			this.toolStripButton11.Click += new System.EventHandler(this.commitToolStripMenuItem_Click);
 			this.toolStripButton12.Enabled = false;
 			this.toolStripButton12.Name = "toolStripButton12";
 			this.toolStripButton12.Text = "Rollback";
-			this.toolStripButton12.Click += new System.EventHandler(this.button10_Click);
+			this.toolStripButton12.Click += new System.EventHandler(this.rollbackToolStripMenuItem_Click);
 			this.toolStripSeparator4.Name = "toolStripSeparator4";
 			this.toolStripButton8.Name = "toolStripButton8";
 			this.toolStripButton8.Text = "DSN list";
 			this.toolStripButton8.ToolTipText = "Reload the DSN tree";
-			this.toolStripButton8.Click += new System.EventHandler(this.button11_Click);
+			this.toolStripButton8.Click += new System.EventHandler(this.dsnList_Click);
 			this.toolStripButton9.Name = "toolStripButton9";
 			this.toolStripButton9.Text = "Tree";
 			this.toolStripButton9.ToolTipText = "Show / hide the DSN tree";
@@ -429,7 +429,7 @@ namespace SqlTools
 			this.btFinfInQuery.Name = "btFinfInQuery";
 			this.btFinfInQuery.Text = "Find";
 			this.btFinfInQuery.ToolTipText = "Find in query (Ctrl+F)";
-			this.btFinfInQuery.Click += new System.EventHandler(this.toolStripButton13_Click);
+			this.btFinfInQuery.Click += new System.EventHandler(this.findInQueryToolStripMenuItem_Click);
 			this.btFindInResult.Name = "btFindInResult";
 			this.btFindInResult.Text = "Find in result";
 			this.btFindInResult.Click += new System.EventHandler(this.btFindInResult_Click);
@@ -437,7 +437,7 @@ namespace SqlTools
 			this.tsbSelect.Name = "tsbSelect";
 			this.tsbSelect.Text = "Select";
 			this.tsbSelect.ToolTipText = "Insert a select template";
-			this.tsbSelect.Click += new System.EventHandler(this.toolStripButton13_Click_1);
+			this.tsbSelect.Click += new System.EventHandler(this.tsbSelect_Click);
 			this.toolStripButton14.Name = "toolStripButton14";
 			this.toolStripButton14.Text = "Update";
 			this.toolStripButton14.ToolTipText = "Insert an update template";
@@ -460,10 +460,10 @@ namespace SqlTools
 			this.tsbtCompare.Name = "tsbtCompare";
 			this.tsbtCompare.Text = "Compare";
 			this.tsbtCompare.ToolTipText = "Compare / stop comparing";
-			this.tsbtCompare.Click += new System.EventHandler(this.toolStripButton13_Click_2);
+			this.tsbtCompare.Click += new System.EventHandler(this.tsbtCompare_Click);
 			this.tsbOptionCompare.Name = "tsbOptionCompare";
 			this.tsbOptionCompare.Text = "Compare options";
-			this.tsbOptionCompare.Click += new System.EventHandler(this.toolStripButton1_Click_1);
+			this.tsbOptionCompare.Click += new System.EventHandler(this.tsbOptionCompare_Click);
 			this.toolStripSeparator8.Name = "toolStripSeparator8";
 			this.tstbMaxCountRecord.Name = "tstbMaxCountRecord";
 			this.tstbMaxCountRecord.Size = new System.Drawing.Size(50, 25);
@@ -556,7 +556,7 @@ namespace SqlTools
 			this.tbQuery.Name = "tbQuery";
 			this.tbQuery.ScrollBars = System.Windows.Forms.ScrollBars.Both;
 			this.tbQuery.WordWrap = false;
-			this.tbQuery.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox1_KeyPress);
+			this.tbQuery.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbQuery_KeyPress);
 			this.tbQuery.MouseClick += new System.Windows.Forms.MouseEventHandler(this.tbQuery_MouseClick);
 			this.tbQuery.DragDrop += new System.Windows.Forms.DragEventHandler(this.tbQuery_DragDrop);
 			this.tbQuery.DragEnter += new System.Windows.Forms.DragEventHandler(this.tbQuery_DragEnter);
@@ -576,8 +576,8 @@ namespace SqlTools
 			this.listboxResult.IntegralHeight = false;
 			this.listboxResult.Name = "listboxResult";
 			this.listboxResult.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
-			this.listboxResult.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.listBox1_KeyPress);
-			this.listboxResult.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listBox1_MouseDoubleClick);
+			this.listboxResult.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.listboxResult_KeyPress);
+			this.listboxResult.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listboxResult_MouseDoubleClick);
 			this.tbHeader.Dock = System.Windows.Forms.DockStyle.Top;
 			this.tbHeader.Name = "tbHeader";
 			this.tbHeader.Visible = false;
@@ -652,7 +652,7 @@ namespace SqlTools
 			this.Name = "MainForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "SqlTools";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.MainForm_Load);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
 			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MainForm_FormClosed);
 			this.menuStrip1.ResumeLayout(false);

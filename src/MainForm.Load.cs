@@ -22,7 +22,7 @@ namespace SqlTools
 		/// last query text, then background threads. Each later step uses values set by an earlier
 		/// one, so keep the order.
 		/// </summary>
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			try 
 			{
@@ -802,7 +802,7 @@ namespace SqlTools
 		/// Opens the login dialog with the current DSN, login and password and the combined DSN
 		/// list. The new values are applied only when the dialog reports exit as false.
 		/// </summary>
-		private void button4_Click(object sender, System.EventArgs e)
+		private void changeSystemDSNToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			try 
 			{
@@ -824,7 +824,7 @@ namespace SqlTools
 					this.Text="Connect to "+dsn;
 			
 					// rk is reopened writable before saving. All three values are stored
-					// encrypted, matching how Form1_Load reads them.
+					// encrypted, matching how MainForm_Load reads them.
 					rk=Registry.LocalMachine.OpenSubKey("Software\\SqlTools",true);
 					rk.SetValue("dsn",CP.EncryptorString(dsn));
 					rk.SetValue("login",CP.EncryptorString(login));

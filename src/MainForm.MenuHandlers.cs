@@ -11,7 +11,7 @@ namespace SqlTools
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        public void button5_Click(object sender, System.EventArgs e)
+        public void optionsToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
 			// Opens the options dialog with the current settings. Nothing changes unless the
 			// dialog reports save.
@@ -191,7 +191,7 @@ namespace SqlTools
 		
         }
 
-        private void button6_Click(object sender, System.EventArgs e)
+        private void addODBCDSNToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
         	odbc odbcWindow = new odbc();
         }
@@ -356,7 +356,7 @@ namespace SqlTools
 			// and t2 holds entries 3–4.
 			listView1.Items.RemoveAt(index);
 			Form4 f = new Form4(3, index);
-			f.button1_Click(null, null);
+			f.btOk_Click(null, null);
 			f.Dispose();
 
 			// The removed entry is stopped before it drops out of the array, since it can no
@@ -389,7 +389,7 @@ namespace SqlTools
 			}
 		}
 
-        private void Form1_Closed(object sender, System.EventArgs e)
+        private void MainForm_Closed(object sender, System.EventArgs e)
         {
 			// Background threads are aborted before the query text is saved, so none of them touch
 			// the form while it closes.
@@ -453,12 +453,12 @@ namespace SqlTools
 			}
         }
 
-        private void textBox1_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        private void tbQuery_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
 			// KeyChar 5 is Ctrl+E, which runs the query. KeyChar 6 is Ctrl+F, which opens search.
 			if (e.KeyChar == 5)
 			{
-				button1_Click_1(null, null);
+				runScriptToolStripMenuItem_Click(null, null);
 			}
 
 			if (e.KeyChar == 6)
@@ -659,29 +659,29 @@ namespace SqlTools
         {
 		}
 
-        private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+        private void MainForm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
 
         }
 
-        private void button8_Click(object sender, System.EventArgs e)
+        private void beginTransactionToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
 			// Begin disables itself and enables commit and rollback. startTransaction tells later
 			// query runs to use a transaction.
 			this.beginTransactionToolStripMenuItem.Enabled = false;
-			this.beginTransactionToolStripMenuItem1.Enabled = true;
-			this.beginTransactionToolStripMenuItem2.Enabled = true;
+			this.commitToolStripMenuItem.Enabled = true;
+			this.rollbackToolStripMenuItem.Enabled = true;
 			this.toolStripButton10.Enabled = false;
 			this.toolStripButton11.Enabled = true;
 			this.toolStripButton12.Enabled = true;
 			startTransaction = true;
 		}
 
-        private void button9_Click(object sender, System.EventArgs e)
+        private void commitToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
 			this.beginTransactionToolStripMenuItem.Enabled = true;
-			this.beginTransactionToolStripMenuItem1.Enabled = false;
-			this.beginTransactionToolStripMenuItem2.Enabled = false;
+			this.commitToolStripMenuItem.Enabled = false;
+			this.rollbackToolStripMenuItem.Enabled = false;
 			this.toolStripButton10.Enabled = true;
 			this.toolStripButton11.Enabled = false;
 			this.toolStripButton12.Enabled = false;
@@ -698,11 +698,11 @@ namespace SqlTools
 			}
 		}
 
-        public void button10_Click(object sender, System.EventArgs e)
+        public void rollbackToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
 			this.beginTransactionToolStripMenuItem.Enabled = true;
-			this.beginTransactionToolStripMenuItem1.Enabled = false;
-			this.beginTransactionToolStripMenuItem2.Enabled = false;
+			this.commitToolStripMenuItem.Enabled = false;
+			this.rollbackToolStripMenuItem.Enabled = false;
 			this.toolStripButton10.Enabled = true;
 			this.toolStripButton11.Enabled = false;
 			this.toolStripButton12.Enabled = false;
@@ -801,7 +801,7 @@ namespace SqlTools
 			return i;
 		}
 
-        private void button11_Click(object sender, System.EventArgs e)
+        private void dsnList_Click(object sender, System.EventArgs e)
         {
 			// The list is built on the UI thread through Invoke. The worker thread only starts the
 			// call.

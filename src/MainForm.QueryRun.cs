@@ -41,11 +41,11 @@ namespace SqlTools
             }
             base.Dispose(disposing);
         }
-        private void button1_Click_1(object sender, EventArgs e)
+        private void runScriptToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // With no DSN chosen yet, the connection dialog handler runs first.
             if(dsn=="")
-                this.button4_Click(this,new EventArgs());
+                this.changeSystemDSNToolStripMenuItem_Click(this,new EventArgs());
             
             if (tbQuery.Text.Trim() == "")
             {
@@ -112,8 +112,8 @@ namespace SqlTools
                 OnWindow(this, delegate
                 {
                     beginTransactionToolStripMenuItem.Enabled = false;
-                    beginTransactionToolStripMenuItem1.Enabled = false;
-                    beginTransactionToolStripMenuItem2.Enabled = false;
+                    commitToolStripMenuItem.Enabled = false;
+                    rollbackToolStripMenuItem.Enabled = false;
                     toolStripButton10.Enabled = false;
                     toolStripButton11.Enabled = false;
                     toolStripButton12.Enabled = false;
@@ -147,7 +147,7 @@ namespace SqlTools
                         return;
                     }
                     // On a fresh connection a failing begin script closes the connection through
-                    // button10_Click before returning.
+                    // rollbackToolStripMenuItem_Click before returning.
                     if (beginScript.Trim() != "")
                     {
                         myCommandSql = new OdbcCommand(beginScript, sqlConnection);
@@ -158,7 +158,7 @@ namespace SqlTools
                         catch (OdbcException E)
                         {
                             OnWindow(this, delegate { MessageBox.Show(E.Message + ", " + "can not run begin script"); });
-                            OnWindow(this, delegate { button10_Click(null, null); });
+                            OnWindow(this, delegate { rollbackToolStripMenuItem_Click(null, null); });
                             return;
                         }
                         beginScriptRun = true;
@@ -222,7 +222,7 @@ namespace SqlTools
                     catch (OdbcException E)
                     {
                         OnWindow(this, delegate { MessageBox.Show(E.Message + ", can not run begin script"); });
-                        OnWindow(this, delegate { button10_Click(null, null); });
+                        OnWindow(this, delegate { rollbackToolStripMenuItem_Click(null, null); });
                         return;
                     }
                 }
@@ -333,8 +333,8 @@ namespace SqlTools
                             OnWindow(this, delegate
                             {
                                 beginTransactionToolStripMenuItem.Enabled = true;
-                                beginTransactionToolStripMenuItem1.Enabled = false;
-                                beginTransactionToolStripMenuItem2.Enabled = false;
+                                commitToolStripMenuItem.Enabled = false;
+                                rollbackToolStripMenuItem.Enabled = false;
                                 toolStripButton10.Enabled = true;
                                 toolStripButton11.Enabled = false;
                                 toolStripButton12.Enabled = false;
@@ -585,8 +585,8 @@ namespace SqlTools
                     if (!startTransaction)
                     {
                         beginTransactionToolStripMenuItem.Enabled = true;
-                        beginTransactionToolStripMenuItem1.Enabled = false;
-                        beginTransactionToolStripMenuItem2.Enabled = false;
+                        commitToolStripMenuItem.Enabled = false;
+                        rollbackToolStripMenuItem.Enabled = false;
                         toolStripButton10.Enabled = true;
                         toolStripButton11.Enabled = false;
                         toolStripButton12.Enabled = false;
@@ -596,7 +596,7 @@ namespace SqlTools
                     {
                         try
                         {
-                            button10_Click(null, null);
+                            rollbackToolStripMenuItem_Click(null, null);
                         }
                         catch
                         {
@@ -605,8 +605,8 @@ namespace SqlTools
                     else
                     {
                         beginTransactionToolStripMenuItem.Enabled = false;
-                        beginTransactionToolStripMenuItem1.Enabled = true;
-                        beginTransactionToolStripMenuItem2.Enabled = true;
+                        commitToolStripMenuItem.Enabled = true;
+                        rollbackToolStripMenuItem.Enabled = true;
                         toolStripButton10.Enabled = false;
                         toolStripButton11.Enabled = true;
                         toolStripButton12.Enabled = true;
@@ -651,7 +651,7 @@ namespace SqlTools
             }
         }
 
-        private void button2_Click_1(object sender, EventArgs e)
+        private void saveQueryOrResult_Click(object sender, EventArgs e)
         {
             SaveFileDialog dlg = new SaveFileDialog();
             // The dialog opens only on the query or result tab. On other tabs FileName stays empty

@@ -1326,7 +1326,7 @@ namespace SqlTools
             MessageBox.Show("Only for tables and views!");
         }
 
-        private void toolStripButton13_Click(object sender, EventArgs e)
+        private void findInQueryToolStripMenuItem_Click(object sender, EventArgs e)
         {
             findText();
         }
@@ -1336,7 +1336,7 @@ namespace SqlTools
             findTextInResult();
         }
 
-        private void listBox1_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void listboxResult_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             readSelectItems();
         }

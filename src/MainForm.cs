@@ -82,7 +82,7 @@ namespace SqlTools {
         private ToolStripMenuItem editODBCDSNToolStripMenuItem;
 
         private ToolStripMenuItem saveLoadToolStripMenuItem;
-        private ToolStripMenuItem loadScriptToolStripMenuItem;
+        private ToolStripMenuItem saveResultToolStripMenuItem;
         private ToolStripMenuItem loadQueryToolStripMenuItem;
         private ToolStripMenuItem tunningToolStripMenuItem;
         private ToolStripMenuItem optionsToolStripMenuItem;
@@ -92,8 +92,8 @@ namespace SqlTools {
         private ToolStripMenuItem contentsToolStripMenuItem;
         private ToolStripMenuItem aboutOnSqlToolsToolStripMenuItem;
         private ToolStripMenuItem beginTransactionToolStripMenuItem;
-        private ToolStripMenuItem beginTransactionToolStripMenuItem1;
-        private ToolStripMenuItem beginTransactionToolStripMenuItem2;
+        private ToolStripMenuItem commitToolStripMenuItem;
+        private ToolStripMenuItem rollbackToolStripMenuItem;
         private ToolStripMenuItem resultToolStripMenuItem;
         private ToolStripMenuItem copyInClipboardToolStripMenuItem;
         private ToolStripMenuItem copyAllInNotepadToolStripMenuItem;

@@ -7,7 +7,7 @@ namespace SqlTools
 	/// <summary>
 	/// Options dialog. The caller reads the public fields back only when save is true. Flags are
 	/// the strings "1"/"0"; for the font groups the size is text, the style the numeric FontStyle
-	/// as text and the colour the Win32 colour number as text, as Form1_Load reads them.
+	/// as text and the colour the Win32 colour number as text, as MainForm_Load reads them.
 	/// </summary>
 	public class Options : Form
 	{

@@ -1,7 +1,7 @@
 namespace SqlTools
 {
 	/// <summary>
-	/// Result codes of the activation check (getInfo); Form1_Load switches on their values.
+	/// Result codes of the activation check (getInfo); MainForm_Load switches on their values.
 	/// </summary>
 	public enum error : byte
 	{

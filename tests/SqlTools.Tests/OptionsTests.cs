@@ -21,7 +21,7 @@ namespace SqlTools.Tests
 				Ui.Field<TextBox>(f, "tbSeparator").Text = "|";
 				Ui.Call(f, "btSave_Click");
 			});
-			Ui.Call(form, "button5_Click");
+			Ui.Call(form, "optionsToolStripMenuItem_Click");
 			RegistryKey key = Registry.LocalMachine.OpenSubKey("Software\\SqlTools");
 			Assert.Equal("7", CP.DescriptorString((byte[])key.GetValue("formatText")));
 			Assert.Equal("0", CP.DescriptorString((byte[])key.GetValue("fixLength")));
@@ -40,7 +40,7 @@ namespace SqlTools.Tests
 				Ui.Field<string[,]>(f, "groups")[0, 1] = "14";
 				Ui.Call(f, "btSave_Click");
 			});
-			Ui.Call(form, "button5_Click");
+			Ui.Call(form, "optionsToolStripMenuItem_Click");
 			Assert.Equal(14f, Ui.Field<TextBox>(form, "tbQuery").Font.Size);
 			Assert.Equal(" 12         name12 ", Ui.Run(form, "select id, name from t1 where id = 12")[2]);
 			Ui.Stop(form);
@@ -56,7 +56,7 @@ namespace SqlTools.Tests
 				Ui.Field<CheckBox>(f, "cbFixLength").Checked = false;
 				Ui.Call(f, "btCancel_Click");
 			});
-			Ui.Call(form, "button5_Click");
+			Ui.Call(form, "optionsToolStripMenuItem_Click");
 			Assert.Equal(30, Ui.Field<int>(form, "formatText"));
 			Assert.Equal("1", Ui.Field<string>(form, "fixLength"));
 			RegistryKey key = Registry.LocalMachine.OpenSubKey("Software\\SqlTools");
@@ -74,7 +74,7 @@ namespace SqlTools.Tests
 				Ui.Field<CheckBox>(f, "cbTables").Checked = false;
 				Ui.Call(f, "btOk_Click");
 			});
-			Ui.Call(form, "toolStripButton1_Click_1");
+			Ui.Call(form, "tsbOptionCompare_Click");
 			Assert.False(Ui.Field<bool>(form, "compareTables"));
 
 			bool handedTables = true, handedLength = false;
@@ -86,7 +86,7 @@ namespace SqlTools.Tests
 				Ui.Field<CheckBox>(f, "cbLength").Checked = false;
 				Ui.Call(f, "btCancel_Click");
 			});
-			Ui.Call(form, "toolStripButton1_Click_1");
+			Ui.Call(form, "tsbOptionCompare_Click");
 			Assert.False(handedTables);
 			Assert.True(handedLength);
 			Assert.False(Ui.Field<bool>(form, "compareTables"));
@@ -100,7 +100,7 @@ namespace SqlTools.Tests
 			MainForm form = Ui.Start();
 			ToolStripComboBox that = Ui.Field<ToolStripComboBox>(form, "tscbThat");
 			that.SelectedItem = Ui.Dsn;
-			Ui.Call(form, "toolStripButton13_Click_2");
+			Ui.Call(form, "tsbtCompare_Click");
 			Ui.Join(form, "tCompare");
 			Ui.Until(() => Ui.Messages().Contains("Chose a source"));
 			Assert.Equal("CompareResult", Ui.Field<TabControl>(form, "tabControl1").SelectedTab.Text);

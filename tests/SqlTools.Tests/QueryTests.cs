@@ -27,7 +27,7 @@ namespace SqlTools.Tests
 			try
 			{
 				Ui.Field<TextBox>(form, "tbQuery").Text = "update t2 set note = 'b' where id = 420";
-				Ui.Call(form, "textBox1_KeyPress", null, new KeyPressEventArgs((char)5));
+				Ui.Call(form, "tbQuery_KeyPress", null, new KeyPressEventArgs((char)5));
 				Ui.Join(form, "test");
 				Assert.Equal(new[] { "1" + Changed, " " }, Ui.Lines(form));
 				Assert.Equal(new[] { " 1" + Changed }, File.ReadAllLines(result));
@@ -48,7 +48,7 @@ namespace SqlTools.Tests
 				Ui.Call(f, "btOk_Click");
 				f.Close();
 			});
-			Ui.Call(form, "button4_Click");
+			Ui.Call(form, "changeSystemDSNToolStripMenuItem_Click");
 			Assert.Equal("Connect to sqltools_test2", form.Text);
 			Assert.Equal("0", Ui.Run(form, "select count(*) from t1")[2].Trim());
 			Ui.Stop(form);
@@ -83,7 +83,7 @@ namespace SqlTools.Tests
 			List<string> lines = Ui.Run(form, "select id from t1 where id < 3");
 			Ui.Field<TabControl>(form, "tabControl1").SelectedIndex = 0;
 			Ui.OnFileDialog(script);
-			Ui.Call(form, "button2_Click_1");
+			Ui.Call(form, "saveQueryOrResult_Click");
 			Assert.Equal(new[] { "select id from t1 where id < 3" }, File.ReadAllLines(script));
 			Ui.OnFileDialog(script);
 			Ui.Call(form, "btLoadQuery");
@@ -108,7 +108,7 @@ namespace SqlTools.Tests
 			System.Drawing.Point at = query.GetPositionFromCharIndex(query.Text.IndexOf("id = 5"));
 			Ui.Call(form, "tbQuery_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, at.X + 1, at.Y + 1, 0));
 			Assert.Equal("select name from t1\r\nwhere id = 5;", query.SelectedText);
-			Ui.Call(form, "button1_Click_1");
+			Ui.Call(form, "runScriptToolStripMenuItem_Click");
 			Ui.Join(form, "test");
 			Assert.Equal(" name5", Ui.Lines(form)[2].TrimEnd());
 			Ui.Stop(form);
@@ -153,7 +153,7 @@ namespace SqlTools.Tests
 
 				Ui.Field<ToolStripMenuItem>(form, "beginTransactionToolStripMenuItem").PerformClick();
 				Ui.Run(form, "insert into t2 (id) values (410)");
-				Ui.Field<ToolStripMenuItem>(form, "beginTransactionToolStripMenuItem1").PerformClick();
+				Ui.Field<ToolStripMenuItem>(form, "commitToolStripMenuItem").PerformClick();
 				Assert.Equal("1", Ui.Run(form, "select count(*) from t2 where id = 410")[2].Trim());
 			}
 			finally { Ui.Sql(Ui.Dsn, "delete from t2 where id = 410"); }
@@ -168,10 +168,10 @@ namespace SqlTools.Tests
 			{
 				Ui.Set(form, "TIL", "65536");
 				Ui.Set(form, "beginScript", "set @x = 'begun'");
-				Ui.Call(form, "button8_Click");
+				Ui.Call(form, "beginTransactionToolStripMenuItem_Click");
 				Ui.Run(form, "insert into t2 (id) values (412)");
 				List<string> lines = Ui.Run(form, "select concat(count(*), ' ', @x) from t2 where id = 412");
-				Ui.Call(form, "button10_Click");
+				Ui.Call(form, "rollbackToolStripMenuItem_Click");
 				Assert.Equal("1 begun", lines[2].Trim());
 				Assert.Equal(0, Convert.ToInt32(Ui.Sql(Ui.Dsn, "select count(*) from t2 where id = 412")));
 			}
@@ -185,7 +185,7 @@ namespace SqlTools.Tests
 			MainForm form = Ui.Start();
 			try
 			{
-				Ui.Call(form, "button8_Click");
+				Ui.Call(form, "beginTransactionToolStripMenuItem_Click");
 				Ui.Run(form, "insert into t2 values (403, 'f');\r\nselect * from nosuch;\r\ninsert into t2 values (404, 'g');");
 				Assert.Contains(Ui.Messages(), m => m.EndsWith("Table 'sqltools_test.nosuch' doesn't exist, can not run query"));
 				Assert.False(Ui.Field<bool>(form, "startTransaction"));
@@ -204,9 +204,9 @@ namespace SqlTools.Tests
 		{
 			MainForm form = Ui.Start();
 			Ui.Field<TextBox>(form, "tbQuery").Text = "select sleep(2)";
-			Ui.Call(form, "button1_Click_1");
+			Ui.Call(form, "runScriptToolStripMenuItem_Click");
 			Ui.Until(() => Ui.Field<OdbcConnection>(form, "sqlConnection")?.State == System.Data.ConnectionState.Open);
-			Ui.Call(form, "button1_Click_1");
+			Ui.Call(form, "runScriptToolStripMenuItem_Click");
 			Ui.Join(form, "test");
 			Ui.Until(() => Ui.Field<StatusBar>(form, "stbMain").Text == "Break query ...");
 			Assert.DoesNotContain(Ui.Lines(form), l => l.Contains("records was"));
@@ -249,10 +249,10 @@ namespace SqlTools.Tests
 			ListBox list = Ui.Field<ListBox>(form, "listboxResult");
 			Ui.Run(form, "select id, name, amount, data from t1 where id < 4");
 			list.SelectedIndex = 3;
-			Ui.Call(form, "listBox1_KeyPress", null, new KeyPressEventArgs((char)13));
+			Ui.Call(form, "listboxResult_KeyPress", null, new KeyPressEventArgs((char)13));
 			Assert.Equal(new[] { "1: 2", "2: name2", "3: 3.00", "4: null" }, Viewer());
 			list.SelectedIndex = 2;
-			Ui.Call(form, "listBox1_MouseDoubleClick", null, null);
+			Ui.Call(form, "listboxResult_MouseDoubleClick", null, null);
 			Assert.Equal("2: name1", Viewer()[1]);
 			Assert.Single(Application.OpenForms.Cast<Form>(), f => f.Text == "Viewing record");
 
@@ -260,7 +260,7 @@ namespace SqlTools.Tests
 			Ui.Run(form, "select id, cast(concat('blob', id) as binary) as b from t1 where id < 9");
 			Assert.Equal("5", Ui.Field<ToolStripTextBox>(form, "tstbMaxCountRecord").Text);
 			list.SelectedIndex = 3;
-			Ui.Call(form, "listBox1_KeyPress", null, new KeyPressEventArgs((char)13));
+			Ui.Call(form, "listboxResult_KeyPress", null, new KeyPressEventArgs((char)13));
 			Assert.Equal(new[] { "1: 2", "2: blob2" }, Viewer());
 			Application.OpenForms.Cast<Form>().First(f => f.Text == "Viewing record").Close();
 			Ui.Stop(form);
@@ -317,8 +317,8 @@ namespace SqlTools.Tests
 			TextBox query = Ui.Field<TextBox>(form, "tbQuery");
 			query.Text = "select 1;\r\nselect 2;\r\nSELECT 3";
 			query.Select(0, 0);
-			Ui.Call(form, "toolStripButton13_Click");
-			Ui.Call(form, "textBox1_KeyPress", null, new KeyPressEventArgs((char)6));
+			Ui.Call(form, "findInQueryToolStripMenuItem_Click");
+			Ui.Call(form, "tbQuery_KeyPress", null, new KeyPressEventArgs((char)6));
 			Form find = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Find in query");
 			Ui.Field<TextBox>(find, "tbFind").Text = "select";
 			foreach (int at in new[] { 0, 11, 22, 0 })

@@ -199,7 +199,7 @@ namespace SqlTools.Tests
 			Ui.Field<TextBox>(f, "tbScript").Text = Path.Combine(dir, script);
 			Ui.Field<TextBox>(f, "tbResult").Text = Path.Combine(dir, result);
 			Ui.Field<CheckBox>(f, "cbEnabled").Checked = enabled;
-			f.button1_Click(null, EventArgs.Empty);
+			f.btOk_Click(null, EventArgs.Empty);
 		}
 
 		// Selects the row alone, runs it now (sRun) and waits for the run to end.

@@ -27,12 +27,12 @@ namespace SqlTools.Tests
 			try
 			{
 				File.AppendAllText("/etc/odbc.ini", "\n[sqltools_tmp]\nDriver=MariaDB Unicode\nServer=localhost\nDatabase=sqltools_test2\n");
-				Ui.Call(form, "button6_Click");
+				Ui.Call(form, "addODBCDSNToolStripMenuItem_Click");
 				Ui.Until(() => Node(tree.Nodes, "sqltools_tmp") != null, 15);
 				Assert.Contains("sqltools_tmp", DsnNames(form));
 
 				File.WriteAllBytes("/etc/odbc.ini", ini);
-				Ui.Call(form, "button6_Click");
+				Ui.Call(form, "addODBCDSNToolStripMenuItem_Click");
 				Ui.Until(() => Node(tree.Nodes, "sqltools_tmp") == null, 15);
 				Assert.DoesNotContain("sqltools_tmp", DsnNames(form));
 			}

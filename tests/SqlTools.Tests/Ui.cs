@@ -14,7 +14,7 @@ namespace SqlTools.Tests
 {
 	/// <summary>
 	/// Drives the program's own forms: starts the main window as the program does (Show raises
-	/// Load, so Form1_Load runs behind the trial check), calls its handlers, and closes every
+	/// Load, so MainForm_Load runs behind the trial check), calls its handlers, and closes every
 	/// message box that appears, keeping its text.
 	/// </summary>
 	static class Ui
@@ -171,7 +171,7 @@ namespace SqlTools.Tests
 		public static List<string> Run(MainForm form, string sql)
 		{
 			Field<TextBox>(form, "tbQuery").Text = sql;
-			Call(form, "button1_Click_1");
+			Call(form, "runScriptToolStripMenuItem_Click");
 			Join(form, "test");
 			return Lines(form);
 		}
