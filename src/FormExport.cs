@@ -269,7 +269,7 @@ namespace SqlTools
             string str1;
             // The isolation level is ReadCommitted. It is stored as an int and cast back for
             // BeginTransaction.
-            int isolationLevel=(int)Convert.ToInt16(IsolationLevel.ReadCommitted);
+            int isolationLevel=Convert.ToInt16(IsolationLevel.ReadCommitted);
             
             try
             {
@@ -462,7 +462,7 @@ namespace SqlTools
             OdbcTransaction odbcTransaction = null;
             DateTime dtStart = DateTime.Now;
             string str1;
-            int isolationLevel = (int)Convert.ToInt16(IsolationLevel.ReadCommitted);
+            int isolationLevel = Convert.ToInt16(IsolationLevel.ReadCommitted);
             
             try
             {

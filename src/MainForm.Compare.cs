@@ -679,7 +679,7 @@ namespace SqlTools
 						{
 							myDt.Rows.Add(
 								new object[]{
-												restrictions[2].ToString().ToUpper(),
+												restrictions[2].ToUpper(),
 												dr[indexTableName].ToString().ToUpper(),
 												numberInTable,
 												dr[indexColumnName],
@@ -781,13 +781,13 @@ namespace SqlTools
 			{
 				case "Query":
 				{
-					new PageSetupForm(tbQuery.Text,null,new System.Drawing.Font(FCQPrintFont, (float)System.Convert.ToSingle(FCQPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCQPrintColor,pd);
+					new PageSetupForm(tbQuery.Text,null,new System.Drawing.Font(FCQPrintFont, System.Convert.ToSingle(FCQPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCQPrintColor,pd);
 					break;
 				}
 
 				case "Result":
 				{
-					new PageSetupForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
+					new PageSetupForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
 					break;
 				}
 
@@ -795,7 +795,7 @@ namespace SqlTools
 				{
 					if (tabControl1.TabPages.ContainsKey("Warehouse")) 
 					{
-						new PageSetupForm(textBoxTR.Text,null,new System.Drawing.Font(FCTRPrintFont, (float)System.Convert.ToSingle(FCTRPrintSize), (FontStyle)System.Convert.ToInt16(FCTRPrintStyle)),FCTRPrintColor,pd);
+						new PageSetupForm(textBoxTR.Text,null,new System.Drawing.Font(FCTRPrintFont, System.Convert.ToSingle(FCTRPrintSize), (FontStyle)System.Convert.ToInt16(FCTRPrintStyle)),FCTRPrintColor,pd);
 					}
 					break;
 				}
@@ -806,7 +806,7 @@ namespace SqlTools
 					{
 						// The compare page is looked up by its Name "compareResult", which exists
 						// only after the first compare created it.
-						new PageSetupForm(textBoxCR.Text,null,new System.Drawing.Font(FCCPrintFont, (float)System.Convert.ToSingle(FCCPrintSize), (FontStyle)System.Convert.ToInt16(FCCPrintStyle)),FCCPrintColor,pd);
+						new PageSetupForm(textBoxCR.Text,null,new System.Drawing.Font(FCCPrintFont, System.Convert.ToSingle(FCCPrintSize), (FontStyle)System.Convert.ToInt16(FCCPrintStyle)),FCCPrintColor,pd);
 					}
 					break;
 				}
@@ -819,13 +819,13 @@ namespace SqlTools
 			{
 				case "Query":
 				{
-					new PrintForm(tbQuery.Text,null,new System.Drawing.Font(FCQPrintFont, (float)System.Convert.ToSingle(FCQPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCQPrintColor,pd);
+					new PrintForm(tbQuery.Text,null,new System.Drawing.Font(FCQPrintFont, System.Convert.ToSingle(FCQPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCQPrintColor,pd);
 					break;
 				}
 
 				case "Result":
 				{
-					new PrintForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
+					new PrintForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
 					break;
 				}
 
@@ -833,7 +833,7 @@ namespace SqlTools
 				{
 					if (tabControl1.TabPages.ContainsKey("Warehouse")) 
 					{
-						new PrintForm(textBoxTR.Text,null,new System.Drawing.Font(FCTRPrintFont, (float)System.Convert.ToSingle(FCTRPrintSize), (FontStyle)System.Convert.ToInt16(FCTRPrintStyle)),FCTRPrintColor,pd);
+						new PrintForm(textBoxTR.Text,null,new System.Drawing.Font(FCTRPrintFont, System.Convert.ToSingle(FCTRPrintSize), (FontStyle)System.Convert.ToInt16(FCTRPrintStyle)),FCTRPrintColor,pd);
 					}
 					break;
 				}
@@ -842,7 +842,7 @@ namespace SqlTools
 				{
 					if (tabControl1.TabPages.ContainsKey("compareResult")) 
 					{
-						new PrintForm(textBoxCR.Text,null,new System.Drawing.Font(FCCPrintFont, (float)System.Convert.ToSingle(FCCPrintSize), (FontStyle)System.Convert.ToInt16(FCCPrintStyle)),FCCPrintColor,pd);
+						new PrintForm(textBoxCR.Text,null,new System.Drawing.Font(FCCPrintFont, System.Convert.ToSingle(FCCPrintSize), (FontStyle)System.Convert.ToInt16(FCCPrintStyle)),FCCPrintColor,pd);
 					}
 					break;
 				}
@@ -855,13 +855,13 @@ namespace SqlTools
 			{
 				case "Query":
 				{
-					new PreviewForm(tbQuery.Text,null,new System.Drawing.Font(FCQPrintFont, (float)System.Convert.ToSingle(FCQPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCQPrintColor,pd);
+					new PreviewForm(tbQuery.Text,null,new System.Drawing.Font(FCQPrintFont, System.Convert.ToSingle(FCQPrintSize), (FontStyle)System.Convert.ToInt16(FCQPrintStyle)),FCQPrintColor,pd);
 					break;
 				}
 
 				case "Result":
 				{
-					new PreviewForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, (float)System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
+					new PreviewForm(null,listboxResult.Items,new System.Drawing.Font(FCRPrintFont, System.Convert.ToSingle(FCRPrintSize), (FontStyle)System.Convert.ToInt16(FCRPrintStyle)),FCRPrintColor,pd);
 					break;
 				}
 
@@ -869,7 +869,7 @@ namespace SqlTools
 				{
 					if (tabControl1.TabPages.ContainsKey("Warehouse")) 
 					{
-						new PreviewForm(textBoxTR.Text,null,new System.Drawing.Font(FCTRPrintFont, (float)System.Convert.ToSingle(FCTRPrintSize), (FontStyle)System.Convert.ToInt16(FCTRPrintStyle)),FCTRPrintColor,pd);
+						new PreviewForm(textBoxTR.Text,null,new System.Drawing.Font(FCTRPrintFont, System.Convert.ToSingle(FCTRPrintSize), (FontStyle)System.Convert.ToInt16(FCTRPrintStyle)),FCTRPrintColor,pd);
 					}
 					break;
 				}
@@ -878,7 +878,7 @@ namespace SqlTools
 				{
 					if (tabControl1.TabPages.ContainsKey("compareResult")) 
 					{
-						new PreviewForm(textBoxCR.Text,null,new System.Drawing.Font(FCCPrintFont, (float)System.Convert.ToSingle(FCCPrintSize), (FontStyle)System.Convert.ToInt16(FCCPrintStyle)),FCCPrintColor,pd);
+						new PreviewForm(textBoxCR.Text,null,new System.Drawing.Font(FCCPrintFont, System.Convert.ToSingle(FCCPrintSize), (FontStyle)System.Convert.ToInt16(FCCPrintStyle)),FCCPrintColor,pd);
 					}
 					break;
 				}

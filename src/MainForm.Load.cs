@@ -479,7 +479,7 @@ namespace SqlTools
 				if (obj==null) 
 				{
 					tabControl1.Alignment=TabAlignment.Top;
-					rk.SetValue("Alignment",(string)("0"));
+					rk.SetValue("Alignment","0");
 				}
                 else 
 				{
@@ -490,7 +490,7 @@ namespace SqlTools
 					catch 
 					{
 						tabControl1.Alignment=TabAlignment.Top;
-						rk.SetValue("Alignment",(string)("0"));
+						rk.SetValue("Alignment","0");
                     }
                 }
 				syntaxAnalysis= CP.DescriptorString((byte[]) rk.GetValue("syntaxAnalysis"));
@@ -689,7 +689,7 @@ namespace SqlTools
 					rkl.GetValueNames();
 					// A missing name makes GetValue return null and ToString throw. The catch
 					// turns that into "not found".
-					bufV=(string)(rkl.GetValue(input,null)).ToString();
+					bufV=rkl.GetValue(input,null).ToString();
 				}
 			}
 			catch 
@@ -708,7 +708,7 @@ namespace SqlTools
 				if (rkl!=null) 
 				{
 					rkl.GetValueNames();
-					bufV=(string)(rkl.GetValue(input,null)).ToString();
+					bufV=rkl.GetValue(input,null).ToString();
 				}
 
 			}

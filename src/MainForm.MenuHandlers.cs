@@ -60,7 +60,7 @@ namespace SqlTools
 					// value that does not parse as a number throws and stops the remaining
 					// updates.
 					this.tbQuery.ForeColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(FCQEditColor));
-					this.tbQuery.Font = new System.Drawing.Font(opt.FCQEditFont, (System.Single) Convert.ToSingle(FCQEditSize), (System.Drawing.FontStyle) (Int16) Convert.ToInt16(FCQEditStyle));
+					this.tbQuery.Font = new System.Drawing.Font(opt.FCQEditFont, Convert.ToSingle(FCQEditSize), (System.Drawing.FontStyle) Convert.ToInt16(FCQEditStyle));
 					FCQPrintFont = opt.FCQPrintFont;
 					FCQPrintSize = opt.FCQPrintSize;
 					FCQPrintStyle = opt.FCQPrintStyle;
@@ -71,7 +71,7 @@ namespace SqlTools
 					FCREditSize = opt.FCREditSize;
 					FCREditStyle = opt.FCREditStyle;
 					this.listboxResult.ForeColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(FCREditColor));
-					this.listboxResult.Font = new System.Drawing.Font(FCREditFont, (System.Single) Convert.ToSingle(FCREditSize), (System.Drawing.FontStyle) (Int16) Convert.ToInt16(FCREditStyle));
+					this.listboxResult.Font = new System.Drawing.Font(FCREditFont, Convert.ToSingle(FCREditSize), (System.Drawing.FontStyle) Convert.ToInt16(FCREditStyle));
 					FCRPrintColor = opt.FCRPrintColor;
 					FCRPrintFont = opt.FCRPrintFont;
 					FCRPrintSize = opt.FCRPrintSize;
@@ -86,7 +86,7 @@ namespace SqlTools
 					if (tempResult != null)
 					{
 						Control.ControlCollection coll = this.tempResult.Controls;
-						((TextBox) coll[0]).Font = new System.Drawing.Font(FCTREditFont, (System.Single) Convert.ToDouble(FCTREditSize), (System.Drawing.FontStyle) (Int16) Convert.ToInt16(FCTREditStyle));
+						((TextBox) coll[0]).Font = new System.Drawing.Font(FCTREditFont, (System.Single) Convert.ToDouble(FCTREditSize), (System.Drawing.FontStyle) Convert.ToInt16(FCTREditStyle));
 						((TextBox) coll[0]).ForeColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(FCTREditColor));
 					}
 					FCTRPrintColor = opt.FCTRPrintColor;
@@ -104,11 +104,11 @@ namespace SqlTools
 					FCNEditSize = opt.FCNEditSize;
 					FCNEditStyle = opt.FCNEditStyle;
 					this.tablesView.ForeColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(FCNEditColor));
-					this.tablesView.Font = new System.Drawing.Font(FCNEditFont, (System.Single) Convert.ToSingle(FCNEditSize), (System.Drawing.FontStyle) (Int16) Convert.ToInt16(FCNEditStyle));
+					this.tablesView.Font = new System.Drawing.Font(FCNEditFont, Convert.ToSingle(FCNEditSize), (System.Drawing.FontStyle) Convert.ToInt16(FCNEditStyle));
 					if (compareResult != null)
 					{
 						Control.ControlCollection coll = this.compareResult.Controls;
-						((TextBox) coll[0]).Font = new System.Drawing.Font(FCCEditFont, (System.Single) Convert.ToDouble(FCCEditSize), (System.Drawing.FontStyle) (Int16) Convert.ToInt16(FCCEditStyle));
+						((TextBox) coll[0]).Font = new System.Drawing.Font(FCCEditFont, (System.Single) Convert.ToDouble(FCCEditSize), (System.Drawing.FontStyle) Convert.ToInt16(FCCEditStyle));
 						((TextBox) coll[0]).ForeColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(FCCEditColor));
 					}
 					FCCPrintColor = opt.FCCPrintColor;
@@ -619,7 +619,7 @@ namespace SqlTools
 					textBoxTR = new System.Windows.Forms.TextBox();
 					textBoxTR.BackColor = System.Drawing.Color.White;
 					textBoxTR.Dock = System.Windows.Forms.DockStyle.Fill;
-					textBoxTR.Font = new System.Drawing.Font(FCTREditFont, (System.Single) Convert.ToDouble(FCTREditSize), (System.Drawing.FontStyle) (Int16) Convert.ToInt16(FCTREditStyle));
+					textBoxTR.Font = new System.Drawing.Font(FCTREditFont, (System.Single) Convert.ToDouble(FCTREditSize), (System.Drawing.FontStyle) Convert.ToInt16(FCTREditStyle));
 					textBoxTR.ForeColor = System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(FCTREditColor));
 					textBoxTR.Location = new System.Drawing.Point(0, 0);
 					textBoxTR.Multiline = true;

@@ -75,16 +75,16 @@ namespace SqlTools
 					// gives countLines 2, so the pieces are 0-79, 80-159 and the 10-character tail
 					// 160-169. If the length is an exact multiple of 80, the final piece is an
 					// empty string and still becomes a node.
-					int countLines = row["SOURCE"].ToString().Length/(int)widht;
+					int countLines = row["SOURCE"].ToString().Length/widht;
 					string nsrc = "";
 					for (int i = 0; i < countLines + 1; i++)			
 					{				
 						if(i < countLines)
 						{
-							nsrc = row["SOURCE"].ToString().Substring(i*(int)widht, (int)widht);
+							nsrc = row["SOURCE"].ToString().Substring(i*widht, widht);
 						}
 						else {
-							nsrc = row["SOURCE"].ToString().Substring(i*(int)widht);
+							nsrc = row["SOURCE"].ToString().Substring(i*widht);
 						}				
 						node.Nodes.Add(nsrc.Replace("\t", " "));
 					}
@@ -127,18 +127,18 @@ namespace SqlTools
 							if(content[i].Trim() != "")
 							{
 								int widht = 80;
-								int countLines = content[i].ToString().Length/(int)widht;
+								int countLines = content[i].Length/widht;
 								string nsrc = "";
 								for (int j = 0; j < countLines + 1; j++)			
 								{				
 									if(j < countLines)
 									{
-										nsrc = content[i].ToString().Substring(j*(int)widht, (int)widht);
+										nsrc = content[i].Substring(j*widht, widht);
 									}
 									else {
 										// Split removes the separator, so it is put back at the
 										// end of the last piece of each statement.
-										nsrc = content[i].ToString().Substring(j*(int)widht) + this.separatorRequest;
+										nsrc = content[i].Substring(j*widht) + this.separatorRequest;
 									}				
 									node.Nodes[2].Nodes[node.Nodes[2].GetNodeCount(false)-1].Nodes.Add(nsrc.Replace("\t", " "));	
 								}
@@ -148,16 +148,16 @@ namespace SqlTools
 					else
 					{
 						int widht = 80;
-						int countLines = row["SOURCE"].ToString().Length/(int)widht;
+						int countLines = row["SOURCE"].ToString().Length/widht;
 						string nsrc = "";
 						for (int i = 0; i < countLines + 1; i++)			
 						{				
 							if(i < countLines)
 							{
-								nsrc = row["SOURCE"].ToString().Substring(i*(int)widht, (int)widht);
+								nsrc = row["SOURCE"].ToString().Substring(i*widht, widht);
 							}
 							else {
-								nsrc = row["SOURCE"].ToString().Substring(i*(int)widht);
+								nsrc = row["SOURCE"].ToString().Substring(i*widht);
 							}				
 							node.Nodes[2].Nodes[node.Nodes[2].GetNodeCount(false)-1].Nodes.Add(nsrc.Replace("\t", " "));
 						}
@@ -195,18 +195,18 @@ namespace SqlTools
 						if(content[i].Trim() != "")
 						{
 							int widht = 80;
-							int countLines = content[i].Length/(int)widht;
+							int countLines = content[i].Length/widht;
 							string nsrc = "";
 							for (int j = 0; j < countLines + 1; j++)			
 							{				
 								if(j < countLines)
 								{
-									nsrc = content[i].Substring(j*(int)widht, (int)widht);
+									nsrc = content[i].Substring(j*widht, widht);
 								}
 								else {
 									// The separator is put back at the end of each statement's
 									// last piece.
-									nsrc = content[i].Substring(j*(int)widht) + this.separatorRequest;
+									nsrc = content[i].Substring(j*widht) + this.separatorRequest;
 								}				
 								node.Nodes.Add(nsrc.Replace("\t", " "));
 							}
@@ -216,16 +216,16 @@ namespace SqlTools
 				else
 				{
 					int widht = 80;
-					int countLines = row["SOURCE"].ToString().Length/(int)widht;
+					int countLines = row["SOURCE"].ToString().Length/widht;
 					string nsrc = "";
 					for (int i = 0; i < countLines + 1; i++)			
 					{				
 						if(i < countLines)
 						{
-							nsrc = row["SOURCE"].ToString().Substring(i*(int)widht, (int)widht);
+							nsrc = row["SOURCE"].ToString().Substring(i*widht, widht);
 						}
 						else {
-							nsrc = row["SOURCE"].ToString().Substring(i*(int)widht);
+							nsrc = row["SOURCE"].ToString().Substring(i*widht);
 						}				
 						node.Nodes.Add(nsrc.Replace("\t", " "));
 					}
@@ -249,16 +249,16 @@ namespace SqlTools
 			{
 				int widht = 80;
 				// The fallback cuts column 2 of the row, not SOURCE.
-				int countLines = row[2].ToString().Length/(int)widht;
+				int countLines = row[2].ToString().Length/widht;
 				string nsrc = "";
 				for (int i = 0; i < countLines + 1; i++)			
 				{				
 					if(i < countLines)
 					{
-						nsrc = row[2].ToString().Substring(i*(int)widht, (int)widht);
+						nsrc = row[2].ToString().Substring(i*widht, widht);
 					}
 					else {
-						nsrc = row[2].ToString().Substring(i*(int)widht);
+						nsrc = row[2].ToString().Substring(i*widht);
 					}				
 					node.Nodes[node.GetNodeCount(false)-1].Nodes.Add(nsrc.Replace("\t", " "));
 				}
@@ -504,18 +504,18 @@ namespace SqlTools
 								if(content[i].Trim() != "")
 								{
 									int widht = 80;
-									int countLines = content[i].ToString().Length/(int)widht;
+									int countLines = content[i].Length/widht;
 									string nsrc = "";
 									for (int j = 0; j < countLines + 1; j++)			
 									{				
 										if(j < countLines)
 										{
-											nsrc = content[i].ToString().Substring(j*(int)widht, (int)widht);
+											nsrc = content[i].Substring(j*widht, widht);
 										}
 										else {
 											// Here the separator and a trailing space are put back
 											// after each statement's last piece.
-											nsrc = content[i].ToString().Substring(j*(int)widht) + this.separatorRequest + " ";
+											nsrc = content[i].Substring(j*widht) + this.separatorRequest + " ";
 										}				
 										node.Nodes.Add(nsrc.Replace("\t", " "));
 									}
@@ -525,16 +525,16 @@ namespace SqlTools
 						else
 						{
 							int widht = 80;
-							int countLines = row["SOURCE"].ToString().Length/(int)widht;
+							int countLines = row["SOURCE"].ToString().Length/widht;
 							string nsrc = "";
 							for (int i = 0; i < countLines + 1; i++)			
 							{				
 								if(i < countLines)
 								{
-									nsrc = row["SOURCE"].ToString().Substring(i*(int)widht, (int)widht);
+									nsrc = row["SOURCE"].ToString().Substring(i*widht, widht);
 								}
 								else {
-									nsrc = row["SOURCE"].ToString().Substring(i*(int)widht);
+									nsrc = row["SOURCE"].ToString().Substring(i*widht);
 								}				
 								node.Nodes.Add(nsrc.Replace("\t", " "));
 							}

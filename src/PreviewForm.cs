@@ -76,12 +76,12 @@ namespace SqlTools
 		
 			// For example, a margin height of 900 and a font height of 18 give 50 lines, so count
 			// runs from 0 to 49.
-			linesPerPage = (float)ev.MarginBounds.Height / (float)fntLocalFont.GetHeight( ev.Graphics );;
+			linesPerPage = ev.MarginBounds.Height / fntLocalFont.GetHeight( ev.Graphics );
 			
 			while(count < linesPerPage && intCurrString < strLocalText.Length )
 			{
-				yPos = topMargin + (float)((count + 0)) * fntLocalFont.GetHeight(ev.Graphics);
-				ev.Graphics.DrawString( strLocalText[intCurrString + 0] ,fntLocalFont,shadowBrush,leftMargin,yPos,new StringFormat());
+				yPos = topMargin + count * fntLocalFont.GetHeight(ev.Graphics);
+				ev.Graphics.DrawString( strLocalText[intCurrString] ,fntLocalFont,shadowBrush,leftMargin,yPos,new StringFormat());
 				count ++;
 				intCurrString ++;
 			}

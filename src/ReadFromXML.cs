@@ -21,14 +21,14 @@ namespace SqlTools
                     // serverversion attribute is absent, blank, or a case-insensitive prefix of
                     // serverVersion; for example "10" matches "10.50.1600". The first matching
                     // block in file order wins.
-                    if (reader.GetAttribute("name").ToString().ToUpper() == strDriver.ToUpper() && (reader.GetAttribute("serverversion") == null || reader.GetAttribute("serverversion").ToString().Trim() == "" || serverVersion.ToUpper().IndexOf(reader.GetAttribute("serverversion").ToString().ToUpper()) == 0))
+                    if (reader.GetAttribute("name").ToUpper() == strDriver.ToUpper() && (reader.GetAttribute("serverversion") == null || reader.GetAttribute("serverversion").Trim() == "" || serverVersion.ToUpper().IndexOf(reader.GetAttribute("serverversion").ToUpper()) == 0))
                     {
                         XmlReader reader1 = reader.ReadSubtree(); //读取"<Driver name="开始到对应的</Driver>结束的所有信息
                         // The search stays inside this Driver block. If the tag is missing here,
                         // the loop moves on to later Driver blocks, so a later matching block can
                         // still supply the value.
                         if(reader1.ReadToFollowing(strTag))
-                            return  reader1.GetAttribute("value").ToString().Trim();
+                            return  reader1.GetAttribute("value").Trim();
                     }
                 }
                 // Null means no matching Driver block contained the tag.
@@ -41,7 +41,7 @@ namespace SqlTools
             {
                 while (reader.ReadToFollowing("Driver"))                          //"<Driver name=若要读取此属性就在引号内加入此属性的名称
                 {
-                    if (reader.GetAttribute("name").ToString().ToUpper() == strDriver.ToUpper() && (reader.GetAttribute("serverversion") == null || reader.GetAttribute("serverversion").ToString().Trim() == "" || serverVersion.ToUpper().IndexOf(reader.GetAttribute("serverversion").ToString().ToUpper()) == 0))
+                    if (reader.GetAttribute("name").ToUpper() == strDriver.ToUpper() && (reader.GetAttribute("serverversion") == null || reader.GetAttribute("serverversion").Trim() == "" || serverVersion.ToUpper().IndexOf(reader.GetAttribute("serverversion").ToUpper()) == 0))
                     {
                         // ReadSubtree limits reading to this Driver element. Once it is exhausted,
                         // the outer reader continues after the closing Driver tag.
@@ -50,7 +50,7 @@ namespace SqlTools
                             if (reader1.GetAttribute("priority") == null)
                                 return null;
                             else
-                                return reader1.GetAttribute("priority").ToString().Trim();
+                                return reader1.GetAttribute("priority").Trim();
                     }
                 }
                 return null;
@@ -62,14 +62,14 @@ namespace SqlTools
             {
                 while (reader.ReadToFollowing("Driver"))                          //"<Driver name=若要读取此属性就在引号内加入此属性的名称
                 {
-                    if (reader.GetAttribute("name").ToString().ToUpper() == strDriver.ToUpper() && (reader.GetAttribute("serverversion") == null || reader.GetAttribute("serverversion").ToString().Trim() == "" || serverVersion.ToUpper().IndexOf(reader.GetAttribute("serverversion").ToString().ToUpper()) == 0))
+                    if (reader.GetAttribute("name").ToUpper() == strDriver.ToUpper() && (reader.GetAttribute("serverversion") == null || reader.GetAttribute("serverversion").Trim() == "" || serverVersion.ToUpper().IndexOf(reader.GetAttribute("serverversion").ToUpper()) == 0))
                     {
                         XmlReader reader1 = reader.ReadSubtree(); //读取"<Driver name="开始到对应的</Driver>结束的所有信息
                         if (reader1.ReadToFollowing(strTag))
                             if (reader1.GetAttribute("concatenation") == null)
                                 return null;
                             else
-                                return reader1.GetAttribute("concatenation").ToString().Trim();
+                                return reader1.GetAttribute("concatenation").Trim();
                     }
                 }
                 return null;
@@ -88,7 +88,7 @@ namespace SqlTools
             {
                 while (reader.ReadToFollowing("Driver"))        //"<Driver name="
                 {
-                    if (reader.GetAttribute("name").ToString().ToUpper() == strDriver.ToUpper())
+                    if (reader.GetAttribute("name").ToUpper() == strDriver.ToUpper())
                     {
                         XmlReader reader1 = reader.ReadSubtree();
                         if (reader1.ReadToFollowing("tables"))

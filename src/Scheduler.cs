@@ -598,10 +598,10 @@ namespace SqlTools
 						}
 					}
 
-					myCommandSql.CommandText = tempCommandString.Substring(0, (int)intSeparatorRequest);
+					myCommandSql.CommandText = tempCommandString.Substring(0, intSeparatorRequest);
 					// Exactly one character is skipped after the split point, so this assumes a
 					// one-character separator.
-					tempCommandString = tempCommandString.Substring((int)intSeparatorRequest+1);
+					tempCommandString = tempCommandString.Substring(intSeparatorRequest+1);
 					return true;
 				}
 			}
@@ -636,9 +636,9 @@ namespace SqlTools
 				}
 				
 				string[] arr = null;																						
-                arr = strSeek.Substring(0,posSeparator+1).Split(new Char [] {(char)'"'});
+                arr = strSeek.Substring(0,posSeparator+1).Split(new Char [] {'"'});
 				
-				if(((decimal)arr.Length %  (decimal)2) != 0)
+				if((arr.Length % 2) != 0)
 				//определяем является к-во вхождений символа '"' кратным 2 
 				{
 					return posSeparator;
