@@ -103,8 +103,7 @@ namespace SqlTools
         		{
         			// Breaking runs on its own thread because BreakExport waits up to 10 seconds
         			// for the worker, and waiting on the UI thread would freeze the form.
-        			System.Threading.Thread thrBreakExport = new System.Threading.Thread(BreakExport);
-        			thrBreakExport.Start();
+        			new System.Threading.Thread(BreakExport).Start();
         		}
         		catch { }
         	}
@@ -266,7 +265,6 @@ namespace SqlTools
             OdbcDataReader rdrFrom = null;
             OdbcTransaction odbcTransaction=null;
             DateTime dtStart=DateTime.Now;
-            string str1;
             // The isolation level is ReadCommitted. It is stored as an int and cast back for
             // BeginTransaction.
             int isolationLevel=Convert.ToInt16(IsolationLevel.ReadCommitted);
@@ -310,9 +308,7 @@ namespace SqlTools
 
                     // Each scenario command runs its own select on the source connection, while
                     // all inserts share the one target transaction.
-                    str1 = null;
-                    str1 = listExportCommands[j].from;
-                    OdbcCommand cmdFrom = new OdbcCommand(str1, cntrFrom);
+                    OdbcCommand cmdFrom = new OdbcCommand(listExportCommands[j].from, cntrFrom);
                     
                     string strBody = "";
                     string strLast = "";
@@ -461,7 +457,7 @@ namespace SqlTools
             OdbcDataReader rdrFrom = null;
             OdbcTransaction odbcTransaction = null;
             DateTime dtStart = DateTime.Now;
-            string str1;
+            string strSelect;
             int isolationLevel = Convert.ToInt16(IsolationLevel.ReadCommitted);
             
             try
@@ -495,7 +491,7 @@ namespace SqlTools
                 	else StopExport();
                     return;
                 }
-                str1 = null;
+                strSelect = null;
                 string strInsert = null;
                 // With cbNameInLimiter checked, the table name is wrapped in square brackets. The
                 // filter text is appended as given after " where ", and only when it is not blank.
@@ -503,10 +499,10 @@ namespace SqlTools
                 MainForm.OnWindow(this, delegate
                 {
                     strInsert = "insert into " + cboxToTable.Text.Trim() + " values ( ";
-                    if (cbNameInLimiter.Checked) str1 = "select * from [" + cboxTableFrom.Text + "]" + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
-                    else str1 = "select * from " + cboxTableFrom.Text + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
+                    if (cbNameInLimiter.Checked) strSelect = "select * from [" + cboxTableFrom.Text + "]" + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
+                    else strSelect = "select * from " + cboxTableFrom.Text + (tbWhereForTable.Text.Trim() != "" ? " where " + tbWhereForTable.Text.Trim() : "");
                 });
-                OdbcCommand cmdFrom = new OdbcCommand(str1, cntrFrom);
+                OdbcCommand cmdFrom = new OdbcCommand(strSelect, cntrFrom);
                 
                 string strBody = "";
                 rdrFrom = null;

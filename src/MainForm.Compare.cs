@@ -517,10 +517,7 @@ namespace SqlTools
 			catch 
 			{
 				// запрос accessной инфы
-				String[] args=null;
-				args=readDsnName();
-
-				LoginScreen  lfrmScreen=new LoginScreen(tmpDsn, tmpLogin, tmpPwd, args,arrDsn);
+				LoginScreen  lfrmScreen=new LoginScreen(tmpDsn, tmpLogin, tmpPwd, readDsnName(),arrDsn);
 				lfrmScreen.cbDsn.Enabled=false;
 				OnWindow(this, delegate { lfrmScreen.ShowDialog(); });
 				if (lfrmScreen.exit==true) 

@@ -81,8 +81,7 @@ namespace SqlTools
 				{
 					// The stop runs on its own thread because stopTestConnect waits up to two
 					// seconds for the test thread to end.
-					Thread testConnectStop = new Thread(new ThreadStart(this.stopTestConnect));
-					testConnectStop.Start();
+					new Thread(new ThreadStart(this.stopTestConnect)).Start();
 				}
 				catch{}
 			}			
@@ -188,8 +187,7 @@ namespace SqlTools
 				{
 					try
 					{
-						Thread testStop = new Thread(new ThreadStart(this.Stop));
-						testStop.Start();
+						new Thread(new ThreadStart(this.Stop)).Start();
 					}
 					catch{}
 				}
@@ -529,8 +527,7 @@ namespace SqlTools
 						if(!flagIF)
 						{
 							OnWindow(this, delegate { if(this.Text == "Add system dsn (Tuning-Edit system DSN)")  this.Text = "Connect to "; });
-							dlgAddNode dlg = new dlgAddNode(addNode);
-							tablesView.Invoke(dlg, new object[]{dsnViewNode, i});
+							tablesView.Invoke(new dlgAddNode(addNode), new object[]{dsnViewNode, i});
 							OnWindow(this, delegate
 							{
 								setArrDsnPwd();
@@ -549,8 +546,7 @@ namespace SqlTools
 						}
 						if(!flagIF)
 						{
-							dlgDelNode dlg = new dlgDelNode(delNode);
-							tablesView.Invoke(dlg, new object[]{i});
+							tablesView.Invoke(new dlgDelNode(delNode), new object[]{i});
 							OnWindow(this, delegate
 							{
 								setArrDsnPwd();

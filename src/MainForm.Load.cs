@@ -806,10 +806,8 @@ namespace SqlTools
 		{
 			try 
 			{
-				string[] dsnAll=null;
-				dsnAll=readDsnName();
 				LoginScreen login1=new LoginScreen(dsn,login,pwd
-					,dsnAll
+					,readDsnName()
 					,arrDsn
 					);
 				login1.ShowDialog();

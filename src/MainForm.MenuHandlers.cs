@@ -193,13 +193,12 @@ namespace SqlTools
 
         private void addODBCDSNToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-        	odbc odbcWindow = new odbc();
+        	new odbc();
         }
 
         private void button7_Click(object sender, System.EventArgs e)
         {
-			ColorDialog cd = new ColorDialog();
-			cd.ShowDialog();
+			new ColorDialog().ShowDialog();
 			FontDialog fd = new FontDialog();
 			if (fd.ShowDialog() == DialogResult.OK)
 			{
@@ -266,8 +265,7 @@ namespace SqlTools
 
 				// Grows the scheduler array by one so the new entry keeps the same index as the
 				// row just appended to listView1.
-				Scheduler[] t1 = new Scheduler[scheduler.Length];
-				t1 = scheduler;
+				Scheduler[] t1 = scheduler;
 				scheduler = new Scheduler[t1.Length + 1];
 				t1.CopyTo(scheduler, 0);
 
@@ -805,14 +803,12 @@ namespace SqlTools
         {
 			// The list is built on the UI thread through Invoke. The worker thread only starts the
 			// call.
-			Thread thrViewDsnName = new Thread(new ThreadStart(this.testInvoke));
-			thrViewDsnName.Start();
+			new Thread(new ThreadStart(this.testInvoke)).Start();
 		}
 
         void testInvoke()
         {
-			ViewDsnName Method = new ViewDsnName(this.viewDsnName);
-			tablesView.Invoke(Method);
+			tablesView.Invoke(new ViewDsnName(this.viewDsnName));
 		}
         void viewDsnName()
         {

@@ -64,8 +64,7 @@ namespace SqlTools
             {
                 try
                 {
-                    Thread t = new Thread(new ThreadStart(Stop));
-                    t.Start();
+                    new Thread(new ThreadStart(Stop)).Start();
                 }
                 catch { }
             }
@@ -362,8 +361,7 @@ namespace SqlTools
                             //активизировать вкладку результата
                             if (countSelect == 1)
                             {
-                                setTab st = new setTab(SetTab);
-                                this.tabControl1.Invoke(st);
+                                this.tabControl1.Invoke(new setTab(SetTab));
                             }
 
 

@@ -1151,8 +1151,7 @@ namespace SqlTools
         {
             string odbcCon;
             odbcCon = "pwd=" + pwd + ";UID=" + login + ";DSN=" + dsn;
-            var da = new OdbcDataAdapter(sqlString, odbcCon);
-            return da;
+            return new OdbcDataAdapter(sqlString, odbcCon);
         }
 
         #endregion  // Тест
@@ -1164,8 +1163,7 @@ namespace SqlTools
         /// </summary>
         private TreeNode seekNode(TreeNodeCollection nodes, string seekText)
         {
-            char[] simb = { '%' };
-            string[] mass = seekText.Trim().ToUpper().Split(simb);
+            string[] mass = seekText.Trim().ToUpper().Split('%');
 
             foreach (TreeNode node in nodes)
             {
@@ -1257,13 +1255,12 @@ namespace SqlTools
 
         private void aboutOnSqlToolsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            About arg_aboutbox = new About();
-            arg_aboutbox.ShowDialog();
+            new About().ShowDialog();
         }
 
         private void contentsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Help arg_help = new Help(this);
+            new Help(this);
         }
         #endregion  // Menu
 

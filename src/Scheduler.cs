@@ -121,8 +121,7 @@ namespace SqlTools
 		}
 		public void stop()
 		{
-			Thread stopThr = new Thread( new ThreadStart( this.stopThread ) );
-			stopThr.Start();
+			new Thread( new ThreadStart( this.stopThread ) ).Start();
 		}
 		public void stopThread()
 		{
@@ -202,7 +201,6 @@ namespace SqlTools
 			{
 					
 				
-				string tempCommandString2 = tempCommandString;
 				#region Connect to DB
 				MainForm.OnWindow(listViewP, delegate { listViewP.Items[index].ImageIndex = (int)typeIcon.run; });
 				
@@ -432,7 +430,6 @@ namespace SqlTools
 								
 								for(int i = 0; i < sqlReader.FieldCount; i ++)
 								{
-									System.Type ff = sqlReader.GetFieldType(i);
 									if(this.fixLength == "1")
 									{
 										// получаем ширину колонки из массива
