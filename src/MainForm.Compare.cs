@@ -18,7 +18,7 @@ namespace SqlTools
 		{
 			if (tablesView.Nodes.Count==0)
 				return;
-			if (tablesView.SelectedNode.Level!=2)
+			if (tablesView.SelectedNode.Level!=(int)TreeDepthLevel.FieldsNodeLevel)
 			{
 				MessageBox.Show("Only for tables and views!");
 				return;
@@ -41,7 +41,7 @@ namespace SqlTools
 		{
 			if (tablesView.Nodes.Count==0)
 				return;
-			if (tablesView.SelectedNode.Level!=2)
+			if (tablesView.SelectedNode.Level!=(int)TreeDepthLevel.FieldsNodeLevel)
 			{
 				MessageBox.Show("Only for tables and views!");
 				return;
@@ -724,14 +724,14 @@ namespace SqlTools
 		private void contextMenuStrip1_Opened(object sender, System.EventArgs e)
 		{
 			if (tablesView.Nodes.Count!=0)
-				if (tablesView.SelectedNode.Level!=2)
+				if (tablesView.SelectedNode.Level!=(int)TreeDepthLevel.FieldsNodeLevel)
 					contextMenuStrip1.Visible=false;
 		}
 
 		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			if (tablesView.Nodes.Count!=0)
-				if (tablesView.SelectedNode.Level!=2)
+				if (tablesView.SelectedNode.Level!=(int)TreeDepthLevel.FieldsNodeLevel)
 					contextMenuStrip1.Close();
 		}
 

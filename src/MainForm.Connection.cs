@@ -462,7 +462,7 @@ namespace SqlTools
 			// Only a top-level DSN node can be closed. Its four fixed groups, Tables, Views,
 			// Procedures and Triggers, are emptied.
 			if(tablesView.Nodes != null && tablesView.Nodes.Count != 0 && tablesView.SelectedNode != null
-				&& tablesView.SelectedNode.Level == 0)
+				&& tablesView.SelectedNode.Level == (int)TreeDepthLevel.DsnNodeLevel)
 			{
 				if(MessageBox.Show("Close DSN " + tablesView.SelectedNode.Text + " ?", "", MessageBoxButtons.YesNo) == DialogResult.No) return;
 				tablesView.SelectedNode.Nodes[0].Nodes.Clear();
@@ -597,7 +597,7 @@ namespace SqlTools
 				if(tablesView.Nodes != null && tablesView.Nodes.Count != 0)
 				{
 					TreeNode node = tablesView.SelectedNode;
-					while(node.Level != 0) node = node.Parent;
+					while(node.Level != (int)TreeDepthLevel.DsnNodeLevel) node = node.Parent;
 					node.Collapse();
 					node.Nodes[0].Nodes.Clear();
 					node.Nodes[1].Nodes.Clear();

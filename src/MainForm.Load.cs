@@ -611,11 +611,11 @@ namespace SqlTools
 					{
 						if(itms[i].Checked)
 						{
-							listView1.Items[i].ImageIndex=1;
+							listView1.Items[i].ImageIndex=(int)typeIcon.enable;
 						}
 						else 
 						{
-							listView1.Items[i].ImageIndex=0;
+							listView1.Items[i].ImageIndex=(int)typeIcon.disable;
 						}
 					}
 					// The polling thread starts only after the scheduler array is fully built,

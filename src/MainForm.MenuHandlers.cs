@@ -255,11 +255,11 @@ namespace SqlTools
 				listView1.Items[listView1.Items.Count - 1].Checked = f.rchecked;
 				if (f.rchecked)
 				{
-					listView1.Items[listView1.Items.Count - 1].ImageIndex = 1;
+					listView1.Items[listView1.Items.Count - 1].ImageIndex = (int)typeIcon.enable;
 				}
 				else
 				{
-					listView1.Items[listView1.Items.Count - 1].ImageIndex = 0;
+					listView1.Items[listView1.Items.Count - 1].ImageIndex = (int)typeIcon.disable;
 				}
 				RegistryKey rk1 = null;
 
@@ -311,11 +311,11 @@ namespace SqlTools
 				listView1.Items[index].Checked = f.rchecked;
 				if (listView1.Items[index].Checked)
 				{
-					listView1.Items[index].ImageIndex = 1;
+					listView1.Items[index].ImageIndex = (int)typeIcon.enable;
 				}
 				else
 				{
-					listView1.Items[index].ImageIndex = 0;
+					listView1.Items[index].ImageIndex = (int)typeIcon.disable;
 				}
 				listView1.Items[index].Selected = true;
 				// The existing Scheduler is updated in place. Only these fields follow the edit.
