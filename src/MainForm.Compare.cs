@@ -471,7 +471,7 @@ namespace SqlTools
 		/// COLUMN_NAME). Returns null when the login dialog is cancelled, the connection fails or
 		/// the table list cannot be read; returns an empty table when the DSN has no tables.
 		/// </summary>
-		private DataTable CompareDsn(string par)
+		private DataTable CompareDsn(string dsnName)
 		{
 			DataTable		dResult=null;
 			string			strConn;
@@ -481,11 +481,11 @@ namespace SqlTools
 			string			tmpPwd=null;
 			string			tmpDsn;
 
-			tmpDsn=par;
+			tmpDsn=dsnName;
 			// цепляем из пула accessную инфу dsn
 			SeekDsn(tmpDsn, ref tmpLogin, ref tmpPwd);
 			// если активный то берем accessную инфу из аттрибутов!
-			tmpDsn=par;
+			tmpDsn=dsnName;
 			// For the active DSN the form's current login and password take precedence over the
 			// stored pool entry. For other DSNs a missing login or password is replaced by empty
 			// strings for both.
@@ -596,8 +596,8 @@ namespace SqlTools
 			PrimaryKeyColumns[1]=myDt.Columns["COLUMN_NAME"];
 			myDt.PrimaryKey=PrimaryKeyColumns;
 		
-			int indexTableName=-1;
 			int indexColumnName=-1;
+			int indexTypeName=-1;
 			int indexLength=-1;
 
 			// для каждой таблицы получаем данные о полях
@@ -629,7 +629,7 @@ namespace SqlTools
 						}
 					}
 				}
-				OnWindow(this, delegate { stbMain.Text="read structure "+par.Trim()+" "+restrictions[2].ToString(); });
+				OnWindow(this, delegate { stbMain.Text="read structure "+dsnName.Trim()+" "+restrictions[2].ToString(); });
 				try 
 				{
 					dTable = cnTmp.GetSchema("Columns",restrictions);
@@ -641,20 +641,17 @@ namespace SqlTools
 				}
 
 				// определяем индексы полей для дальнейшего чтения
-				if (indexTableName==-1)					
+				if (indexColumnName==-1)					
 				{
-					// indexTableName here holds the position of the column-name field and
-					// indexColumnName the position of the type-name field; the names are swapped
-					// relative to their use in the Add call below.
 					for (int y=0;y<dTable.Columns.Count;y++) 
 					{
 						if (dTable.Columns[y].ColumnName.ToUpper().IndexOf("COLUMN_NAME")>=0)
 						{
-							indexTableName=y;
+							indexColumnName=y;
 						}
 						else if (dTable.Columns[y].ColumnName.ToUpper().IndexOf("TYPE_N")>=0) 
 						{
-							indexColumnName=y;
+							indexTypeName=y;
 						} 
 						// Если запрашивают LENGTH или COLUMN_SIZE
 						// то в хелпе написано что может быть два варианта, хотя у Майкрософта для ODBC 3:1 
@@ -667,7 +664,7 @@ namespace SqlTools
 				}
 
 				// Если все колумны определены, то продолжаем
-				if (indexTableName!=-1 & indexLength!=-1 & indexColumnName!=-1) 
+				if (indexColumnName!=-1 & indexLength!=-1 & indexTypeName!=-1) 
 				{
 					int numberInTable=0;
 					foreach(DataRow dr in dTable.Rows) 
@@ -677,9 +674,9 @@ namespace SqlTools
 							myDt.Rows.Add(
 								new object[]{
 												restrictions[2].ToUpper(),
-												dr[indexTableName].ToString().ToUpper(),
+												dr[indexColumnName].ToString().ToUpper(),
 												numberInTable,
-												dr[indexColumnName],
+												dr[indexTypeName],
 												dr[indexLength] 
 											});
 							numberInTable++;

@@ -181,9 +181,9 @@ namespace SqlTools
 				stopCompare();
 				// This if has no braces, so it guards only the status text on the next line, not
 				// the block below it.
-				if(test != null) 
+				if(tQuery != null) 
 				stbMain.Text = "Stop query ...";
-				if(test != null && test.IsAlive)
+				if(tQuery != null && tQuery.IsAlive)
 				{
 					try
 					{
@@ -406,7 +406,7 @@ namespace SqlTools
 		
 		private void btToEMail_Click(object sender, System.EventArgs e)
 		{
-			int varInt = 0;
+			int fileNumber = 0;
 			string textForView = "";
 			switch(tabControl1.SelectedTab.Name)
 			{
@@ -438,7 +438,7 @@ namespace SqlTools
 				{
 				try
 				{
-					string f = varInt.ToString().PadLeft(3, '0') + ".txt";
+					string f = fileNumber.ToString().PadLeft(3, '0') + ".txt";
 					StreamWriter sw = new StreamWriter(f, false);
 					sw.WriteLine(textForView);
 					sw.Close();
@@ -448,7 +448,7 @@ namespace SqlTools
 				}
 				catch(IOException)
 				{
-					varInt ++;
+					fileNumber ++;
 					continue;
 				}
 				catch(Exception ex){MessageBox.Show(ex.Message);}

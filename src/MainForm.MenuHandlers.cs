@@ -393,10 +393,10 @@ namespace SqlTools
 			// the form while it closes.
 			timerDSNList.Abort();
 
-			if (test != null && test.IsAlive)
+			if (tQuery != null && tQuery.IsAlive)
 			{
-				test.Abort();
-				test = null;
+				tQuery.Abort();
+				tQuery = null;
 				stbMain.Text = "Break query ...";
 			}
 
@@ -803,10 +803,10 @@ namespace SqlTools
         {
 			// The list is built on the UI thread through Invoke. The worker thread only starts the
 			// call.
-			new Thread(new ThreadStart(this.testInvoke)).Start();
+			new Thread(new ThreadStart(this.invokeViewDsnName)).Start();
 		}
 
-        void testInvoke()
+        void invokeViewDsnName()
         {
 			tablesView.Invoke(new ViewDsnName(this.viewDsnName));
 		}

@@ -55,10 +55,10 @@ namespace SqlTools
 
             // The same button starts a query when none is running and stops it otherwise. Stopping
             // runs on another thread because Stop waits up to 10 seconds for the join.
-            if (test == null || !test.IsAlive)
+            if (tQuery == null || !tQuery.IsAlive)
             {
-                test = new Thread(new ThreadStart(Listen));
-                test.Start();
+                tQuery = new Thread(new ThreadStart(Listen));
+                tQuery.Start();
             }
             else
             {
@@ -74,8 +74,8 @@ namespace SqlTools
             OnWindow(this, delegate { toolStripButton2.Enabled = false; });
             // Abort raises ThreadAbortException inside Listen, whose finally block restores the UI
             // state.
-            test.Abort();
-            test.Join(TimeSpan.FromSeconds(10));
+            tQuery.Abort();
+            tQuery.Join(TimeSpan.FromSeconds(10));
             OnWindow(this, delegate { stbMain.Text = "Break query ..."; });
         }
         /// <summary>
@@ -590,7 +590,7 @@ namespace SqlTools
                         toolStripButton12.Enabled = false;
                         sqlConnection.Close();
                     }
-                    else if (test == null)
+                    else if (tQuery == null)
                     {
                         try
                         {
@@ -689,16 +689,16 @@ namespace SqlTools
             dlg.ShowDialog();
             if (dlg.FileName != "")
             {
-                StreamReader SW = new StreamReader(dlg.FileName);
+                StreamReader SR = new StreamReader(dlg.FileName);
                 string line;
-                while ((line = SW.ReadLine()) != null)
+                while ((line = SR.ReadLine()) != null)
                 {
                     // Lines are appended to the existing editor text, not replacing it, and each
                     // gets a CRLF ending.
                     tbQuery.Text += line + '\r' + '\n';
                 }
 
-                SW.Close();
+                SR.Close();
             }
         }
 

@@ -23,7 +23,7 @@ namespace SqlTools
         /// </summary>
         private void tablesView_AfterExpand(object par)
         {
-            System.Windows.Forms.TreeViewEventArgs arg_e = (System.Windows.Forms.TreeViewEventArgs)par;
+            System.Windows.Forms.TreeViewEventArgs args = (System.Windows.Forms.TreeViewEventArgs)par;
 
             DataTable tb = null;
 
@@ -43,7 +43,7 @@ namespace SqlTools
             string[] dsnArray;
             OdbcConnection connectionForCheck = null;
 
-            switch (arg_e.Node.Level)
+            switch (args.Node.Level)
             {
                 case (int)TreeDepthLevel.DsnNodeLevel:
 
@@ -52,9 +52,9 @@ namespace SqlTools
                         // Returns if the first child already has children, because the source was
                         // loaded on an earlier expand. If the node has no children, FirstNode is
                         // null; the outer handler then catches the error and shows it.
-                        if (arg_e.Node.FirstNode.Nodes.Count > 0) return;
+                        if (args.Node.FirstNode.Nodes.Count > 0) return;
 
-                        DsnName = arg_e.Node.Text;
+                        DsnName = args.Node.Text;
 
                         SeekDsn(DsnName, ref DsnLogin, ref DsnPwd);
                         // The activation flag stops a second load of the same source from starting
@@ -63,7 +63,7 @@ namespace SqlTools
                         if (GetFlagActivation(DsnName)) return;
                         SetFlagActivation(DsnName, true);
 
-                        DsnName = arg_e.Node.Text;
+                        DsnName = args.Node.Text;
 
                         //
                         //  Подстановка логина и пароля в случае активного соединения
@@ -85,19 +85,19 @@ namespace SqlTools
                         }
 
                         // Установка соединения
-                        OdbcConnection arg_con = null;
+                        OdbcConnection loginConnection = null;
                         try
                         {
                             // This connection only tests the login. It is closed right away, and a
                             // failure here opens the login dialog instead of reporting an error.
-                            arg_con = new OdbcConnection("pwd=" + DsnPwd + ";UID=" + DsnLogin + ";DSN=" + DsnName);
-                            arg_con.Open();
-                            arg_con.Close();
+                            loginConnection = new OdbcConnection("pwd=" + DsnPwd + ";UID=" + DsnLogin + ";DSN=" + DsnName);
+                            loginConnection.Open();
+                            loginConnection.Close();
                         }
                         catch
                         {
-                            if (arg_con != null)
-                                arg_con.Close();
+                            if (loginConnection != null)
+                                loginConnection.Close();
                             dsnArray = null;
                             dsnArray = readDsnName();
                             // The source list cannot be changed in the dialog, so the login
@@ -111,7 +111,7 @@ namespace SqlTools
                             if (loginForm.exit)
                             {
                                 loginForm.Dispose();
-                                OnWindow(this, delegate { arg_e.Node.Collapse(); });
+                                OnWindow(this, delegate { args.Node.Collapse(); });
                                 SetFlagActivation(DsnName, false);
                                 return;
                             }
@@ -138,7 +138,7 @@ namespace SqlTools
                         //
                         // Подкраска узла дерева
                         //
-                        OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Goldenrod; });
+                        OnWindow(this, delegate { args.Node.ForeColor = Color.Goldenrod; });
 
 
                         // This connection stays open for all the schema queries below and is
@@ -183,7 +183,7 @@ namespace SqlTools
                         {
                             // On failure the stored login is cleared, the node turns red and the
                             // flag is reset, so the next expand asks again.
-                            OnWindow(this, delegate { arg_e.Node.Collapse(); });
+                            OnWindow(this, delegate { args.Node.Collapse(); });
 
                             // Очистка данных
                             SetPwdForDsn(DsnName, null, null);
@@ -193,7 +193,7 @@ namespace SqlTools
 
                             SetFlagActivation(DsnName, false);
 
-                            OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Red; });
+                            OnWindow(this, delegate { args.Node.ForeColor = Color.Red; });
 
                             return;
                         }
@@ -210,7 +210,7 @@ namespace SqlTools
                         {
 
                             // Триггеры
-                            result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Text.Trim()),
+                            result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                         connectionForCheck.ServerVersion, "triggername");
                             // A null result means the tuning file has no trigger query for this
                             // driver and server version. The triggers table then stays null.
@@ -249,7 +249,7 @@ namespace SqlTools
                         // рекоммендаций по выборке представлений нет,
                         // выборка представлений с неочевидным названием не возможна
                         // если ранее работали с другой базой
-                        object exitflag = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(arg_e.Node.Text.Trim()),
+                        object exitflag = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                                   connectionForCheck.ServerVersion, "viewname");
 
                         // A priority flag of "1" skips GetSchema and forces the tuning-file query.
@@ -282,7 +282,7 @@ namespace SqlTools
                             // ищем представление в списке опций
                             if (tbView == null)
                             {
-                                result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Text.Trim()),
+                                result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                                                connectionForCheck.ServerVersion, "viewname");
 
                                 if (result != null)
@@ -319,7 +319,7 @@ namespace SqlTools
                         // выборка процедур с неочевидным названием не возможна
                         // если ранее работали с другой базой
                         tbUser = null;
-                        exitflag = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(arg_e.Node.Text.Trim()),
+                        exitflag = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                    connectionForCheck.ServerVersion, "storeprocedurename");
                         if (exitflag == null || exitflag.ToString().Trim() != "1")
                         {
@@ -345,7 +345,7 @@ namespace SqlTools
                         // в случае неудачи запроса, выборка идет по умолчанию 
                         if (tbUser == null)
                         {
-                            result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Text.Trim()),
+                            result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                                          connectionForCheck.ServerVersion, "storeprocedurename");
 
                             if (result != null)
@@ -385,7 +385,7 @@ namespace SqlTools
 
                             if (tb == null)
                             {
-                                result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Text.Trim()),
+                                result = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                                               connectionForCheck.ServerVersion, "tables");
 
                                 if (result != null)
@@ -420,7 +420,7 @@ namespace SqlTools
 
                             SetFlagActivation(DsnName, false);
 
-                            OnWindow(this, delegate { arg_e.Node.ForeColor = Color.Red; });
+                            OnWindow(this, delegate { args.Node.ForeColor = Color.Red; });
                             connectionForCheck.Close();
 
                             return;
@@ -430,9 +430,9 @@ namespace SqlTools
                         // works with the loaded tables.
                         connectionForCheck.Close();
 
-                        OnWindow(this, delegate { DisplayData(tb, tbView, tbUser, triggers, arg_e.Node); });
+                        OnWindow(this, delegate { DisplayData(tb, tbView, tbUser, triggers, args.Node); });
 
-                        OnWindow(this, delegate { arg_e.Node.ForeColor = Color.SeaGreen; });
+                        OnWindow(this, delegate { args.Node.ForeColor = Color.SeaGreen; });
 
                         if (tb != null)
                             tb.Dispose();
@@ -452,7 +452,7 @@ namespace SqlTools
                     {
                         OnWindow(this, delegate { MessageBox.Show(e2.Message); });
                         // A failed load, such as a failing procedure query, can be tried again.
-                        SetFlagActivation(arg_e.Node.Text, false);
+                        SetFlagActivation(args.Node.Text, false);
                         if (connectionForCheck != null) connectionForCheck.Close();
                     }
 
@@ -466,7 +466,7 @@ namespace SqlTools
                     // Обработка узла 3-го уровня
                     try
                     {
-                        switch (arg_e.Node.Parent.Text.Trim())
+                        switch (args.Node.Parent.Text.Trim())
                         {
 
                             // Показать триггер
@@ -478,7 +478,7 @@ namespace SqlTools
 
                                 string login;
                                 string pwd;
-                                s = arg_e.Node.Parent.Parent.Text;
+                                s = args.Node.Parent.Parent.Text;
 
                                 login = "";
                                 pwd = "";
@@ -499,7 +499,7 @@ namespace SqlTools
                                 {
                                     // Only an OdbcException is handled here. The node collapses,
                                     // and the expand can be retried after a new login.
-                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
+                                    OnWindow(this, delegate { args.Node.Collapse(); });
                                     OnWindow(this, delegate { MessageBox.Show(excOdbc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
@@ -520,10 +520,10 @@ namespace SqlTools
                                     // The tuning query must end just where the quoted view name is
                                     // appended. Single quotes in the name are doubled, so O'Neil
                                     // becomes 'O''Neil'.
-                                    cmdView = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Text.Trim()),
+                                    cmdView = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Parent.Parent.Text.Trim()),
                                                                               o_connection.ServerVersion, "viewsource");
-                                    if (cmdView != null) cmdView += "'" + arg_e.Node.Text.Trim().Replace("'", "''") + "'";
-                                    object concat = ReadFromXML.ReadConcatenationXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Text.Trim()),
+                                    if (cmdView != null) cmdView += "'" + args.Node.Text.Trim().Replace("'", "''") + "'";
+                                    object concat = ReadFromXML.ReadConcatenationXMLOdbcTuning(readDsnValue(args.Node.Parent.Parent.Text.Trim()),
                                                                               o_connection.ServerVersion, "viewsource");
                                     // Concatenation is on only when the tuning file says "1".
                                     // Otherwise each row read becomes its own row.
@@ -634,7 +634,7 @@ namespace SqlTools
                                 // The source pane is shown only when some text was found.
                                 if (tbContentSQLView != null && tbContentSQLView.Rows.Count > 0)
                                 {
-                                    DisplayProcContent(tbContentSQLView, arg_e.Node);
+                                    DisplayProcContent(tbContentSQLView, args.Node);
                                 }
 
                                 break;
@@ -645,7 +645,7 @@ namespace SqlTools
 
                                 string procLogin = "";
                                 string procPwd = "";
-                                s = arg_e.Node.Parent.Parent.Text;
+                                s = args.Node.Parent.Parent.Text;
                                 SeekDsn(s, ref procLogin, ref procPwd);
                                 strOdbcCon = "pwd=" + procPwd + ";UID=" + procLogin + ";DSN=" + s;
                                 OdbcConnection procConnection = new OdbcConnection(strOdbcCon);
@@ -658,7 +658,7 @@ namespace SqlTools
                                 }
                                 catch (OdbcException procExc)
                                 {
-                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
+                                    OnWindow(this, delegate { args.Node.Collapse(); });
                                     OnWindow(this, delegate { MessageBox.Show(procExc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
@@ -670,7 +670,7 @@ namespace SqlTools
 
                                 // A null query means there is no procedure source query for this
                                 // driver and version, and nothing is shown.
-                                string cmdProc = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Text.Trim()),
+                                string cmdProc = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Parent.Parent.Text.Trim()),
                                                                    procConnection.ServerVersion, "storeproceduresource");
                                 try
                                 {
@@ -680,7 +680,7 @@ namespace SqlTools
                                         // The procedure name is quoted the same way as the view
                                         // name: a single quote is doubled inside single quotes.
                                         procCmd = new OdbcCommand(cmdProc + "'" +
-                                                   arg_e.Node.Text.Trim().Replace("'", "''") + "'", procConnection);
+                                                   args.Node.Text.Trim().Replace("'", "''") + "'", procConnection);
 
                                         OdbcDataReader procReader = procCmd.ExecuteReader();
                                         // All rows are always joined into one source text here.
@@ -730,7 +730,7 @@ namespace SqlTools
 
                                     if (tbContent != null && tbContent.Rows.Count > 0)
                                     {
-                                        DisplayProcContent(tbContent, arg_e.Node);
+                                        DisplayProcContent(tbContent, args.Node);
                                     }
 
                                     // The connection is closed here, and by the catch below when an
@@ -754,10 +754,10 @@ namespace SqlTools
                             default:
 
                                 s = null;
-                                s = arg_e.Node.Parent.Parent.Text;
+                                s = args.Node.Parent.Parent.Text;
                                 string strLogin = "";
                                 string strPwd = "";
-                                s = arg_e.Node.Parent.Parent.Text;
+                                s = args.Node.Parent.Parent.Text;
                                 SeekDsn(s, ref strLogin, ref strPwd);
                                 strOdbcCon = "pwd=" + strPwd + ";UID=" + strLogin + ";DSN=" + s;
                                 OdbcConnection connection = new OdbcConnection(strOdbcCon);
@@ -770,7 +770,7 @@ namespace SqlTools
                                 }
                                 catch (OdbcException exc)
                                 {
-                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
+                                    OnWindow(this, delegate { args.Node.Collapse(); });
                                     OnWindow(this, delegate { MessageBox.Show(exc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
@@ -781,7 +781,7 @@ namespace SqlTools
                                 string[] restrictionsCols = new string[3];
                                 // Restriction 2 of the Columns collection is the table name. It is
                                 // passed untrimmed, while the index query below trims it.
-                                restrictionsCols[2] = arg_e.Node.Text;                      // Имя таблицы
+                                restrictionsCols[2] = args.Node.Text;                      // Имя таблицы
                                 try
                                 {
                                     columns = connection.GetSchema("Columns", restrictionsCols);
@@ -801,7 +801,7 @@ namespace SqlTools
                                 try
                                 {
                                     string[] restrictionsInd = new string[4];
-                                    restrictionsInd[2] = arg_e.Node.Text.Trim();
+                                    restrictionsInd[2] = args.Node.Text.Trim();
                                     // Restriction 2 of the four Indexes restrictions is the table
                                     // name. Some drivers do not support this collection and throw,
                                     // which switches to the tuning-file query.
@@ -818,12 +818,12 @@ namespace SqlTools
                                         try
                                         {
                                             OdbcCommand indexCom = null;
-                                            string result3 = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Text.Trim()),
+                                            string result3 = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Parent.Parent.Text.Trim()),
                                                                       connection.ServerVersion, "index");
                                             // Here the table name goes in double quotes, with
                                             // inner double quotes doubled, so my"t becomes
                                             // "my""t".
-                                            indexCom = new OdbcCommand(result3 + '\"' + arg_e.Node.Text.Trim().Replace("\"", "\"\"") + '\"', connection);
+                                            indexCom = new OdbcCommand(result3 + '\"' + args.Node.Text.Trim().Replace("\"", "\"\"") + '\"', connection);
                                             // The two columns are added before the query runs.
                                             // DisplayDataCI then gets the expected structure even
                                             // when no index rows are found.
@@ -858,7 +858,7 @@ namespace SqlTools
                                 }
                                 // columns is null when the column query failed, so DisplayDataCI
                                 // must accept a null table.
-                                OnWindow(this, delegate { this.DisplayDataCI(columns, index, arg_e.Node); });
+                                OnWindow(this, delegate { this.DisplayDataCI(columns, index, args.Node); });
                                 index.Dispose();
                                 connection.Close();
 
@@ -884,15 +884,15 @@ namespace SqlTools
 
                     // At this depth the node is a trigger detail. The grandparent is the category
                     // and the great-grandparent is the source.
-                    switch (arg_e.Node.Parent.Parent.Text)
+                    switch (args.Node.Parent.Parent.Text)
                     {
                         case "Triggers":
                             {
                                 s = null;
-                                s = arg_e.Node.Parent.Parent.Parent.Text;
+                                s = args.Node.Parent.Parent.Parent.Text;
                                 string strLogin = "";
                                 string strPwd = "";
-                                s = arg_e.Node.Parent.Parent.Parent.Text;
+                                s = args.Node.Parent.Parent.Parent.Text;
                                 SeekDsn(s, ref strLogin, ref strPwd);
                                 strOdbcCon = "pwd=" + strPwd + ";UID=" + strLogin + ";DSN=" + s;
                                 OdbcConnection connection = new OdbcConnection(strOdbcCon);
@@ -905,7 +905,7 @@ namespace SqlTools
                                 }
                                 catch (OdbcException exc)
                                 {
-                                    OnWindow(this, delegate { arg_e.Node.Collapse(); });
+                                    OnWindow(this, delegate { args.Node.Collapse(); });
                                     OnWindow(this, delegate { MessageBox.Show(exc.Message); });
                                     OnWindow(this, delegate { this.toolStripButton8.Enabled = true; });
 
@@ -928,10 +928,10 @@ namespace SqlTools
                                     string cmd_trigger;
                                     // Built like the view query: the tuning text followed by the
                                     // trigger name in single quotes, with inner quotes doubled.
-                                    cmd_trigger = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Parent.Text.Trim()),
+                                    cmd_trigger = ReadFromXML.ReadXMLOdbcTuning(readDsnValue(args.Node.Parent.Parent.Parent.Text.Trim()),
                                                                               connection.ServerVersion, "triggersource");
-                                    if (cmd_trigger != null) cmd_trigger += "'" + arg_e.Node.Text.Trim().Replace("'", "''") + "'";
-                                    object concat = ReadFromXML.ReadConcatenationXMLOdbcTuning(readDsnValue(arg_e.Node.Parent.Parent.Parent.Text.Trim()),
+                                    if (cmd_trigger != null) cmd_trigger += "'" + args.Node.Text.Trim().Replace("'", "''") + "'";
+                                    object concat = ReadFromXML.ReadConcatenationXMLOdbcTuning(readDsnValue(args.Node.Parent.Parent.Parent.Text.Trim()),
                                                                               connection.ServerVersion, "triggersource");
                                     if (concat == null || concat.ToString().Trim() != "1")
                                     {
@@ -1028,7 +1028,7 @@ namespace SqlTools
 
                                 // Called even after a failed query, so the table may have no
                                 // columns and no rows.
-                                OnWindow(this, delegate { DisplayDataLevel3(tbContentTrigger, arg_e.Node); });
+                                OnWindow(this, delegate { DisplayDataLevel3(tbContentTrigger, args.Node); });
                             }
                             break;
 

@@ -18,7 +18,7 @@ namespace SqlTools {
         private TabControl tabControl1;
         private TabPage tpQuery;
         private ArrayList Aresult;
-        private Thread test;
+        private Thread tQuery;
         private Thread testConnect;
         private TabPage tpResult;
 

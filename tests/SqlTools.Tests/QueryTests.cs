@@ -28,7 +28,7 @@ namespace SqlTools.Tests
 			{
 				Ui.Field<TextBox>(form, "tbQuery").Text = "update t2 set note = 'b' where id = 420";
 				Ui.Call(form, "tbQuery_KeyPress", null, new KeyPressEventArgs((char)5));
-				Ui.Join(form, "test");
+				Ui.Join(form, "tQuery");
 				Assert.Equal(new[] { "1" + Changed, " " }, Ui.Lines(form));
 				Assert.Equal(new[] { " 1" + Changed }, File.ReadAllLines(result));
 			}
@@ -109,7 +109,7 @@ namespace SqlTools.Tests
 			Ui.Call(form, "tbQuery_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, at.X + 1, at.Y + 1, 0));
 			Assert.Equal("select name from t1\r\nwhere id = 5;", query.SelectedText);
 			Ui.Call(form, "runScriptToolStripMenuItem_Click");
-			Ui.Join(form, "test");
+			Ui.Join(form, "tQuery");
 			Assert.Equal(" name5", Ui.Lines(form)[2].TrimEnd());
 			Ui.Stop(form);
 		}
@@ -207,7 +207,7 @@ namespace SqlTools.Tests
 			Ui.Call(form, "runScriptToolStripMenuItem_Click");
 			Ui.Until(() => Ui.Field<OdbcConnection>(form, "sqlConnection")?.State == System.Data.ConnectionState.Open);
 			Ui.Call(form, "runScriptToolStripMenuItem_Click");
-			Ui.Join(form, "test");
+			Ui.Join(form, "tQuery");
 			Ui.Until(() => Ui.Field<StatusBar>(form, "stbMain").Text == "Break query ...");
 			Assert.DoesNotContain(Ui.Lines(form), l => l.Contains("records was"));
 			Assert.True(Ui.Field<ToolStripButton>(form, "toolStripButton2").Enabled);

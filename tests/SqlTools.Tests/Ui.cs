@@ -172,7 +172,7 @@ namespace SqlTools.Tests
 		{
 			Field<TextBox>(form, "tbQuery").Text = sql;
 			Call(form, "runScriptToolStripMenuItem_Click");
-			Join(form, "test");
+			Join(form, "tQuery");
 			return Lines(form);
 		}
 
