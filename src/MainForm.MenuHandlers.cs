@@ -725,17 +725,17 @@ namespace SqlTools
         {
 			if (syntaxAnalysis == "1")
 			{
-				int i = tempCommandString.LastIndexOf(@separatorRequest);
-				int seek = seekSeparator(@tempCommandString, @separatorRequest);
+				int i = tempCommandString.LastIndexOf(separatorRequest);
+				int seek = seekSeparator(tempCommandString, separatorRequest);
 				// Equal positions mean the only unquoted separator is the last one, or there is
 				// none at all (both -1); seek -1 alone means every separator left is quoted. The
 				// rest of the text is then run as a single command.
 				if (seek == i || seek == -1)
 				{
-					if (@tempCommandString == "")
+					if (tempCommandString == "")
 						return false;
-					myCommandSql.CommandText = @tempCommandString;
-					@tempCommandString = "";
+					myCommandSql.CommandText = tempCommandString;
+					tempCommandString = "";
 					return true;
 				}
 				else
@@ -744,20 +744,20 @@ namespace SqlTools
 					// the next statement is prepared.
 					if (sqlReader != null &&  ! sqlReader.IsClosed)
 						sqlReader.Close();
-					myCommandSql.CommandText = @tempCommandString.Substring(0, seek);
+					myCommandSql.CommandText = tempCommandString.Substring(0, seek);
 					// Exactly one character after the separator position is dropped from the
 					// remainder.
-					@tempCommandString = @tempCommandString.Substring(seek + 1);
+					tempCommandString = tempCommandString.Substring(seek + 1);
 					return true;
 				}
 			}
 			else
 			{
-				if (@tempCommandString == "")
+				if (tempCommandString == "")
 					return false;
 				else
 				{
-					@tempCommandString = "";
+					tempCommandString = "";
 					return true;
 				}
 			}
