@@ -249,12 +249,12 @@ namespace SqlTools
                         // рекоммендаций по выборке представлений нет,
                         // выборка представлений с неочевидным названием не возможна
                         // если ранее работали с другой базой
-                        object exitflag = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
+                        object priority = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                                   connectionForCheck.ServerVersion, "viewname");
 
                         // A priority flag of "1" skips GetSchema and forces the tuning-file query.
                         // Any other value, or none, tries GetSchema first.
-                        if (exitflag == null || exitflag.ToString().Trim() != "1")
+                        if (priority == null || priority.ToString().Trim() != "1")
                         {
 
 
@@ -319,9 +319,9 @@ namespace SqlTools
                         // выборка процедур с неочевидным названием не возможна
                         // если ранее работали с другой базой
                         tbUser = null;
-                        exitflag = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
+                        priority = ReadFromXML.ReadPriorityXMLOdbcTuning(readDsnValue(args.Node.Text.Trim()),
                                    connectionForCheck.ServerVersion, "storeprocedurename");
-                        if (exitflag == null || exitflag.ToString().Trim() != "1")
+                        if (priority == null || priority.ToString().Trim() != "1")
                         {
                             try
                             {

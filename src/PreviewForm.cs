@@ -47,7 +47,7 @@ namespace SqlTools
 			
 			PrintPreviewDialog objPDialog = new  PrintPreviewDialog();
 			shadowBrush = new SolidBrush(System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(strColor)));
-			pd.BeginPrint +=  new PrintEventHandler(this.pd_Print);
+			pd.BeginPrint +=  new PrintEventHandler(this.pd_BeginPrint);
 			pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
 			objPDialog.Document = pd;
 			pd.PrintController = new StandardPrintController();
@@ -61,7 +61,7 @@ namespace SqlTools
 			}
 		}
 		
-		private void pd_Print(Object sender, System.Drawing.Printing.PrintEventArgs ev) 
+		private void pd_BeginPrint(Object sender, System.Drawing.Printing.PrintEventArgs ev) 
 		{
 
 		}
