@@ -55,14 +55,23 @@ namespace SqlTools.Tests
 		[Fact]
 		public void ClosingTheFormDuringAnExportStopsItAndRollsBackItsRows()
 		{
-			Open();
-			Ui.Field<TextBox>(form, "tbLog").Text = "";
-			Ui.Call(form, "btExport_Click", Ui.Field<Button>(form, "btExport"), EventArgs.Empty);
-			Ui.Until(() => Log().Contains(" inserting 3"));
-			form.Close();
-			Assert.False(Ui.Field<System.Threading.Thread>(form, "thrExport").IsAlive);
-			form = null;
-			Assert.Equal(0, Count("t1"));
+			// Enough rows that the export still runs when the form closes.
+			Ui.Sql(From, "insert into t1 select seq, concat('name', seq), seq * 1.5, null from seq_26_to_5000");
+			try
+			{
+				Open();
+				Ui.Field<TextBox>(form, "tbLog").Text = "";
+				Ui.Call(form, "btExport_Click", Ui.Field<Button>(form, "btExport"), EventArgs.Empty);
+				Ui.Until(() => Log().Contains(" inserting 3"));
+				form.Close();
+				Assert.False(Ui.Field<System.Threading.Thread>(form, "thrExport").IsAlive);
+				form = null;
+				Assert.Equal(0, Count("t1"));
+			}
+			finally
+			{
+				Ui.Sql(From, "delete from t1 where id > 25");
+			}
 		}
 
 		[Fact]

@@ -182,9 +182,10 @@ namespace SqlTools.Tests
 		}
 
 		/// <summary>
-		/// From a background thread: waits for the modal form of type T to be shown, then (after
-		/// the given milliseconds) acts on it on its own thread; a failing act closes it. The caller
-		/// then opens the form with the handler under test.
+		/// From a background thread: waits for the modal form of type T to be shown (Mono shows it
+		/// before it is modal, and closing it then disposes it), then (after the given milliseconds)
+		/// acts on it on its own thread; a failing act closes it. The caller then opens the form with
+		/// the handler under test.
 		/// </summary>
 		public static void OnDialog<T>(Action<T> act, int after = 0) where T : Form
 		{
@@ -218,7 +219,7 @@ namespace SqlTools.Tests
 			{
 				for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Thread.Sleep(100))
 				{
-					Form form = Array.Find(Forms(), f => f != null && f.Visible && f.IsHandleCreated && pick(f) != null);
+					Form form = Array.Find(Forms(), f => f != null && f.Visible && f.IsHandleCreated && f.Modal && pick(f) != null);
 					if (form == null) continue;
 					Thread.Sleep(after);
 					try
